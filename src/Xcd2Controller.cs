@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using XCD_Commander;
 
 /// <summary>
 /// Device-level command set built on Communication. Each public call builds one payload, sends it,
@@ -148,7 +149,7 @@ public class Xcd2Controller: Communication
 	/// </summary>
 	public bool GetVersion(ref byte[] version, ref uint serial, ref byte[] device_type, ref byte[] app_version, out byte[] reply)
 	{
-		reply = SendPacket(SysGrpCommands.cmdVersion, null);
+		reply = SendPacket(SysGrpCommands.GetVersion, null);
 
 		// Check the length of the retrieved data. If it is not as required, we will just return back details
 		// which were passed in.
@@ -157,7 +158,7 @@ public class Xcd2Controller: Communication
 
 		//-- validate that the aProceedState and the request command are the same. If they are not the same, then we will
 		//-- just return back.
-		if ((reply[1] != GRP_SYS) && (reply[2] != (byte)SysGrpCommands.cmdVersion))
+		if ((reply[1] != GRP_SYS) && (reply[2] != (byte)SysGrpCommands.GetVersion))
 			return (false);
 
 		// Reset so the shift loop below builds the serial from zero rather than from the caller's
@@ -191,11 +192,11 @@ public class Xcd2Controller: Communication
 	{
 		byte[] payload = { (byte)index };
 
-		reply = this.SendPacket(Communication.SysGrpCommands.cmdString, payload);
+		reply = this.SendPacket(Communication.SysGrpCommands.GetString, payload);
 
 		if (reply == null || reply.Length < 4)
 			str = null;
-		else if ((reply[1] != GRP_SYS) || (reply[2] != (byte)Communication.SysGrpCommands.cmdString))
+		else if ((reply[1] != GRP_SYS) || (reply[2] != (byte)Communication.SysGrpCommands.GetString))
 			str = null;
 		else
 			str = Encoding.ASCII.GetString(reply, 3, reply.Length - 3);
@@ -229,7 +230,7 @@ public class Xcd2Controller: Communication
 		// Sent through CommChangeAddress with the new address, so the reply is expected from the
 		// device at its new address.
 		byte[] sdata = CommChangeAddress((byte)CommAddressDestination.caUart,
-			(byte)LinkGrpCommands.cmdCommSetAddress, data.ToArray(), (byte)address);
+			(byte)LinkGrpCommands.SetAddress, data.ToArray(), (byte)address);
 
 		// Set internal storage of current address
 		this._SetCommAddress(address);
@@ -241,7 +242,7 @@ public class Xcd2Controller: Communication
 			return (false);
 
 		// Check the packet start and error code
-		if ((sdata[1] != GRP_LINK) || (sdata[2] != (byte)LinkGrpCommands.cmdCommSetAddress))
+		if ((sdata[1] != GRP_LINK) || (sdata[2] != (byte)LinkGrpCommands.SetAddress))
 			return (false);
 
 		// Check whether the returned data is Success
@@ -345,13 +346,13 @@ public class Xcd2Controller: Communication
 					payload.AddRange(BitConverter.GetBytes(VarId[ignore++]));
 
 				// Send the packet
-				byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdVarsMultiGetValue, payload.ToArray());
+				byte[] replyPacket = this.SendPacket(VarsGrpCommand.ReportFloat, payload.ToArray());
 
 				// Check for changes...!
 				if ((replyPacket == null) || replyPacket[0] != 3 + (4 * chunk) || replyPacket[1] != GRP_VARS)
 					return false;
 
-				if (replyPacket[2] != ((byte)VarsGrpCommand.cmdVarsMultiGetValue))
+				if (replyPacket[2] != ((byte)VarsGrpCommand.ReportFloat))
 					return false;
 
 				// Analyse the answers
@@ -451,10 +452,10 @@ public class Xcd2Controller: Communication
 				}
 
 				// Send the packet
-				byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdVarsMultiGetValueAxis, payload.ToArray());
+				byte[] replyPacket = this.SendPacket(VarsGrpCommand.AxisReportFloat, payload.ToArray());
 
 				// Check for changes...!
-				if ((replyPacket[1] != GRP_VARS) && (replyPacket[2] != ((byte)VarsGrpCommand.cmdVarsMultiGetValue)))
+				if ((replyPacket[1] != GRP_VARS) && (replyPacket[2] != ((byte)VarsGrpCommand.ReportFloat)))
 					return false;
 
 				// Analyse the answers
@@ -488,11 +489,11 @@ public class Xcd2Controller: Communication
 		// A device that does not answer, or answers with another command, is treated as having one
 		// axis.
 		Int32 result = 1;
-		byte[] replyPacket = this.SendPacket(SysGrpCommands.cmdAxisGetNum, null);
+		byte[] replyPacket = this.SendPacket(SysGrpCommands.GetAxisNum, null);
 
 		if ((replyPacket != null) &&
 			(replyPacket[1] == GRP_SYS) &&
-			(replyPacket[2] == (byte)SysGrpCommands.cmdAxisGetNum))
+			(replyPacket[2] == (byte)SysGrpCommands.GetAxisNum))
 			result = replyPacket[3];
 
 		return (result);
@@ -510,12 +511,12 @@ public class Xcd2Controller: Communication
 		payload.AddRange(BitConverter.GetBytes(factor));
 		payload.Add((byte)axis);
 
-		byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdVarsMonitor, payload.ToArray());
+		byte[] replyPacket = this.SendPacket(VarsGrpCommand.Monitor, payload.ToArray());
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.cmdVarsMonitor)))
+		if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.Monitor)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -529,12 +530,12 @@ public class Xcd2Controller: Communication
 		List<Byte> payload = new List<byte>();
 		payload.Add((byte)channel);
 
-		byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdVarsMonitorDeactivate, payload.ToArray());
+		byte[] replyPacket = this.SendPacket(VarsGrpCommand.MonitorStop, payload.ToArray());
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.cmdVarsMonitorDeactivate)))
+		if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.MonitorStop)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -550,14 +551,14 @@ public class Xcd2Controller: Communication
 	{
 		List<Byte> payload = new List<byte>();
 		payload.Add((byte)axis);
-		byte[] replyPacket = this.SendPacket(LinkGrpCommands.cmdCommSetAxis, payload.ToArray());
+		byte[] replyPacket = this.SendPacket(LinkGrpCommands.SetAxis, payload.ToArray());
 
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
 
 		// Check the response from the device
 
-		if ((replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.cmdCommSetAxis)))
+		if ((replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.SetAxis)))
 			return (false);
 
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
@@ -582,7 +583,7 @@ public class Xcd2Controller: Communication
 		payload.AddRange(BitConverter.GetBytes(value));
 		payload.Add((byte)axis);
 
-		byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdVarsMultiSetValueAxis, payload.ToArray());
+		byte[] replyPacket = this.SendPacket(VarsGrpCommand.AxisAssignFloat, payload.ToArray());
 
 		// Check data integrity
 		if ((replyPacket == null) || (replyPacket.Length != 4))
@@ -590,7 +591,7 @@ public class Xcd2Controller: Communication
 
 		// Check the returned data for any possible errors
 		if ((replyPacket[1] != GRP_VARS)
-			|| (replyPacket[2] != ((byte)VarsGrpCommand.cmdVarsMultiSetValueAxis)))
+			|| (replyPacket[2] != ((byte)VarsGrpCommand.AxisAssignFloat)))
 			return (false);
 
 		if (replyPacket[3] != ((byte)CommResult.crSuccessful))
@@ -641,10 +642,10 @@ public class Xcd2Controller: Communication
 				}
 
 				// Send the packet
-				byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdVarsMultiSetValueAxis, payload.ToArray());
+				byte[] replyPacket = this.SendPacket(VarsGrpCommand.AxisAssignFloat, payload.ToArray());
 
 				// Check for changes...!
-				if ((replyPacket[1] != GRP_VARS) && (replyPacket[2] != ((byte)VarsGrpCommand.cmdVarsMultiSetValueAxis)))
+				if ((replyPacket[1] != GRP_VARS) && (replyPacket[2] != ((byte)VarsGrpCommand.AxisAssignFloat)))
 					return false;
 
 				// Decrement number of variables left to write
@@ -719,10 +720,10 @@ public class Xcd2Controller: Communication
 				}
 
 				// Send the packet
-				byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdVarsMultiSetValue, payload.ToArray());
+				byte[] replyPacket = this.SendPacket(VarsGrpCommand.AssignFloat, payload.ToArray());
 
 				// Check for changes...!
-				if ((replyPacket[1] != GRP_VARS) && (replyPacket[2] != ((byte)VarsGrpCommand.cmdVarsMultiSetValue)))
+				if ((replyPacket[1] != GRP_VARS) && (replyPacket[2] != ((byte)VarsGrpCommand.AssignFloat)))
 					return false;
 
 				// Decrement number of variables left to write
@@ -783,12 +784,12 @@ public class Xcd2Controller: Communication
 		payloadList.AddRange(BitConverter.GetBytes((ushort)Chunk));
 		payloadList.AddRange(Prog);
 
-		byte[] replyPacket = this.SendPacket(SysGrpCommands.cmdXmsProgramWrite, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(SysGrpCommands.XmsProgramWriteExt, payloadList.ToArray());
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_SYS) || (replyPacket[2] != ((byte)SysGrpCommands.cmdXmsProgramWrite)))
+		if ((replyPacket[1] != GRP_SYS) || (replyPacket[2] != ((byte)SysGrpCommands.XmsProgramWriteExt)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -798,13 +799,13 @@ public class Xcd2Controller: Communication
 
 	public bool XmsProgramValidate()
 	{
-		byte[] replyPacket = this.SendPacket(SysGrpCommands.cmdXmsProgramValidate, null);
+		byte[] replyPacket = this.SendPacket(SysGrpCommands.XmsProgramValidate, null);
 
 		// Do the checks
 		bool success = false;
 		// A null reply is counted as success here, and the same holds in XmsProgramDebug and
 		// XmsProgramExecute.
-		if ((replyPacket == null) || ((replyPacket.Length >= 4) && (replyPacket[1] == GRP_SYS) && (replyPacket[2] == ((byte)SysGrpCommands.cmdXmsProgramValidate)) && (replyPacket[3] == (byte)CommResult.crSuccessful)))
+		if ((replyPacket == null) || ((replyPacket.Length >= 4) && (replyPacket[1] == GRP_SYS) && (replyPacket[2] == ((byte)SysGrpCommands.XmsProgramValidate)) && (replyPacket[3] == (byte)CommResult.crSuccessful)))
 			success = true;
 
 		return (success);
@@ -812,11 +813,11 @@ public class Xcd2Controller: Communication
 
 	public bool XmsProgramDebug(byte flags)
 	{
-		byte[] replyPacket = this.SendPacket(SysGrpCommands.cmdXmsProgramDebug, new byte[] { flags } );
+		byte[] replyPacket = this.SendPacket(SysGrpCommands.XmsProgramDebug, new byte[] { flags } );
 
 		// Do the checks
 		bool success = false;
-		if ((replyPacket == null) || ((replyPacket.Length >= 4) && (replyPacket[1] == GRP_SYS) && (replyPacket[2] == ((byte)SysGrpCommands.cmdXmsProgramDebug)) && (replyPacket[3] == (byte)CommResult.crSuccessful)))
+		if ((replyPacket == null) || ((replyPacket.Length >= 4) && (replyPacket[1] == GRP_SYS) && (replyPacket[2] == ((byte)SysGrpCommands.XmsProgramDebug)) && (replyPacket[3] == (byte)CommResult.crSuccessful)))
 			success = true;
 
 		return (success);
@@ -824,11 +825,11 @@ public class Xcd2Controller: Communication
 
 	public bool XmsProgramExecute()
 	{
-		byte[] replyPacket = this.SendPacket(SysGrpCommands.cmdXmsProgramExecute, null);
+		byte[] replyPacket = this.SendPacket(SysGrpCommands.XmsProgramExecute, null);
 
 		// Do the checks
 		bool success = false;
-		if ((replyPacket == null) || ((replyPacket.Length >= 4) && (replyPacket[1] == GRP_SYS) && (replyPacket[2] == ((byte)SysGrpCommands.cmdXmsProgramExecute)) && (replyPacket[3] == (byte)CommResult.crSuccessful)))
+		if ((replyPacket == null) || ((replyPacket.Length >= 4) && (replyPacket[1] == GRP_SYS) && (replyPacket[2] == ((byte)SysGrpCommands.XmsProgramExecute)) && (replyPacket[3] == (byte)CommResult.crSuccessful)))
 			success = true;
 
 		return (success);
@@ -836,10 +837,10 @@ public class Xcd2Controller: Communication
 
 	public byte[] XmsGetStack(int stack_num)
 	{
-		byte[] replyPacket = this.SendPacket(SysGrpCommands.cmdXmsProgramGetStack, new byte[] { (byte)stack_num });
+		byte[] replyPacket = this.SendPacket(SysGrpCommands.XmsProgramGetStack, new byte[] { (byte)stack_num });
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_SYS) | (replyPacket[2] != ((byte)SysGrpCommands.cmdXmsProgramGetStack)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_SYS) | (replyPacket[2] != ((byte)SysGrpCommands.XmsProgramGetStack)))
 			return (null);
 		
 		// Strips the 3-byte header and returns only the stack data.
@@ -848,10 +849,10 @@ public class Xcd2Controller: Communication
 
 	public bool XmsProgramStop()
 	{
-		byte[] replyPacket = this.SendPacket(SysGrpCommands.cmdXmsProgramStop, null);
+		byte[] replyPacket = this.SendPacket(SysGrpCommands.XmsProgramStop, null);
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_SYS) | (replyPacket[2] != ((byte)SysGrpCommands.cmdXmsProgramStop)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_SYS) | (replyPacket[2] != ((byte)SysGrpCommands.XmsProgramStop)))
 			return (false);
 
 		return (true);
@@ -859,10 +860,10 @@ public class Xcd2Controller: Communication
 
 	public bool XmsProgramResume(byte flags)
 	{
-		byte[] replyPacket = this.SendPacket(SysGrpCommands.cmdXmsProgramResume, new byte[] { flags });
+		byte[] replyPacket = this.SendPacket(SysGrpCommands.XmsProgramResume, new byte[] { flags });
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_SYS) | (replyPacket[2] != ((byte)SysGrpCommands.cmdXmsProgramResume)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_SYS) | (replyPacket[2] != ((byte)SysGrpCommands.XmsProgramResume)))
 			return (false);
 
 		return (true);
@@ -923,10 +924,10 @@ public class Xcd2Controller: Communication
 	public bool XmsProgramRead(int chunk, out byte[] reply)
 	{
 		// The chunk number is sent low byte first, high byte second.
-		reply = this.SendPacket(SysGrpCommands.cmdXmsProgramRead, new byte[] { (byte)(chunk & 0xFF), (byte)(chunk >> 8) });
+		reply = this.SendPacket(SysGrpCommands.XmsProgramReadExt, new byte[] { (byte)(chunk & 0xFF), (byte)(chunk >> 8) });
 
 		// Do the checks
-		if ((reply == null) || (reply.Length < 4) || (reply[1] != GRP_SYS) | (reply[2] != ((byte)SysGrpCommands.cmdXmsProgramRead)))
+		if ((reply == null) || (reply.Length < 4) || (reply[1] != GRP_SYS) | (reply[2] != ((byte)SysGrpCommands.XmsProgramReadExt)))
 			return (false);
 		
 		reply = reply.Skip(3).Take(reply.Length - 3).ToArray();
@@ -957,10 +958,10 @@ public class Xcd2Controller: Communication
 		// readIndex stops moving and the requests repeat.
 		for (int i = 0; readIndex < 100; readIndex = readIndex + length, i++)
 		{
-			byte[] reply = this.SendPacket(SysGrpCommands.cmdFaultStackRead, new byte[] { (byte)i, 0 });
+			byte[] reply = this.SendPacket(SysGrpCommands.FaultStackRead, new byte[] { (byte)i, 0 });
 
 			// Do the checks
-			if ((reply == null) || (reply.Length < 4) || (reply[1] != GRP_SYS) | (reply[2] != ((byte)SysGrpCommands.cmdFaultStackRead)))
+			if ((reply == null) || (reply.Length < 4) || (reply[1] != GRP_SYS) | (reply[2] != ((byte)SysGrpCommands.FaultStackRead)))
 				return (null);
 
 			length = (reply.Length - 3) / 4;
@@ -1021,12 +1022,12 @@ public class Xcd2Controller: Communication
 		payloadList.AddRange(BitConverter.GetBytes((UInt16)Chunk));
 		payloadList.AddRange(Content);
 
-		byte[] replyPacket = this.SendPacket(SysGrpCommands.cmdFlashArea, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(SysGrpCommands.FlashWrite, payloadList.ToArray());
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_SYS) || (replyPacket[2] != ((byte)SysGrpCommands.cmdFlashArea)))
+		if ((replyPacket[1] != GRP_SYS) || (replyPacket[2] != ((byte)SysGrpCommands.FlashWrite)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -1042,10 +1043,10 @@ public class Xcd2Controller: Communication
 
 		payloadList.AddRange(BitConverter.GetBytes((UInt16)Chunk));
 
-		reply = this.SendPacket(SysGrpCommands.cmdFlashRead, payloadList.ToArray());
+		reply = this.SendPacket(SysGrpCommands.FlashRead, payloadList.ToArray());
 
 		// Do the checks
-		if ((reply == null) || (reply.Length < 4) || (reply[1] != GRP_SYS) | (reply[2] != ((byte)SysGrpCommands.cmdFlashRead) & (reply[2] != ((byte)SysGrpCommands.cmdXmsProgramRead))))
+		if ((reply == null) || (reply.Length < 4) || (reply[1] != GRP_SYS) | (reply[2] != ((byte)SysGrpCommands.FlashRead) & (reply[2] != ((byte)SysGrpCommands.XmsProgramReadExt))))
 			return (false);
 		
 		reply = reply.Skip(3).Take(reply.Length - 3).ToArray();
@@ -1068,12 +1069,12 @@ public class Xcd2Controller: Communication
 
 		payloadList.Add((byte)FlashArea);
 
-		byte[] replyPacket = this.SendPacket(SysGrpCommands.cmdFlashValidate, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(SysGrpCommands.FlashValidate, payloadList.ToArray());
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_SYS) || (replyPacket[2] != ((byte)(SysGrpCommands.cmdFlashValidate))))
+		if ((replyPacket[1] != GRP_SYS) || (replyPacket[2] != ((byte)(SysGrpCommands.FlashValidate))))
 			return (false);
 		if (replyPacket[3] != ((byte)CommResult.crSuccessful))
 			return (false);
@@ -1100,7 +1101,7 @@ public class Xcd2Controller: Communication
 		// Wait for quite a while...!
 		this.SetReadTimeout(FLASH_WRITE_TIMEOUT);
 
-		byte[] replyPacket = this.SendPacket(SysGrpCommands.cmdDeviceCommit, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(SysGrpCommands.SaveParams, payloadList.ToArray());
 
 		// Hardware and Software reset the device before resetting the timeout.
 		// The timeout has to be larger as we're currently writing to Flash
@@ -1110,7 +1111,7 @@ public class Xcd2Controller: Communication
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
 
-		if ((replyPacket[1] != GRP_SYS) || (replyPacket[2] != ((byte)SysGrpCommands.cmdDeviceCommit)))
+		if ((replyPacket[1] != GRP_SYS) || (replyPacket[2] != ((byte)SysGrpCommands.SaveParams)))
 			return (false);
 
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
@@ -1129,10 +1130,10 @@ public class Xcd2Controller: Communication
 	/// </summary>
 	public bool GetGyroType(ref int gyro_type)
 	{
-		byte[] replyPacket = this.SendPacket( SysGrpCommands.cmdGetGyroType, null );
+		byte[] replyPacket = this.SendPacket( SysGrpCommands.GetGyroType, null );
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_SYS) || (replyPacket[2] != ((byte)SysGrpCommands.cmdGetGyroType)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_SYS) || (replyPacket[2] != ((byte)SysGrpCommands.GetGyroType)))
 			return (false);
 
 		gyro_type = replyPacket[3];
@@ -1159,7 +1160,7 @@ public class Xcd2Controller: Communication
 		// Wait for quite a while...!
 		this.SetReadTimeout(FLASH_WRITE_TIMEOUT);
 
-		byte[] replyPacket = this.SendPacket(SysGrpCommands.cmdFlashErase, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(SysGrpCommands.FlashErase, payloadList.ToArray());
 
 		// Hardware and Software reset the device before resetting the timeout.
 		// The timeout has to be larger as we're currently writing to Flash
@@ -1169,7 +1170,7 @@ public class Xcd2Controller: Communication
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
 
-		if ((replyPacket[1] != GRP_SYS) || (replyPacket[2] != ((byte)SysGrpCommands.cmdFlashErase)))
+		if ((replyPacket[1] != GRP_SYS) || (replyPacket[2] != ((byte)SysGrpCommands.FlashErase)))
 			return (false);
 
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
@@ -1191,7 +1192,7 @@ public class Xcd2Controller: Communication
 		{
 			// Send the reset command. The device will respond with "Success", however, about 20 ms later it will
 			// get reseted. The response can thus get lost, depending on the inter packet timeout.
-			byte[] RetPack = this.SendPacket(SysGrpCommands.cmdDeviceReset);
+			byte[] RetPack = this.SendPacket(SysGrpCommands.SwReset);
 		}
 
 		return (true);
@@ -1209,12 +1210,12 @@ public class Xcd2Controller: Communication
 
 		payloadList.AddRange(BitConverter.GetBytes(pos));
 
-		byte[] replyPacket = this.SendPacket(ServoGrpCommand.cmdServoMove, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(ServoGrpCommand.Move, payloadList.ToArray());
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.cmdServoMove)))
+		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.Move)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -1235,12 +1236,12 @@ public class Xcd2Controller: Communication
 		payloadList.AddRange(BitConverter.GetBytes(pos));
 		payloadList.Add((byte)axis);
 
-		byte[] replyPacket = this.SendPacket(ServoGrpCommand.cmdServoMove, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(ServoGrpCommand.Move, payloadList.ToArray());
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.cmdServoMove)))
+		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.Move)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -1270,12 +1271,12 @@ public class Xcd2Controller: Communication
 			payloadList.AddRange(BitConverter.GetBytes((float)parameters[i]));
 
 		// Send the packet
-		byte[] reply = this.SendPacket(ServoGrpCommand.cmdServoConfig, payloadList.ToArray());
+		byte[] reply = this.SendPacket(ServoGrpCommand.Config, payloadList.ToArray());
 
 		// Check the packet
 		if ((reply == null) || (reply.Length < 4))
 			return (false);
-		if ((reply[1] != GRP_SERVO) || (reply[2] != ((byte)ServoGrpCommand.cmdServoConfig)))
+		if ((reply[1] != GRP_SERVO) || (reply[2] != ((byte)ServoGrpCommand.Config)))
 			return (false);
 		if (reply[3] != ((byte)CommResult.crSuccessful))
 			return (false);
@@ -1295,12 +1296,12 @@ public class Xcd2Controller: Communication
 
 		payloadList.AddRange(BitConverter.GetBytes(command));
 
-		byte[] replyPacket = this.SendPacket(ServoGrpCommand.cmdServoOpenLoop, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(ServoGrpCommand.Openloop, payloadList.ToArray());
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.cmdServoOpenLoop)))
+		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.Openloop)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -1316,12 +1317,12 @@ public class Xcd2Controller: Communication
 
 		payloadList.Add((byte)axis);
 
-		byte[] replyPacket = this.SendPacket(ServoGrpCommand.cmdServoOpenLoop, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(ServoGrpCommand.Openloop, payloadList.ToArray());
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.cmdServoOpenLoop)))
+		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.Openloop)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -1341,12 +1342,12 @@ public class Xcd2Controller: Communication
 
 		payloadList.Add((byte)axis);
 
-		byte[] replyPacket = this.SendPacket(ServoGrpCommand.cmdServoVelocityAxis, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(ServoGrpCommand.Velocityloop, payloadList.ToArray());
 
 		// Do the checks. Velocity Axis Command responds with an empty payload
 		if ((replyPacket != null) && ((replyPacket.Length < 4)
 			|| (replyPacket[1] != GRP_SERVO)
-			|| (replyPacket[2] != (byte)ServoGrpCommand.cmdServoVelocityAxis)
+			|| (replyPacket[2] != (byte)ServoGrpCommand.Velocityloop)
 			|| (replyPacket[3] != (byte)CommResult.crSuccessful)))
 			return false;
 
@@ -1359,12 +1360,12 @@ public class Xcd2Controller: Communication
 	/// <returns></returns>
 	public bool Enable()
 	{
-		byte[] replyPacket = this.SendPacket(ServoGrpCommand.cmdServoEnable);
+		byte[] replyPacket = this.SendPacket(ServoGrpCommand.Enable);
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.cmdServoEnable)))
+		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.Enable)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -1378,12 +1379,12 @@ public class Xcd2Controller: Communication
 	/// <returns></returns>
 	public bool Disable()	{
 
-		byte[] replyPacket = this.SendPacket(ServoGrpCommand.cmdServoDisable);
+		byte[] replyPacket = this.SendPacket(ServoGrpCommand.Disable);
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.cmdServoDisable)))
+		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.Disable)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -1397,13 +1398,13 @@ public class Xcd2Controller: Communication
 	/// <returns></returns>
 	public bool Kill()
 	{
-		byte[] replyPacket = this.SendPacket(ServoGrpCommand.cmdServoKill);
+		byte[] replyPacket = this.SendPacket(ServoGrpCommand.Kill);
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
 
-		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.cmdServoKill)))
+		if ((replyPacket[1] != GRP_SERVO) || (replyPacket[2] != ((byte)ServoGrpCommand.Kill)))
 			return (false);
 
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
@@ -1426,7 +1427,7 @@ public class Xcd2Controller: Communication
 	public int GetOperationMode()
 	{
 		int result = 0;
-		byte[] packet = this.SendPacket( AppGrpCommand.Operationaln_Mode, null);
+		byte[] packet = this.SendPacket( AppGrpCommand.SetControlMode, null);
 
 		if((packet == null) || (packet.Length < 4) || (packet[1] != GRP_APP) || (packet[2] != 1))
 			return 0;
@@ -1439,7 +1440,7 @@ public class Xcd2Controller: Communication
 	public bool SetOperationMode( int mode )
 	{
 		// Truncates the mode to a single byte.
-		byte[] replyPacket = this.SendPacket( AppGrpCommand.Operationaln_Mode, new byte[1] { (byte)mode } );
+		byte[] replyPacket = this.SendPacket( AppGrpCommand.SetControlMode, new byte[1] { (byte)mode } );
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != 1))
@@ -1450,10 +1451,10 @@ public class Xcd2Controller: Communication
 
 	public bool CheckGyroType(ref int gyro_type)
 	{
-		byte[] replyPacket = this.SendPacket( AppGrpCommand.cmdCheckGyroType, null );
+		byte[] replyPacket = this.SendPacket( AppGrpCommand.CheckGyroType, null );
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.cmdCheckGyroType)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.CheckGyroType)))
 			return (false);
 
 		gyro_type = replyPacket[3];
@@ -1470,9 +1471,9 @@ public class Xcd2Controller: Communication
 		payload.Add( addr );
 		payload.Add( data );
 
-		byte[] replyPacket = this.SendPacket( AppGrpCommand.cmdWriteGyro, payload.ToArray());
+		byte[] replyPacket = this.SendPacket( AppGrpCommand.GyroDebug, payload.ToArray());
 
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.cmdWriteGyro)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.GyroDebug)))
 			return;
 	}
 
@@ -1487,11 +1488,11 @@ public class Xcd2Controller: Communication
 		List<byte> payload = new List<byte>();
 		payload.Add(addr);
 
-		byte[] replyPacket = this.SendPacket(AppGrpCommand.cmdWriteGyro, payload.ToArray());
+		byte[] replyPacket = this.SendPacket(AppGrpCommand.GyroDebug, payload.ToArray());
 
 		data = 0;
 
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.cmdWriteGyro)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.GyroDebug)))
 			return (false);
 
 		data = replyPacket[3];
@@ -1514,20 +1515,20 @@ public class Xcd2Controller: Communication
 		// Payload: config byte followed by the sample count, little-endian on the usual platforms.
 		payloadList.AddRange(BitConverter.GetBytes((ushort)value));
 
-		byte[] replyPacket = this.SendPacket(AppGrpCommand.cmdGyroCalibrate, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(AppGrpCommand.GyroCalibration, payloadList.ToArray());
 
 		// Do the checks
 
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.cmdGyroCalibrate)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.GyroCalibration)))
 			return (false);
 		return (true);
 	}
 
 	public bool GyroDriftEnabled(byte cfg)
 	{
-		byte[] replyPacket = this.SendPacket(AppGrpCommand.cmdGyroDriftEnable, new byte[] { cfg });
+		byte[] replyPacket = this.SendPacket(AppGrpCommand.GyroDriftEnable, new byte[] { cfg });
 
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.cmdGyroDriftEnable)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.GyroDriftEnable)))
 			return (false);
 
 		return (true);
@@ -1544,9 +1545,9 @@ public class Xcd2Controller: Communication
 		payloadList.AddRange(BitConverter.GetBytes(c1));
 		payloadList.AddRange(BitConverter.GetBytes(c2));
 
-		byte[] replyPacket = this.SendPacket(AppGrpCommand.cmdGyroDriftParams, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(AppGrpCommand.GyroDriftParam, payloadList.ToArray());
 
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.cmdGyroDriftParams)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.GyroDriftParam)))
 			return (false);
 
 		return (true);
@@ -1562,9 +1563,9 @@ public class Xcd2Controller: Communication
 		payloadList.Add(GyroIdx);
 		payloadList.Add(axisIdx);
 
-		byte[] replyPacket = this.SendPacket(AppGrpCommand.cmdGyroDriftParams, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(AppGrpCommand.GyroDriftParam, payloadList.ToArray());
 
-		if ((replyPacket == null) || (replyPacket.Length < 15) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.cmdGyroDriftParams)))
+		if ((replyPacket == null) || (replyPacket.Length < 15) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != ((byte)AppGrpCommand.GyroDriftParam)))
 		{
 			c0 = c1 = c2 = 0;
 			return (false);
@@ -1582,10 +1583,10 @@ public class Xcd2Controller: Communication
 
 	public bool BridgeGetChannelIndex(out byte index)
 	{
-		byte[] replyPacket = this.SendPacket(LinkGrpCommands.cmdBridgeGetChannelsCnt, null);
+		byte[] replyPacket = this.SendPacket(LinkGrpCommands.GetChannelIndex, null);
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.cmdBridgeGetChannelsCnt)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.GetChannelIndex)))
 		{
 			index = 0;
 			return false;
@@ -1598,10 +1599,10 @@ public class Xcd2Controller: Communication
 
 	public bool BridgeGetChannelType(byte index, out byte type)
 	{
-		byte[] replyPacket = this.SendPacket(LinkGrpCommands.cmdBridgeGetType, new byte[] { index });
+		byte[] replyPacket = this.SendPacket(LinkGrpCommands.GetChannelType, new byte[] { index });
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.cmdBridgeGetType)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.GetChannelType)))
 		{
 			type = 0;
 			return false;
@@ -1619,10 +1620,10 @@ public class Xcd2Controller: Communication
 		payload.Insert(0, index);
 		payload.Insert(0, channel);
 
-		byte[] replyPacket = this.SendPacket(LinkGrpCommands.cmdBridgeDataWrite, payload.ToArray());
+		byte[] replyPacket = this.SendPacket(LinkGrpCommands.BufferWrite, payload.ToArray());
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.cmdBridgeDataWrite)) || (replyPacket[3] != 1))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.BufferWrite)) || (replyPacket[3] != 1))
 			return (false);
 
 		return true;
@@ -1640,10 +1641,10 @@ public class Xcd2Controller: Communication
 		buff.Insert(0, index);
 		buff.Insert(0, channel);
 
-		byte[] replyPacket = this.SendPacket(LinkGrpCommands.cmdBridgeDataRead, buff.ToArray());
+		byte[] replyPacket = this.SendPacket(LinkGrpCommands.BufferRead, buff.ToArray());
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < (4 + length)) || (replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.cmdBridgeDataRead)) || (replyPacket[3] != 1))
+		if ((replyPacket == null) || (replyPacket.Length < (4 + length)) || (replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.BufferRead)) || (replyPacket[3] != 1))
 			return (false);
 
 		buff = new List<byte>(replyPacket);
@@ -1782,10 +1783,10 @@ public class Xcd2Controller: Communication
 	
 	public bool GetCameraType(ref int gyro_type)
 	{
-		byte[] replyPacket = this.SendPacket(CameraGrpCommand.cmdGetCameraType);
+		byte[] replyPacket = this.SendPacket(CameraGrpCommand.GetCamType);
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_CAMERA) || (replyPacket[2] != ((byte)CameraGrpCommand.cmdGetCameraType)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_CAMERA) || (replyPacket[2] != ((byte)CameraGrpCommand.GetCamType)))
 			return (false);
 
 		gyro_type = replyPacket[3];
@@ -1795,10 +1796,10 @@ public class Xcd2Controller: Communication
 
 	public bool CheckCameraType(ref int gyro_type)
 	{
-		byte[] replyPacket = this.SendPacket(CameraGrpCommand.cmdCheckCameraType);
+		byte[] replyPacket = this.SendPacket(CameraGrpCommand.CheckCamType);
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_CAMERA) || (replyPacket[2] != ((byte)CameraGrpCommand.cmdCheckCameraType)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_CAMERA) || (replyPacket[2] != ((byte)CameraGrpCommand.CheckCamType)))
 			return (false);
 
 		gyro_type = replyPacket[3];
@@ -1814,7 +1815,7 @@ public class Xcd2Controller: Communication
 
         // Success also needs the first returned data byte to equal the bypass device code. An
         // empty reply data list would throw here.
-        if (SendCameraCommand(CameraGrpCommand.cmdCamBypassWrite, adress, ref retData, data) == CommResult.crSuccessful)
+        if (SendCameraCommand(CameraGrpCommand.WriteRegister, adress, ref retData, data) == CommResult.crSuccessful)
             if (retData[0] == (UInt16)CameraBypassDevices.cbdDGC301)
                 return (CommResult.crSuccessful);
 		
@@ -1833,7 +1834,7 @@ public class Xcd2Controller: Communication
         if (device != null)
             payload.Add(Convert.ToByte(device));
 
-        return (GetCameraCommand(CameraGrpCommand.cmdCamBypassRead, payload, out data));
+        return (GetCameraCommand(CameraGrpCommand.ReadRegister, payload, out data));
     }
 
 	/// <summary>
@@ -1848,7 +1849,7 @@ public class Xcd2Controller: Communication
 	/// <returns></returns>
 	public CommResult SetFov(byte cfg)
 	{
-		return SendCameraCommand(CameraGrpCommand.cmdSetFov, cfg, null);
+		return SendCameraCommand(CameraGrpCommand.Fov, cfg, null);
 	}
 
 	/// <summary>
@@ -1864,7 +1865,7 @@ public class Xcd2Controller: Communication
 	public CommResult GetFov(out bool Overlay, out bool Font, out bool TenSec, out byte cfg)
 	{
 		List<byte> data = new List<byte>();
-		CommResult result = GetCameraCommand(CameraGrpCommand.cmdSetFov, out Overlay, out Font, out TenSec, ref data);
+		CommResult result = GetCameraCommand(CameraGrpCommand.Fov, out Overlay, out Font, out TenSec, ref data);
 		// The setting sits above the three flag bits. Example: a status byte of 0x1D gives cfg 3
 		// with Overlay and TenSec set.
 		cfg = (result == CommResult.crSuccessful) ? (byte)(data[0] >> 3) : (byte)0;
@@ -1880,7 +1881,7 @@ public class Xcd2Controller: Communication
 	/// <returns></returns>
 	public CommResult SetOrientation(byte cfg)
 	{
-		return SendCameraCommand(CameraGrpCommand.cmdSetOrientation, cfg);
+		return SendCameraCommand(CameraGrpCommand.VideoOrientation, cfg);
 	}
 
 
@@ -1894,7 +1895,7 @@ public class Xcd2Controller: Communication
 	public CommResult GetOrientation(out bool Overlay, out bool Font, out bool TenSec, out byte cfg)
 	{
 		List<byte> data = new List<byte>();
-		CommResult result = GetCameraCommand(CameraGrpCommand.cmdSetOrientation, out Overlay, out Font, out TenSec, ref data);
+		CommResult result = GetCameraCommand(CameraGrpCommand.VideoOrientation, out Overlay, out Font, out TenSec, ref data);
 		cfg = (result == CommResult.crSuccessful) ? (byte)(data[0] >> 3) : (byte)0;
 		return result;
 	}
@@ -1906,7 +1907,7 @@ public class Xcd2Controller: Communication
 	/// <returns></returns>
 	public CommResult SetHotAreaCfg(byte cfg)
 	{
-		return SendCameraCommand(CameraGrpCommand.cmdSetHotArea, cfg, null);
+		return SendCameraCommand(CameraGrpCommand.HotAreaColor, cfg, null);
 	}
 
 	/// <summary>
@@ -1917,19 +1918,19 @@ public class Xcd2Controller: Communication
 	public CommResult GetHotAreaCfg(out bool Overlay, out bool Font, out bool TenSec, out byte cfg)
 	{
 		List<byte> data = new List<byte>();
-		CommResult result = GetCameraCommand(CameraGrpCommand.cmdSetHotArea, out Overlay, out Font, out TenSec, ref data);
+		CommResult result = GetCameraCommand(CameraGrpCommand.HotAreaColor, out Overlay, out Font, out TenSec, ref data);
 		cfg = (result == CommResult.crSuccessful) ? (byte)(data[0] >> 3) : (byte)0;
 		return result;
 	}
 
 	public void SaveNuc()
 	{
-		SendCameraCommand(CameraGrpCommand.cmdSaveNUC, 0x00, null);
+		SendCameraCommand(CameraGrpCommand.SaveNuc, 0x00, null);
 	}
 
 	public void SetNuc()
 	{
-		SendCameraCommand(CameraGrpCommand.cmdNUC, 0x00, null);
+		SendCameraCommand(CameraGrpCommand.Nuc, 0x00, null);
 	}
 
 	public void SetNuc(byte cfg, byte active, UInt16 interval)
@@ -1937,15 +1938,15 @@ public class Xcd2Controller: Communication
 		List<byte> payload = new List<byte>();
 		payload.Add(active);
 		payload.AddRange(BitConverter.GetBytes(interval));
-		SendCameraCommand(CameraGrpCommand.cmdNUC, cfg, payload);
+		SendCameraCommand(CameraGrpCommand.Nuc, cfg, payload);
 	}
 
 	public byte[] GetNuc()
 	{
-		byte[] replyPacket = this.SendPacket(CameraGrpCommand.cmdNUC);
+		byte[] replyPacket = this.SendPacket(CameraGrpCommand.Nuc);
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_CAMERA) || (replyPacket[2] != ((byte)CameraGrpCommand.cmdNUC)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_CAMERA) || (replyPacket[2] != ((byte)CameraGrpCommand.Nuc)))
 			return (null);
 
 		return (replyPacket.Skip(3).Take(replyPacket.Length - 3).ToArray());
@@ -1953,39 +1954,39 @@ public class Xcd2Controller: Communication
 
 	public CommResult SetNg60Angles(byte cfg)
 	{
-		return SendCameraCommand(CameraGrpCommand.cmdSetNg60Angles, cfg);
+		return SendCameraCommand(CameraGrpCommand.Ng60Angles, cfg);
 	}
 
 	public CommResult GetNg60Angles(out bool Overlay, out bool Font, out bool TenSec)
 	{
-		return GetCameraCommand(CameraGrpCommand.cmdSetNg60Angles, out Overlay, out Font, out TenSec);
+		return GetCameraCommand(CameraGrpCommand.Ng60Angles, out Overlay, out Font, out TenSec);
 	}
 
 	public CommResult SetCrosshair(byte cfg)
 	{
-		return SendCameraCommand(CameraGrpCommand.cmdSetCrosshair, cfg);
+		return SendCameraCommand(CameraGrpCommand.Crosshair, cfg);
 	}
 
 	public CommResult GetCrosshair(out bool Overlay, out bool Font, out bool TenSec)
 	{
-		return GetCameraCommand(CameraGrpCommand.cmdSetCrosshair, out Overlay, out Font, out TenSec);
+		return GetCameraCommand(CameraGrpCommand.Crosshair, out Overlay, out Font, out TenSec);
 	}
 
 	public CommResult SetOsd(byte cmd)
 	{
-		return SendCameraCommand(CameraGrpCommand.cmdSetOSD, cmd);
+		return SendCameraCommand(CameraGrpCommand.Osd, cmd);
 	}
 
 	public CommResult SetAex(byte cfg, byte value)
 	{
 		// Only value is sent, in the cfg position. The cfg parameter is not used.
-		return SendCameraCommand(CameraGrpCommand.cmdSetAEX, value);
+		return SendCameraCommand(CameraGrpCommand.Aex, value);
 	}
 
 	public CommResult GetAex(out byte value)
 	{
 		List<byte> data;
-		CommResult result = GetCameraCommand(CameraGrpCommand.cmdSetAEX, out data);
+		CommResult result = GetCameraCommand(CameraGrpCommand.Aex, out data);
 		if (result == CommResult.crSuccessful)
 			value = data[1];
 		else
@@ -1999,13 +2000,13 @@ public class Xcd2Controller: Communication
 		payload.Add(level);
 		payload.Add(weightFactor);
 		payload.Add(weightLevel);
-		return SendCameraCommand(CameraGrpCommand.cmdNR3D, cfg, payload);
+		return SendCameraCommand(CameraGrpCommand.Dnr, cfg, payload);
 	}
 
 	public CommResult Get3Dnr(out bool enabled, out bool auto, out byte level, out byte weightFactor, out byte weightLevel)
 	{
 		List<byte> data;
-		CommResult result = GetCameraCommand(CameraGrpCommand.cmdNR3D, out data);
+		CommResult result = GetCameraCommand(CameraGrpCommand.Dnr, out data);
 		if (result == CommResult.crSuccessful)
 		{
 			// The shift binds tighter than &, so these test bits 3 and 4 of the status byte: bit 3
@@ -2030,13 +2031,13 @@ public class Xcd2Controller: Communication
 	public CommResult SetCvbs(byte cfg, byte value)
 	{
 		// As with SetAex, value takes the cfg byte and cfg is not used.
-		return SendCameraCommand(CameraGrpCommand.cmdSetCvbs, value);
+		return SendCameraCommand(CameraGrpCommand.Cvbs, value);
 	}
 
 	public CommResult GetCvbs(out byte value)
 	{
 		List<byte> data;
-		CommResult result = GetCameraCommand(CameraGrpCommand.cmdSetCvbs, out data);
+		CommResult result = GetCameraCommand(CameraGrpCommand.Cvbs, out data);
 		if (result == CommResult.crSuccessful)
 			value = data[1];
 		else
@@ -2046,13 +2047,13 @@ public class Xcd2Controller: Communication
 
 	public CommResult SetShutter(byte cfg)
 	{
-		return SendCameraCommand(CameraGrpCommand.cmdSetShutter, cfg);
+		return SendCameraCommand(CameraGrpCommand.Shutter, cfg);
 	}
 
 	public CommResult GetShutter(out byte data)
 	{
 		List<byte> data_list;
-		CommResult result = GetCameraCommand(CameraGrpCommand.cmdSetShutter, out data_list);
+		CommResult result = GetCameraCommand(CameraGrpCommand.Shutter, out data_list);
 		if (result == CommResult.crSuccessful)
 			data = (byte)(data_list[0] >> 3);
 		else
@@ -2064,13 +2065,13 @@ public class Xcd2Controller: Communication
 	{
 		List<byte> payload = new List<byte>();
 		payload.Add(level);
-		return SendCameraCommand(CameraGrpCommand.cmdSetLaserPow, cfg, payload);
+		return SendCameraCommand(CameraGrpCommand.LaserPower, cfg, payload);
 	}
 
 	public CommResult GetLaserPower(out byte level)
 	{
 		List<byte> data;
-		CommResult result = GetCameraCommand(CameraGrpCommand.cmdSetLaserPow, out data);
+		CommResult result = GetCameraCommand(CameraGrpCommand.LaserPower, out data);
 		if (result == CommResult.crSuccessful)
 			level = data[0];
 		else
@@ -2082,13 +2083,13 @@ public class Xcd2Controller: Communication
 	{
 		List<byte> payload = new List<byte>();
 		payload.AddRange(BitConverter.GetBytes(freq));
-		return SendCameraCommand(CameraGrpCommand.cmdSetLaserFreq, cfg, payload);
+		return SendCameraCommand(CameraGrpCommand.LaserFreq, cfg, payload);
 	}
 
 	public CommResult GetLaserFreq(out byte cfg, out UInt16 freq)
 	{
 		List<byte> data;
-		CommResult result = GetCameraCommand(CameraGrpCommand.cmdSetLaserFreq, out data);
+		CommResult result = GetCameraCommand(CameraGrpCommand.LaserFreq, out data);
 		if (result == CommResult.crSuccessful)
 		{
 			cfg = data[0];
@@ -2112,12 +2113,12 @@ public class Xcd2Controller: Communication
 
 	public bool CallBootLoader()
 	{
-		byte[] replyPacket = this.SendPacket(BootGrpCommands.cmdBootCall);
+		byte[] replyPacket = this.SendPacket(BootGrpCommands.CallBootLoader);
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_BOOT) || (replyPacket[2] != ((byte)BootGrpCommands.cmdBootCall)))
+		if ((replyPacket[1] != GRP_BOOT) || (replyPacket[2] != ((byte)BootGrpCommands.CallBootLoader)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -2127,12 +2128,12 @@ public class Xcd2Controller: Communication
 
 	public bool CallApplication()
 	{
-		byte[] replyPacket = this.SendPacket(BootGrpCommands.cmdBootAppCall);
+		byte[] replyPacket = this.SendPacket(BootGrpCommands.CallApplication);
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_BOOT) || (replyPacket[2] != ((byte)BootGrpCommands.cmdBootAppCall)))
+		if ((replyPacket[1] != GRP_BOOT) || (replyPacket[2] != ((byte)BootGrpCommands.CallApplication)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -2145,7 +2146,7 @@ public class Xcd2Controller: Communication
 	/// </summary>
 	public byte[] SendBootPacket(byte[] data)
 	{
-		byte[] replyPacket = this.SendPacket(BootGrpCommands.cmdBootData, data);
+		byte[] replyPacket = this.SendPacket(BootGrpCommands.DataPacket, data);
 		return replyPacket;
 	}
 
@@ -2154,12 +2155,12 @@ public class Xcd2Controller: Communication
 	#region MONITORING POINT
 	public bool ScopeDisable()
 	{
-		byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdScopeDisable);
+		byte[] replyPacket = this.SendPacket(VarsGrpCommand.ScopeDisable);
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.cmdScopeDisable)))
+		if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.ScopeDisable)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -2176,12 +2177,12 @@ public class Xcd2Controller: Communication
 		payloadList.AddRange(BitConverter.GetBytes(baudrate));
 		payloadList.AddRange(BitConverter.GetBytes(dilution));
 
-		byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdScopeEnable, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(VarsGrpCommand.ScopeEnable, payloadList.ToArray());
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.cmdScopeEnable)))
+		if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.ScopeEnable)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -2193,10 +2194,10 @@ public class Xcd2Controller: Communication
 	{
 		// With no payload, the enable command returns the status. Dilution is read at offset 5 and
 		// the baud rate at 7, so the reply needs 11 bytes, but only 6 are checked.
-		byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdScopeEnable);
+		byte[] replyPacket = this.SendPacket(VarsGrpCommand.ScopeEnable);
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 6) || (replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.cmdScopeEnable)))
+		if ((replyPacket == null) || (replyPacket.Length < 6) || (replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.ScopeEnable)))
 		{
 			enabled = false;
 			channelsCount = 0;
@@ -2230,12 +2231,12 @@ public class Xcd2Controller: Communication
 		payloadList.AddRange(BitConverter.GetBytes(varId));
 		payloadList.AddRange(BitConverter.GetBytes(config));
 
-		byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdScopeChannel, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(VarsGrpCommand.ScopeConfig, payloadList.ToArray());
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.cmdScopeChannel)))
+		if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.ScopeConfig)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -2257,12 +2258,12 @@ public class Xcd2Controller: Communication
 		// the full configure payload.
 		payloadList.Add(0);
 
-		byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdScopeChannel, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(VarsGrpCommand.ScopeConfig, payloadList.ToArray());
 
 		// Do the checks
 		if ((replyPacket == null) || (replyPacket.Length < 4))
 			return (false);
-		if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.cmdScopeChannel)))
+		if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.ScopeConfig)))
 			return (false);
 		if (replyPacket[3] != (byte)CommResult.crSuccessful)
 			return (false);
@@ -2286,10 +2287,10 @@ public class Xcd2Controller: Communication
 
 		// Sending only the channel reads the configuration back: axis at 3, variable id at 4,
 		// config at 6.
-		byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdScopeChannel, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(VarsGrpCommand.ScopeConfig, payloadList.ToArray());
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 8) || (replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.cmdScopeChannel)))
+		if ((replyPacket == null) || (replyPacket.Length < 8) || (replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.ScopeConfig)))
 		{
 			axis = 0;
 			varId = 0;
@@ -2315,10 +2316,10 @@ public class Xcd2Controller: Communication
 
 		payloadList.Add(Convert.ToByte(active));
 
-		byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdScopeActivate, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(VarsGrpCommand.ScopeActive, payloadList.ToArray());
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.cmdScopeActivate)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.ScopeActive)))
 			return (false);
 
 		return (true);
@@ -2331,10 +2332,10 @@ public class Xcd2Controller: Communication
 		payloadList.Add(Convert.ToByte(active));
 		payloadList.Add(status);
 
-		byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdScopeActivate, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(VarsGrpCommand.ScopeActive, payloadList.ToArray());
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.cmdScopeActivate)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.ScopeActive)))
 			return (false);
 
 		return (true);
@@ -2345,10 +2346,10 @@ public class Xcd2Controller: Communication
 		List<Byte> payloadList = new List<byte>();
 
 		// An empty payload queries the state instead of setting it.
-		byte[] replyPacket = this.SendPacket(VarsGrpCommand.cmdScopeActivate, payloadList.ToArray());
+		byte[] replyPacket = this.SendPacket(VarsGrpCommand.ScopeActive, payloadList.ToArray());
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.cmdScopeActivate)))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.ScopeActive)))
 		{
 			active = false;
 			return (false);

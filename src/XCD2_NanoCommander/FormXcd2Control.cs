@@ -33,7 +33,7 @@ namespace XCD2_NanoCommander
             var data = new List<byte>();
             data.AddRange(BitConverter.GetBytes(pos));
 
-            byte[] recv = Xcd2Controller.SendPacket(ServoGrpCommand.TSR32_SET_POSITION_COMMAND, data.ToArray());
+            byte[] recv = Xcd2Controller.SendPacket(ServoGrpCommand.PositionLoop, data.ToArray());
         }
 
         private void button8_Click(object sender, EventArgs ev)
@@ -65,7 +65,7 @@ namespace XCD2_NanoCommander
                     var data = new List<byte>();
                     data.AddRange(BitConverter.GetBytes(pos));
 
-                    byte[] recv = Xcd2Controller.SendPacket(ServoGrpCommand.TSR32_SET_POSITION_COMMAND, data.ToArray());
+                    byte[] recv = Xcd2Controller.SendPacket(ServoGrpCommand.PositionLoop, data.ToArray());
                 };
 
                 dt.Start();

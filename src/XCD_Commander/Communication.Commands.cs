@@ -109,6 +109,24 @@ namespace XCD_Commander
         }
 
         /// <summary>
+        /// The group byte SetCommAddress sends; the reply is checked against the link group, so the
+        /// UART destination is the link group's 0.
+        /// </summary>
+        public enum CommAddressDestination : byte
+        {
+            caUart = 0
+        }
+
+        /// <summary>
+        /// The device code a camera bypass write answers with in its first data byte; it is the
+        /// bus device byte the camera windows put in front of the bypass data.
+        /// </summary>
+        public enum CameraBypassDevices : byte
+        {
+            cbdDGC301 = 0x30
+        }
+
+        /// <summary>
         /// Every failure code is at or below zero. crSuccessful is the only positive value, so a
         /// test of "result &gt; 0" means success.
         /// </summary>

@@ -142,37 +142,37 @@ namespace XCD_Commander
           return req.ToArray();      
         }
 
-      public byte[] SendPacket(LinkGrpCommands command, byte[] parms)
+      public byte[] SendPacket(LinkGrpCommands command, byte[] parms = null)
       {
         return SendPacket((byte)CommGroupId.Link, (byte)command, parms);
       }
 
-      public byte[] SendPacket(SysGrpCommands command, byte[] parms)
+      public byte[] SendPacket(SysGrpCommands command, byte[] parms = null)
       {
         return SendPacket((byte)CommGroupId.System, (byte)command, parms);
       }
 
-      public byte[] SendPacket(AppGrpCommand command, byte[] parms)
+      public byte[] SendPacket(AppGrpCommand command, byte[] parms = null)
       {
         return SendPacket((byte)CommGroupId.Application, (byte)command, parms);
       }
 
-      public byte[] SendPacket(CameraGrpCommand command, byte[] parms)
+      public byte[] SendPacket(CameraGrpCommand command, byte[] parms = null)
       {
         return SendPacket((byte)CommGroupId.Camera, (byte)command, parms);
       }
 
-      public byte[] SendPacket(ServoGrpCommand command, byte[] parms)
+      public byte[] SendPacket(ServoGrpCommand command, byte[] parms = null)
       {
         return SendPacket((byte)CommGroupId.Servo, (byte)command, parms);
       }
 
-      public byte[] SendPacket(VarsGrpCommand command, byte[] parms)
+      public byte[] SendPacket(VarsGrpCommand command, byte[] parms = null)
       {
         return SendPacket((byte)CommGroupId.Vars, (byte)command, parms);
       }
     
-      public byte[] SendPacket(BootGrpCommands command, byte[] parms)
+      public byte[] SendPacket(BootGrpCommands command, byte[] parms = null)
       {
         return SendPacket((byte)CommGroupId.Boot, (byte)command, parms);
       }    
@@ -464,11 +464,11 @@ namespace XCD_Commander
               serialPort = new SerialPort(comname, baudrate);
 
                 serialPort.DataBits = 8;
-                serialPort.DiscardNull = false;
+                // DiscardNull (false) and ReceivedBytesThreshold (1) stay at their defaults: Mono
+                // throws NotImplementedException on any assignment to them.
                 serialPort.DtrEnable = false;
                 serialPort.Handshake = Handshake.None;
                 serialPort.Parity = Parity.None;
-                serialPort.ReceivedBytesThreshold = 1;
                 serialPort.StopBits = StopBits.One;
                 serialPort.ReadBufferSize = 4096;
                 serialPort.WriteBufferSize = 2048;

@@ -482,7 +482,7 @@ namespace XCD_NanoCommander
             "GEAR3", "PMAP", "VMAP", "AMAP", "OFFS0", "OFFS1", "OFFS2", "OFFS3", 
             "ENPRD", "KPN", "KP2", "KP2N", "KP3", "KP3N", "KPL", "KPLN", "KVL", "KPR0", "KPR1", "KPR2",
             "KPR3", "KV2", "KI2", "LI2", "PLPRD",
-            "BQDF1", "BQDF2", "BQDF3", "BAPRESS", 
+            "BQDF1", "BQDF2", "BQDF3", "BACONFIG", 
             "BAPRESS", "BATEMP", "KIB", "KI2B", "VELFIL", "DCGKI",
             "DCGKB", "DCGLI", "DCGIN", "QGYROA1", "QGYROB0", "QGYROB1", "QENCA1", "QENCB0", "QENCB1", 
             "QLPA1", "QLPB0", "QLPB1"

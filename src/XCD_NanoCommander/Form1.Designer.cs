@@ -1,0 +1,74 @@
+namespace XCD_NanoCommander
+{
+    partial class Form1
+    {
+        private void InitializeComponent()
+        {
+            this.cbPort = new System.Windows.Forms.ComboBox();
+            this.cbRate = new System.Windows.Forms.ComboBox();
+            this.bConnect = new System.Windows.Forms.Button();
+            this.bDisconnect = new System.Windows.Forms.Button();
+            this.lDevice = new System.Windows.Forms.Label();
+            this.SuspendLayout();
+            // 
+            // cbPort
+            // 
+            this.cbPort.Location = new System.Drawing.Point(12, 12);
+            this.cbPort.Name = "cbPort";
+            this.cbPort.Size = new System.Drawing.Size(160, 21);
+            // 
+            // cbRate
+            // 
+            this.cbRate.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.cbRate.Items.AddRange(new object[] { "9600", "19200", "38400", "57600", "115200", "230400", "460800", "921600" });
+            this.cbRate.Location = new System.Drawing.Point(178, 12);
+            this.cbRate.Name = "cbRate";
+            this.cbRate.Size = new System.Drawing.Size(90, 21);
+            this.cbRate.SelectedIndex = 4;
+            // 
+            // bConnect
+            // 
+            this.bConnect.Location = new System.Drawing.Point(274, 11);
+            this.bConnect.Name = "bConnect";
+            this.bConnect.Size = new System.Drawing.Size(80, 23);
+            this.bConnect.Text = "Connect";
+            this.bConnect.Click += new System.EventHandler(this.bConnect_Click);
+            // 
+            // bDisconnect
+            // 
+            this.bDisconnect.Enabled = false;
+            this.bDisconnect.Location = new System.Drawing.Point(360, 11);
+            this.bDisconnect.Name = "bDisconnect";
+            this.bDisconnect.Size = new System.Drawing.Size(80, 23);
+            this.bDisconnect.Text = "Disconnect";
+            this.bDisconnect.Click += new System.EventHandler(this.bDisconnect_Click);
+            // 
+            // lDevice
+            // 
+            this.lDevice.AutoSize = true;
+            this.lDevice.Location = new System.Drawing.Point(12, 44);
+            this.lDevice.Name = "lDevice";
+            this.lDevice.Text = "Not connected";
+            // 
+            // Form1
+            // 
+            this.ClientSize = new System.Drawing.Size(452, 110);
+            this.Controls.Add(this.cbPort);
+            this.Controls.Add(this.cbRate);
+            this.Controls.Add(this.bConnect);
+            this.Controls.Add(this.bDisconnect);
+            this.Controls.Add(this.lDevice);
+            this.Name = "Form1";
+            this.Text = "XCD Commander";
+            this.Load += new System.EventHandler(this.Form1_Load);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        private System.Windows.Forms.ComboBox cbPort;
+        public System.Windows.Forms.ComboBox cbRate;
+        private System.Windows.Forms.Button bConnect;
+        private System.Windows.Forms.Button bDisconnect;
+        private System.Windows.Forms.Label lDevice;
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using DeviceStandin;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace XcdCommander.Tests
+{
+    /// <summary>
+    /// Starts the device stand-in on a pseudo-terminal of its own and connects the program's
+    /// controller to it, the way the main window does.
+    /// </summary>
+    static class StandIn
+    {
+        public static Server Start(Action<Device> setup = null)
+        {
+            var device = new Device();
+            if (setup != null)
+                setup(device);
+            var server = new Server(device, Path.Combine(Path.GetTempPath(), "ttyXCD" + Guid.NewGuid().ToString("N")));
+            server.Start();
+            return server;
+        }
+
+        public static Xcd2Controller Connect(Server server)
+        {
+            var controller = XCD_NanoCommander.Form1.Xcd2Controller;
+            controller.DisableWrite = false;
+            Assert.True(controller.TestPort(server.Pty.Link, 115200) >= 0);
+            controller.comname = server.Pty.Link;
+            Assert.True(controller.CommOpen(115200));
+            return controller;
+        }
+    }
+}
