@@ -159,6 +159,12 @@ namespace XCD2_NanoCommander
             Configuration.Xml.Config.AddData("WatchWindow", "Watch", "Var_3", WatchVar3.SelectedIndex.ToString(), true);
 
             Configuration.Xml.Config.Flush();
+
+            if (logFile != null)
+            {
+                logFile.Close();
+                logFile = null;
+            }
         }
 
         private void SetLayout(int axis_num)

@@ -9,6 +9,7 @@ namespace XCD_NanoCommander
             this.bConnect = new System.Windows.Forms.Button();
             this.bDisconnect = new System.Windows.Forms.Button();
             this.lDevice = new System.Windows.Forms.Label();
+            this.bWatch = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // cbPort
@@ -50,6 +51,15 @@ namespace XCD_NanoCommander
             this.lDevice.Name = "lDevice";
             this.lDevice.Text = "Not connected";
             // 
+            // bWatch
+            // 
+            this.bWatch.Enabled = false;
+            this.bWatch.Location = new System.Drawing.Point(12, 70);
+            this.bWatch.Name = "bWatch";
+            this.bWatch.Size = new System.Drawing.Size(80, 23);
+            this.bWatch.Text = "Watch";
+            this.bWatch.Click += new System.EventHandler(this.bWatch_Click);
+            // 
             // Form1
             // 
             this.ClientSize = new System.Drawing.Size(452, 110);
@@ -58,6 +68,7 @@ namespace XCD_NanoCommander
             this.Controls.Add(this.bConnect);
             this.Controls.Add(this.bDisconnect);
             this.Controls.Add(this.lDevice);
+            this.Controls.Add(this.bWatch);
             this.Name = "Form1";
             this.Text = "XCD Commander";
             this.Load += new System.EventHandler(this.Form1_Load);
@@ -70,5 +81,6 @@ namespace XCD_NanoCommander
         private System.Windows.Forms.Button bConnect;
         private System.Windows.Forms.Button bDisconnect;
         private System.Windows.Forms.Label lDevice;
+        private System.Windows.Forms.Button bWatch;
     }
 }

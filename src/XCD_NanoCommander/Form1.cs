@@ -83,10 +83,16 @@ namespace XCD_NanoCommander
             SetConnected(false);
         }
 
+        private void bWatch_Click(object sender, EventArgs e)
+        {
+            new XCD2_NanoCommander.FormWacthWindow().Show(this);
+        }
+
         private void SetConnected(bool connected)
         {
             bConnect.Enabled = !connected;
             bDisconnect.Enabled = connected;
+            bWatch.Enabled = connected;
         }
     }
 }
