@@ -10,6 +10,7 @@ namespace XCD_NanoCommander
             this.bDisconnect = new System.Windows.Forms.Button();
             this.lDevice = new System.Windows.Forms.Label();
             this.bWatch = new System.Windows.Forms.Button();
+            this.bFlashData = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // cbPort
@@ -60,6 +61,15 @@ namespace XCD_NanoCommander
             this.bWatch.Text = "Watch";
             this.bWatch.Click += new System.EventHandler(this.bWatch_Click);
             // 
+            // bFlashData
+            // 
+            this.bFlashData.Enabled = false;
+            this.bFlashData.Location = new System.Drawing.Point(98, 70);
+            this.bFlashData.Name = "bFlashData";
+            this.bFlashData.Size = new System.Drawing.Size(80, 23);
+            this.bFlashData.Text = "Flash data";
+            this.bFlashData.Click += new System.EventHandler(this.bFlashData_Click);
+            // 
             // Form1
             // 
             this.ClientSize = new System.Drawing.Size(452, 110);
@@ -69,6 +79,7 @@ namespace XCD_NanoCommander
             this.Controls.Add(this.bDisconnect);
             this.Controls.Add(this.lDevice);
             this.Controls.Add(this.bWatch);
+            this.Controls.Add(this.bFlashData);
             this.Name = "Form1";
             this.Text = "XCD Commander";
             this.Load += new System.EventHandler(this.Form1_Load);
@@ -82,5 +93,6 @@ namespace XCD_NanoCommander
         private System.Windows.Forms.Button bDisconnect;
         private System.Windows.Forms.Label lDevice;
         private System.Windows.Forms.Button bWatch;
+        private System.Windows.Forms.Button bFlashData;
     }
 }

@@ -88,11 +88,17 @@ namespace XCD_NanoCommander
             new XCD2_NanoCommander.FormWacthWindow().Show(this);
         }
 
+        private void bFlashData_Click(object sender, EventArgs e)
+        {
+            new FormInitData(IsXcd2Family()).Show(this);
+        }
+
         private void SetConnected(bool connected)
         {
             bConnect.Enabled = !connected;
             bDisconnect.Enabled = connected;
             bWatch.Enabled = connected;
+            bFlashData.Enabled = connected;
         }
     }
 }

@@ -1240,7 +1240,8 @@ namespace XCD_NanoCommander
         catch(Exception x)
         {
           Cursor.Current = Cur;
-          tblErrors = tblErrorsSaved;
+          // The grid stays bound to tblErrors, so the saved rows go back into it.
+          tblErrors.Merge(tblErrorsSaved);
           MessageBox.Show(x.Message, "File error");
         }
         Cursor.Current = Cur;

@@ -49,8 +49,11 @@ namespace DeviceStandin
                     vars.TryGetValue(Key(id, ax), out v);
                     return DateTime.Now < moveEnds[ax & 7] ? v | 0x08 : v & ~0x08u;
             }
+            // A variable once read is one the device holds, and so one it saves to flash.
             uint r;
-            return vars.TryGetValue(Key(id, ax), out r) ? r : 0;
+            if (!vars.TryGetValue(Key(id, ax), out r))
+                vars[Key(id, ax)] = 0;
+            return r;
         }
 
         public void SetRaw(int id, int ax, uint raw) { vars[Key(id, ax)] = raw; }
@@ -113,7 +116,7 @@ namespace DeviceStandin
             return b;
         }
 
-        byte[] Flash(byte area)
+        public byte[] Flash(byte area)
         {
             byte[] f;
             if (!flash.TryGetValue(area, out f))
@@ -126,6 +129,9 @@ namespace DeviceStandin
 
         byte[] Sys(byte cmd, byte[] d)
         {
+            // Flash requests carry the device's address and the key 0x5A; others are refused.
+            if ((cmd == 7 || cmd == 19 || cmd == 20) && (d[0] != Address || d[1] != 0x5A))
+                return Reply(1, cmd, 0);
             switch (cmd)
             {
                 case 6: return Reply(1, cmd, 1);

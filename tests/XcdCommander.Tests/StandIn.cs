@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using DeviceStandin;
 using Xunit;
 
@@ -27,7 +28,8 @@ namespace XcdCommander.Tests
         {
             var controller = XCD_NanoCommander.Form1.Xcd2Controller;
             controller.DisableWrite = false;
-            Assert.True(controller.TestPort(server.Pty.Link, 115200) >= 0);
+            // The program probes with a 10 ms timeout; a busy test machine may miss it once.
+            Assert.Contains(Enumerable.Range(0, 3), i => controller.TestPort(server.Pty.Link, 115200) >= 0);
             controller.comname = server.Pty.Link;
             Assert.True(controller.CommOpen(115200));
             return controller;

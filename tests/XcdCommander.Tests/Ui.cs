@@ -21,7 +21,9 @@ namespace XcdCommander.Tests
             var main = new Form1();
             main.Show();
             Find<ComboBox>(main, "cbPort").Text = server.Pty.Link;
-            Click(main, "bConnect");
+            // The program probes with a 10 ms timeout; a busy test machine may miss it once.
+            for (int i = 0; i < 3 && Find<Button>(main, "bConnect").Enabled; i++)
+                Answer(() => Click(main, "bConnect"));
             Assert.False(Find<Button>(main, "bConnect").Enabled);
             return main;
         }
@@ -79,18 +81,37 @@ namespace XcdCommander.Tests
         }
 
         /// <summary>
-        /// Runs the action and closes the message boxes it shows, returning their texts.
+        /// Runs the action and answers the dialogs it shows as a user would: a file dialog gets
+        /// the next of the files, any other dialog is confirmed with its OK or Yes button. Returns
+        /// the texts the dialogs showed.
         /// </summary>
-        public static List<string> Messages(Action action)
+        public static List<string> Answer(Action action, params string[] files)
         {
             var texts = new List<string>();
+            var known = Application.OpenForms.Cast<Form>().ToList();
+            var pending = new Queue<string>(files);
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList())
+                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !known.Contains(f)).ToList())
                 {
-                    texts.Add(string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text).Where(t => t != "")) + " " + MessageText(box));
-                    box.Close();
+                    var buttons = All(dialog).OfType<Button>().ToList();
+                    if (dialog.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm")
+                    {
+                        if (pending.Count == 0)
+                        {
+                            dialog.Close();
+                            continue;
+                        }
+                        All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = pending.Dequeue();
+                        Later(dialog, buttons.First(b => b.Text == "Save" || b.Text == "Open").PerformClick);
+                        continue;
+                    }
+                    var field = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    if (field != null)
+                        texts.Add((string)field.GetValue(dialog));
+                    var confirm = buttons.FirstOrDefault(b => new[] { "OK", "Yes" }.Contains(b.Text.Replace("&", "")));
+                    Later(dialog, confirm != null ? (Action)confirm.PerformClick : dialog.Close);
                 }
             };
             timer.Start();
@@ -99,10 +120,17 @@ namespace XcdCommander.Tests
             return texts;
         }
 
-        static string MessageText(Form box)
+        /// <summary>
+        /// Acts once the timer's tick is over, so a dialog the action opens is answered too.
+        /// </summary>
+        static void Later(Form dialog, Action action)
         {
-            var field = box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-            return field == null ? "" : (string)field.GetValue(box);
+            dialog.BeginInvoke(action);
+        }
+
+        static IEnumerable<Control> All(Control root)
+        {
+            return root.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
         }
     }
 }

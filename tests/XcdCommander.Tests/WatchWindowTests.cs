@@ -69,11 +69,11 @@ namespace XcdCommander.Tests
             foreach (var refused in new[] { Tuple.Create("0x123", "Must be 8 chars!"), Tuple.Create("0x1234567G", "Wrong Hex value!"),
                                             Tuple.Create("123", "Missing 0x"), Tuple.Create("10x1234567", "Missing 0x on start") })
             {
-                var messages = Ui.Messages(() => Ui.Type(box, refused.Item1));
+                var messages = Ui.Answer(() => Ui.Type(box, refused.Item1));
                 Assert.Contains(messages, m => m.Contains(refused.Item2));
             }
             Assert.Equal(0u, server.Device.GetRaw(900, 0));
-            Assert.Empty(Ui.Messages(() => Ui.Type(box, "0x00000112")));
+            Assert.Empty(Ui.Answer(() => Ui.Type(box, "0x00000112")));
             Assert.Equal(0x112u, server.Device.GetRaw(900, 0));
         }
 

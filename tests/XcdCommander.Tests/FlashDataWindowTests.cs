@@ -1,0 +1,156 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using XCD_NanoCommander;
+using Xunit;
+
+namespace XcdCommander.Tests
+{
+    public class FlashDataWindowTests : IDisposable
+    {
+        readonly DeviceStandin.Server server;
+        readonly Form1 main;
+        readonly string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+        FormInitData window;
+
+        public FlashDataWindowTests()
+        {
+            server = StandIn.Start(d => { d.SetFloat(13, 0, 2.5f); d.SetFloat(13, 1, 3.5f); });
+            main = Ui.Connect(server);
+        }
+
+        public void Dispose()
+        {
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                f.Close();
+            Form1.Xcd2Controller.CommClose();
+            server.Pty.Close();
+        }
+
+        void Open()
+        {
+            window = Ui.Open<FormInitData>(main, "bFlashData");
+            Assert.True(Ui.Pump(10000, () => window.ControlBox));
+        }
+
+        DataTable Table(string grid)
+        {
+            return (DataTable)Ui.Find<DataGridView>(window, grid).DataSource;
+        }
+
+        object Cell(string name, int column)
+        {
+            return Table("dgvFlashVars").Rows.Cast<DataRow>().Single(r => (string)r[0] == name)[column];
+        }
+
+        string File(string name, params string[] lines)
+        {
+            string path = Path.Combine(dir, name);
+            if (lines.Length > 0)
+                System.IO.File.WriteAllLines(path, lines);
+            return path;
+        }
+
+        [Fact]
+        public void OpeningReadsTheRamValuesOfEachAxis()
+        {
+            Open();
+            Assert.Equal(2.5f, Cell("KP", 2));
+            Assert.Equal(3.5f, Cell("KP", 4));
+            Assert.Equal(float.NaN, Cell("KP", 1));
+        }
+
+        [Fact]
+        public void SavingRamToFlashShowsTheSavedValuesAndARefusalIsReported()
+        {
+            Open();
+            Assert.Empty(Ui.Answer(() => Ui.Click(window, "buttonDownload")));
+            Assert.Equal(2.5f, Cell("KP", 1));
+            Assert.Equal(3.5f, Cell("KP", 3));
+
+            server.Device.Address = 0x10;
+            Assert.Contains(Ui.Answer(() => Ui.Click(window, "buttonDownload")), m => m.StartsWith("Request rejected."));
+        }
+
+        [Fact]
+        public void RestoringReadsFlashAndRamAgain()
+        {
+            Open();
+            Ui.Answer(() => Ui.Click(window, "buttonDownload"));
+            server.Device.SetFloat(13, 0, 9f);
+            Ui.Answer(() => Ui.Click(window, "buttonUpload"));
+            Assert.Equal(9f, Cell("KP", 2));
+            Assert.Equal(2.5f, Cell("KP", 1));
+        }
+
+        [Fact]
+        public void FlashGoesToAnS19FileThatComesBackIntoFlash()
+        {
+            Open();
+            Ui.Answer(() => Ui.Click(window, "buttonDownload"));
+            byte[] saved = server.Device.Flash(0).ToArray();
+            Ui.Answer(() => Ui.Click(window, "buttonSave"), File("flash.s19"));
+            Assert.StartsWith("S005", System.IO.File.ReadAllText(File("flash.s19")));
+
+            server.Device.SetFloat(13, 0, 6f);
+            Ui.Answer(() => Ui.Click(window, "buttonDownload"));
+            Assert.Equal(6f, Cell("KP", 1));
+            Assert.Single(Ui.Answer(() => Ui.Click(window, "buttonRead"), File("flash.s19")));
+            Assert.Equal(2.5f, Cell("KP", 1));
+            Assert.Equal(saved.Take(64), server.Device.Flash(0).Take(64));
+
+            var messages = Ui.Answer(() => Ui.Click(window, "buttonRead"), File("bad.s19", "S005000000FA", "S2xx"));
+            Assert.Contains(messages, m => m.StartsWith("Wrong file format"));
+        }
+
+        [Fact]
+        public void RamGoesToATextFileWithASectionPerAxis()
+        {
+            Open();
+            Ui.Answer(() => Ui.Click(window, "bRamToFile"), File("ram.txt"));
+            string[] lines = System.IO.File.ReadAllLines(File("ram.txt"));
+            Assert.Equal("[Configuration section]", lines[0]);
+            int axis1 = Array.IndexOf(lines, "[Variables section for axis 1]");
+            Assert.True(axis1 > Array.IndexOf(lines, "[Variables section for axis 0]"));
+            Assert.Contains(lines.Skip(axis1), l => l.StartsWith("KP ") && l.EndsWith("(000013) = 3.5"));
+        }
+
+        [Fact]
+        public void TheEncoderTableImportsExportsClearsAndKeepsItsRowsAfterABadImport()
+        {
+            Open();
+            Ui.Find<TabControl>(window, "tabControl1").SelectedIndex = 3;
+            Ui.Answer(() => Ui.Click(window, "buttonErrImport"), File("enc.txt", "## table", "0 0.1", "10 -0.2", "20 0.3"));
+            Ui.Answer(() => Ui.Click(window, "buttonErrExport"), File("out.txt"));
+            Assert.Equal(new[] { "## Encoder error table", "0\t0.1", "10\t-0.2", "20\t0.3" }, System.IO.File.ReadAllLines(File("out.txt")));
+
+            var messages = Ui.Answer(() => Ui.Click(window, "buttonErrImport"), File("bad.txt", "0 0.1 5"));
+            Assert.Contains("Wrong file format", messages);
+            var grid = Ui.Find<DataGridView>(window, "dgvErrors");
+            Assert.Equal(3, ((DataTable)grid.DataSource).Rows.Count);
+            grid[2, 1].Value = 0.5f;
+            Ui.Answer(() => Ui.Click(window, "buttonErrExport"), File("out.txt"));
+            Assert.Equal("10\t0.5", System.IO.File.ReadAllLines(File("out.txt"))[2]);
+
+            Ui.Click(window, "buttonClear");
+            Assert.Empty(((DataTable)grid.DataSource).Rows);
+        }
+
+        [Fact]
+        public void AnXcdDeviceRefusesAnEncoderTableWhoseXDoesNotRise()
+        {
+            server.Device.Family = 0;
+            Ui.Click(main, "bDisconnect");
+            Ui.Click(main, "bConnect");
+            Open();
+            Ui.Find<TabControl>(window, "tabControl1").SelectedIndex = 3;
+            Ui.Answer(() => Ui.Click(window, "buttonErrImport"), File("enc.txt", "0 0", "5 0", "3 0"));
+            var messages = Ui.Answer(() => Ui.Click(window, "buttonDownload"));
+            Assert.Contains("Encoder compensation values should follow in strictly ascending points", messages);
+            Assert.Equal(0xFF, server.Device.Flash(0)[0]);
+        }
+    }
+
+}
