@@ -11,6 +11,9 @@ namespace XCD_NanoCommander
             this.lDevice = new System.Windows.Forms.Label();
             this.bWatch = new System.Windows.Forms.Button();
             this.bFlashData = new System.Windows.Forms.Button();
+            this.bServoTuning = new System.Windows.Forms.Button();
+            this.bOpenLoop = new System.Windows.Forms.Button();
+            this.bgStatusReader = new System.ComponentModel.BackgroundWorker();
             this.SuspendLayout();
             // 
             // cbPort
@@ -70,6 +73,31 @@ namespace XCD_NanoCommander
             this.bFlashData.Text = "Flash data";
             this.bFlashData.Click += new System.EventHandler(this.bFlashData_Click);
             // 
+            // bServoTuning
+            // 
+            this.bServoTuning.Enabled = false;
+            this.bServoTuning.Location = new System.Drawing.Point(184, 70);
+            this.bServoTuning.Name = "bServoTuning";
+            this.bServoTuning.Size = new System.Drawing.Size(80, 23);
+            this.bServoTuning.Text = "Servo tuning";
+            this.bServoTuning.Click += new System.EventHandler(this.bServoTuning_Click);
+            // 
+            // bOpenLoop
+            // 
+            this.bOpenLoop.Enabled = false;
+            this.bOpenLoop.Location = new System.Drawing.Point(270, 70);
+            this.bOpenLoop.Name = "bOpenLoop";
+            this.bOpenLoop.Size = new System.Drawing.Size(80, 23);
+            this.bOpenLoop.Text = "Open loop";
+            this.bOpenLoop.Click += new System.EventHandler(this.bOpenLoop_Click);
+            // 
+            // bgStatusReader
+            // 
+            this.bgStatusReader.WorkerReportsProgress = true;
+            this.bgStatusReader.WorkerSupportsCancellation = true;
+            this.bgStatusReader.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgStatusReader_DoWork);
+            this.bgStatusReader.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.bgStatusReader_ProgressChanged);
+            // 
             // Form1
             // 
             this.ClientSize = new System.Drawing.Size(452, 110);
@@ -80,6 +108,8 @@ namespace XCD_NanoCommander
             this.Controls.Add(this.lDevice);
             this.Controls.Add(this.bWatch);
             this.Controls.Add(this.bFlashData);
+            this.Controls.Add(this.bServoTuning);
+            this.Controls.Add(this.bOpenLoop);
             this.Name = "Form1";
             this.Text = "XCD Commander";
             this.Load += new System.EventHandler(this.Form1_Load);
@@ -94,5 +124,8 @@ namespace XCD_NanoCommander
         private System.Windows.Forms.Label lDevice;
         private System.Windows.Forms.Button bWatch;
         private System.Windows.Forms.Button bFlashData;
+        private System.Windows.Forms.Button bServoTuning;
+        private System.Windows.Forms.Button bOpenLoop;
+        private System.ComponentModel.BackgroundWorker bgStatusReader;
     }
 }

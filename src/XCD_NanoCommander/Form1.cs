@@ -1,5 +1,7 @@
 using System;
+using System.ComponentModel;
 using System.IO.Ports;
+using System.Threading;
 using System.Windows.Forms;
 using XCD_Commander;
 
@@ -24,8 +26,48 @@ namespace XCD_NanoCommander
             return Xcd2Controller.GetDeviceType().DevFamily == Xcd2Controller.DeviceFamily.FamilyXcd2;
         }
 
+        private static AutoResetEvent statusWake = new AutoResetEvent(false);
+
+        /// <summary>
+        /// Makes the status reader read again at once instead of waiting out its period.
+        /// </summary>
         public static void ResetStatus()
         {
+            statusWake.Set();
+        }
+
+        /// <summary>
+        /// Reads the raw bits of vars 900 and 901 every StatusUpdatePeriod of the open windows
+        /// (the smaller one) and hands them, or null when the read fails, to those windows.
+        /// </summary>
+        private void bgStatusReader_DoWork(object sender, DoWorkEventArgs e)
+        {
+            while (!bgStatusReader.CancellationPending)
+            {
+                uint[] status = null;
+                lock ("bgStatusReader")
+                {
+                    float[] vals = Xcd2Controller.ReadVars(new ushort[] { 900, 901 });
+                    if (vals != null)
+                    {
+                        status = new uint[2];
+                        Buffer.BlockCopy(vals, 0, status, 0, 8);
+                    }
+                }
+                bgStatusReader.ReportProgress(0, status);
+                statusWake.WaitOne(Math.Min(FormServoTuning.StatusUpdatePeriod, FormOpenLoop.StatusUpdatePeriod));
+            }
+        }
+
+        private void bgStatusReader_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form is FormServoTuning)
+                    ((FormServoTuning)form).StatusChanged((uint[])e.UserState);
+                else if (form is FormOpenLoop)
+                    ((FormOpenLoop)form).StatusChanged((uint[])e.UserState);
+            }
         }
 
         private void Form1_Load(object sender, EventArgs e)
@@ -74,10 +116,15 @@ namespace XCD_NanoCommander
                 options |= Compiler.GVL_NG58 | Compiler.GVL_GYRO | Compiler.GVL_BRGE;
             Compiler.BuildtVarList(out names, out ids, (ushort)options);
             SetConnected(true);
+            bgStatusReader.RunWorkerAsync();
         }
 
         private void bDisconnect_Click(object sender, EventArgs e)
         {
+            bgStatusReader.CancelAsync();
+            ResetStatus();
+            while (bgStatusReader.IsBusy)
+                Application.DoEvents();
             Xcd2Controller.CommClose();
             lDevice.Text = "Not connected";
             SetConnected(false);
@@ -93,12 +140,26 @@ namespace XCD_NanoCommander
             new FormInitData(IsXcd2Family()).Show(this);
         }
 
+        private void bServoTuning_Click(object sender, EventArgs e)
+        {
+            new FormServoTuning(Xcd2Controller).Show(this);
+            ResetStatus();
+        }
+
+        private void bOpenLoop_Click(object sender, EventArgs e)
+        {
+            new FormOpenLoop().Show(this);
+            ResetStatus();
+        }
+
         private void SetConnected(bool connected)
         {
             bConnect.Enabled = !connected;
             bDisconnect.Enabled = connected;
             bWatch.Enabled = connected;
             bFlashData.Enabled = connected;
+            bServoTuning.Enabled = connected;
+            bOpenLoop.Enabled = connected;
         }
     }
 }

@@ -49,10 +49,11 @@ namespace DeviceStandin
                     vars.TryGetValue(Key(id, ax), out v);
                     return DateTime.Now < moveEnds[ax & 7] ? v | 0x08 : v & ~0x08u;
             }
-            // A variable once read is one the device holds, and so one it saves to flash.
+            // A variable once read is one the device holds, and so one it saves to flash. The
+            // servo period (24) starts at 0.1 ms, the rest at 0.
             uint r;
             if (!vars.TryGetValue(Key(id, ax), out r))
-                vars[Key(id, ax)] = 0;
+                vars[Key(id, ax)] = r = id == 24 ? ToRaw(0.1f) : 0;
             return r;
         }
 

@@ -23,10 +23,7 @@ namespace XcdCommander.Tests
 
         public void Dispose()
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                f.Close();
-            Form1.Xcd2Controller.CommClose();
-            server.Pty.Close();
+            Ui.Close(main, server);
         }
 
         void Open()
@@ -137,20 +134,35 @@ namespace XcdCommander.Tests
             Ui.Click(window, "buttonClear");
             Assert.Empty(((DataTable)grid.DataSource).Rows);
         }
+    }
+
+    public class FlashDataWindowOnAnXcdDeviceTests : IDisposable
+    {
+        readonly DeviceStandin.Server server = StandIn.Start(d => d.Family = 0);
+        readonly Form1 main;
+
+        public FlashDataWindowOnAnXcdDeviceTests()
+        {
+            main = Ui.Connect(server);
+        }
+
+        public void Dispose()
+        {
+            Ui.Close(main, server);
+        }
 
         [Fact]
-        public void AnXcdDeviceRefusesAnEncoderTableWhoseXDoesNotRise()
+        public void AnEncoderTableWhoseXDoesNotRiseIsNotSaved()
         {
-            server.Device.Family = 0;
-            Ui.Click(main, "bDisconnect");
-            Ui.Click(main, "bConnect");
-            Open();
+            var window = Ui.Open<FormInitData>(main, "bFlashData");
+            Assert.True(Ui.Pump(10000, () => window.ControlBox));
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            System.IO.File.WriteAllLines(file, new[] { "0 0", "5 0", "3 0" });
             Ui.Find<TabControl>(window, "tabControl1").SelectedIndex = 3;
-            Ui.Answer(() => Ui.Click(window, "buttonErrImport"), File("enc.txt", "0 0", "5 0", "3 0"));
+            Ui.Answer(() => Ui.Click(window, "buttonErrImport"), file);
             var messages = Ui.Answer(() => Ui.Click(window, "buttonDownload"));
             Assert.Contains("Encoder compensation values should follow in strictly ascending points", messages);
             Assert.Equal(0xFF, server.Device.Flash(0)[0]);
         }
     }
-
 }

@@ -28,6 +28,18 @@ namespace XcdCommander.Tests
             return main;
         }
 
+        /// <summary>
+        /// Disconnects as the user would, then closes every window and the stand-in.
+        /// </summary>
+        public static void Close(Form1 main, DeviceStandin.Server server)
+        {
+            if (Find<Button>(main, "bDisconnect").Enabled)
+                Click(main, "bDisconnect");
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                f.Close();
+            server.Pty.Close();
+        }
+
         public static T Find<T>(Control root, string name) where T : Control
         {
             return (T)root.Controls.Find(name, true).Single();
@@ -89,6 +101,7 @@ namespace XcdCommander.Tests
         {
             var texts = new List<string>();
             var known = Application.OpenForms.Cast<Form>().ToList();
+            var names = new Dictionary<Form, string>();
             var pending = new Queue<string>(files);
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
@@ -98,17 +111,19 @@ namespace XcdCommander.Tests
                     var buttons = All(dialog).OfType<Button>().ToList();
                     if (dialog.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm")
                     {
-                        if (pending.Count == 0)
+                        if (!names.ContainsKey(dialog))
+                            names[dialog] = pending.Count > 0 ? pending.Dequeue() : null;
+                        if (names[dialog] == null)
                         {
                             dialog.Close();
                             continue;
                         }
-                        All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = pending.Dequeue();
+                        All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = names[dialog];
                         Later(dialog, buttons.First(b => b.Text == "Save" || b.Text == "Open").PerformClick);
                         continue;
                     }
                     var field = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    if (field != null)
+                    if (field != null && !texts.Contains((string)field.GetValue(dialog)))
                         texts.Add((string)field.GetValue(dialog));
                     var confirm = buttons.FirstOrDefault(b => new[] { "OK", "Yes" }.Contains(b.Text.Replace("&", "")));
                     Later(dialog, confirm != null ? (Action)confirm.PerformClick : dialog.Close);

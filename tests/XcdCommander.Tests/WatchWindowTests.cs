@@ -22,10 +22,7 @@ namespace XcdCommander.Tests
 
         public void Dispose()
         {
-            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                f.Close();
-            Form1.Xcd2Controller.CommClose();
-            server.Pty.Close();
+            Ui.Close(main, server);
             Environment.CurrentDirectory = saved;
         }
 

@@ -1,0 +1,171 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace XCD_NanoCommander
+{
+    /// <summary>
+    /// A grid of named values: Build makes one row per descriptor, the name in column 0 and the
+    /// value in column 1, and each row is found by its descriptor's tag. Float rows are text
+    /// cells, flag rows check boxes and list rows combo boxes. Without Build it is a plain grid.
+    /// </summary>
+    public class dgv : DataGridView
+    {
+        public abstract class RowDesc
+        {
+            public string Name;
+            public int Columns;
+            public int Tag;
+
+            protected RowDesc(string name, int columns, int tag)
+            {
+                Name = name;
+                Columns = columns;
+                Tag = tag;
+            }
+
+            public abstract object Default { get; }
+            public abstract DataGridViewCell NewCell();
+            public abstract object Value(object cell);
+        }
+
+        public class RowDescFloat : RowDesc
+        {
+            string Format;
+            float DefaultValue;
+
+            public RowDescFloat(string name, int columns, int tag, string format, float defaultValue) : base(name, columns, tag)
+            {
+                Format = format;
+                DefaultValue = defaultValue;
+            }
+
+            public override object Default { get { return DefaultValue; } }
+
+            public override DataGridViewCell NewCell()
+            {
+                var cell = new DataGridViewTextBoxCell { ValueType = typeof(float) };
+                cell.Style.Format = Format;
+                return cell;
+            }
+
+            public override object Value(object cell)
+            {
+                float value;
+                return cell is float ? cell : float.TryParse(Convert.ToString(cell), out value) ? value : float.NaN;
+            }
+        }
+
+        public class RowDescFlag : RowDesc
+        {
+            bool DefaultValue;
+
+            public RowDescFlag(string name, int columns, int tag, bool defaultValue) : base(name, columns, tag)
+            {
+                DefaultValue = defaultValue;
+            }
+
+            public override object Default { get { return DefaultValue; } }
+            public override DataGridViewCell NewCell() { return new DataGridViewCheckBoxCell(); }
+            public override object Value(object cell) { return cell is bool && (bool)cell; }
+        }
+
+        public class RowDescList : RowDesc
+        {
+            public string[] Items;
+            public object[] Values;
+            string DefaultValue;
+
+            public RowDescList(string name, int columns, int tag, string[] items, object[] values, string defaultValue) : base(name, columns, tag)
+            {
+                Items = items;
+                Values = values;
+                DefaultValue = defaultValue;
+            }
+
+            public override object Default { get { return DefaultValue; } }
+
+            public override DataGridViewCell NewCell()
+            {
+                var cell = new DataGridViewComboBoxCell();
+                cell.Items.AddRange(Items);
+                return cell;
+            }
+
+            public override object Value(object cell) { return Convert.ToString(cell); }
+        }
+
+        public DataTable Tbl = new DataTable();
+        RowDesc[] Descs = new RowDesc[0];
+
+        public dgv()
+        {
+            // Check boxes and combo boxes report their change at once, not when the cell is left.
+            CurrentCellDirtyStateChanged += (s, e) =>
+            {
+                if (IsCurrentCellDirty && !(CurrentCell is DataGridViewTextBoxCell))
+                    CommitEdit(DataGridViewDataErrorContexts.Commit);
+            };
+        }
+
+        public void Build(RowDesc[] descs)
+        {
+            Descs = descs;
+            if (Tbl.Columns.Count == 0)
+            {
+                Tbl.Columns.Add("Name", typeof(string));
+                for (int col = 0; col < descs.Max(d => d.Columns); col++)
+                    Tbl.Columns.Add("Value" + col, typeof(object));
+            }
+            Tbl.Rows.Clear();
+            foreach (RowDesc d in descs)
+                Tbl.Rows.Add(new object[] { d.Name }.Concat(Enumerable.Repeat(d.Default, Tbl.Columns.Count - 1)).ToArray());
+            DataSource = Tbl;
+            Columns[0].ReadOnly = true;
+            for (int row = 0; row < descs.Length; row++)
+                for (int col = 1; col < Tbl.Columns.Count; col++)
+                {
+                    this[col, row] = descs[row].NewCell();
+                    this[col, row].Value = descs[row].Default;
+                }
+        }
+
+        int RowByTag(int tag)
+        {
+            return Array.FindIndex(Descs, d => d.Tag == tag);
+        }
+
+        public int TagByRow(int row)
+        {
+            return Descs[row].Tag;
+        }
+
+        public object ValueByTag(int tag)
+        {
+            return ValueByTag(tag, 0);
+        }
+
+        public object ValueByTag(int tag, int column)
+        {
+            int row = RowByTag(tag);
+            return Descs[row].Value(this[1 + column, row].Value);
+        }
+
+        /// <summary>
+        /// The index of a list row's value in its list, below 0 when it has none.
+        /// </summary>
+        public int IntValueByTag(int tag)
+        {
+            var desc = Descs[RowByTag(tag)] as RowDescList;
+            return desc == null ? -1 : Array.IndexOf(desc.Values ?? desc.Items, ValueByTag(tag));
+        }
+
+        public void SetValueByTag(int tag, object value)
+        {
+            int row = RowByTag(tag);
+            if (row >= 0)
+                this[1, row].Value = value;
+        }
+    }
+}
