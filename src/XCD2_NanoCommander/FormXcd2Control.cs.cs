@@ -5,7 +5,7 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Communication;
+using static XCD_Commander.Communication;
 using XCD_NanoCommander;
 
 namespace XCD2_NanoCommander
@@ -38,7 +38,7 @@ namespace XCD2_NanoCommander
         private bool EnableContorlModeChange = false;
         private CamType ConnectedCamType = CamType.None;
 
-        private System.Windows.Threading.DispatcherTimer dt;
+        private System.Windows.Forms.Timer dt;
         private System.Diagnostics.Stopwatch sw; 
         #endregion MembersAndDefinitions
 
@@ -543,18 +543,19 @@ namespace XCD2_NanoCommander
         private void BuildGyroOrientConfigTable()
         {
             DataTable gyroOrientTbl = new DataTable();
-            dgvGyroOrient.DataSource = gyroOrientTbl;
-
             gyroOrientTbl.Columns.Add("Name", typeof(System.String));
+            gyroOrientTbl.Columns.Add("Sensor X", typeof(System.Single)).DefaultValue = 0;
+            gyroOrientTbl.Columns.Add("Sensor Y", typeof(System.Single)).DefaultValue = 0;
+            gyroOrientTbl.Columns.Add("Sensor Z", typeof(System.Single)).DefaultValue = 0;
+            // Mono's grid makes columns only for a table bound with them, so the table gets its
+            // columns before it is bound.
+            dgvGyroOrient.DataSource = gyroOrientTbl;
             dgvGyroOrient.Columns["Name"].ReadOnly = true;
             dgvGyroOrient.Columns["Name"].DefaultCellStyle.BackColor = Color.LightGray;
-            gyroOrientTbl.Columns.Add("Sensor X", typeof(System.Single)).DefaultValue = 0;
             dgvGyroOrient.Columns["Sensor X"].ReadOnly = true;
             dgvGyroOrient.Columns["Sensor X"].DefaultCellStyle.BackColor = dgvGyroOrient.ColumnHeadersDefaultCellStyle.BackColor;
-            gyroOrientTbl.Columns.Add("Sensor Y", typeof(System.Single)).DefaultValue = 0;
             dgvGyroOrient.Columns["Sensor Y"].ReadOnly = true;
             dgvGyroOrient.Columns["Sensor Y"].DefaultCellStyle.BackColor = dgvGyroOrient.ColumnHeadersDefaultCellStyle.BackColor;
-            gyroOrientTbl.Columns.Add("Sensor Z", typeof(System.Single)).DefaultValue = 0;
             dgvGyroOrient.Columns["Sensor Z"].ReadOnly = true;
             dgvGyroOrient.Columns["Sensor Z"].DefaultCellStyle.BackColor = dgvGyroOrient.ColumnHeadersDefaultCellStyle.BackColor;
 
@@ -595,16 +596,17 @@ namespace XCD2_NanoCommander
         private void BuildGyroDriftConfigTable()
         {
             DataTable gyroDriftTbl = new DataTable();
-            dgvGyroDrift.DataSource = gyroDriftTbl;
-
             gyroDriftTbl.Columns.Add("Name", typeof(System.String));
+            gyroDriftTbl.Columns.Add("x^2", typeof(System.Single)).DefaultValue = 0;
+            gyroDriftTbl.Columns.Add("x^1", typeof(System.Single)).DefaultValue = 0;
+            gyroDriftTbl.Columns.Add("x^0", typeof(System.Single)).DefaultValue = 0;
+            // Mono's grid makes columns only for a table bound with them, so the table gets its
+            // columns before it is bound.
+            dgvGyroDrift.DataSource = gyroDriftTbl;
             dgvGyroDrift.Columns["Name"].ReadOnly = true;
             dgvGyroDrift.Columns["Name"].DefaultCellStyle.BackColor = Color.LightGray;
-            gyroDriftTbl.Columns.Add("x^2", typeof(System.Single)).DefaultValue = 0;
             dgvGyroDrift.Columns["x^2"].DefaultCellStyle.BackColor = dgvGyroOrient.ColumnHeadersDefaultCellStyle.BackColor;
-            gyroDriftTbl.Columns.Add("x^1", typeof(System.Single)).DefaultValue = 0;
             dgvGyroDrift.Columns["x^1"].DefaultCellStyle.BackColor = dgvGyroOrient.ColumnHeadersDefaultCellStyle.BackColor;
-            gyroDriftTbl.Columns.Add("x^0", typeof(System.Single)).DefaultValue = 0;
             dgvGyroDrift.Columns["x^0"].DefaultCellStyle.BackColor = dgvGyroOrient.ColumnHeadersDefaultCellStyle.BackColor;
 
             int i = 0;

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Communication;
+using static XCD_Commander.Communication;
 using System.IO;
 using System.Threading;
 using XCD2_NanoCommander.Forms;
@@ -643,10 +643,15 @@ namespace XCD2_NanoCommander
         {
             // This is one-shot: the handler detaches itself. The axis handler is attached only
             // here, so the grid is filled from the controller once it has been painted.
+            // The rows are rebuilt after this paint, not during it: Mono's grid fails when the row
+            // it is painting goes away.
             encoderFilter.RowPrePaint -= encoderFilter_RowPrePaint;
-            encoderFilter.SetBqType("Low-Pass");
-            cbEncoderFilterAxis.SelectedIndexChanged += cbEncoderFilterAxis_SelectedIndexChanged;
-            cbEncoderFilterAxis_SelectedIndexChanged(null, null);
+            BeginInvoke((MethodInvoker)delegate
+            {
+                encoderFilter.SetBqType("Low-Pass");
+                cbEncoderFilterAxis.SelectedIndexChanged += cbEncoderFilterAxis_SelectedIndexChanged;
+                cbEncoderFilterAxis_SelectedIndexChanged(null, null);
+            });
         }
 
         private void cbEncoderFilterAxis_SelectedIndexChanged(object sender, EventArgs e)

@@ -13,6 +13,7 @@ namespace XCD_NanoCommander
             this.bFlashData = new System.Windows.Forms.Button();
             this.bServoTuning = new System.Windows.Forms.Button();
             this.bOpenLoop = new System.Windows.Forms.Button();
+            this.bControl = new System.Windows.Forms.Button();
             this.bgStatusReader = new System.ComponentModel.BackgroundWorker();
             this.SuspendLayout();
             // 
@@ -91,6 +92,15 @@ namespace XCD_NanoCommander
             this.bOpenLoop.Text = "Open loop";
             this.bOpenLoop.Click += new System.EventHandler(this.bOpenLoop_Click);
             // 
+            // bControl
+            // 
+            this.bControl.Enabled = false;
+            this.bControl.Location = new System.Drawing.Point(356, 70);
+            this.bControl.Name = "bControl";
+            this.bControl.Size = new System.Drawing.Size(80, 23);
+            this.bControl.Text = "Control";
+            this.bControl.Click += new System.EventHandler(this.bControl_Click);
+            // 
             // bgStatusReader
             // 
             this.bgStatusReader.WorkerReportsProgress = true;
@@ -110,6 +120,7 @@ namespace XCD_NanoCommander
             this.Controls.Add(this.bFlashData);
             this.Controls.Add(this.bServoTuning);
             this.Controls.Add(this.bOpenLoop);
+            this.Controls.Add(this.bControl);
             this.Name = "Form1";
             this.Text = "XCD Commander";
             this.Load += new System.EventHandler(this.Form1_Load);
@@ -126,6 +137,7 @@ namespace XCD_NanoCommander
         private System.Windows.Forms.Button bFlashData;
         private System.Windows.Forms.Button bServoTuning;
         private System.Windows.Forms.Button bOpenLoop;
+        private System.Windows.Forms.Button bControl;
         private System.ComponentModel.BackgroundWorker bgStatusReader;
     }
 }

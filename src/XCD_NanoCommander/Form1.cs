@@ -152,6 +152,11 @@ namespace XCD_NanoCommander
             ResetStatus();
         }
 
+        private void bControl_Click(object sender, EventArgs e)
+        {
+            new XCD2_NanoCommander.FormXcd2Control((byte)Xcd2Controller.GetDeviceType().DevType, Xcd2Controller).Show(this);
+        }
+
         private void SetConnected(bool connected)
         {
             bConnect.Enabled = !connected;
@@ -160,6 +165,7 @@ namespace XCD_NanoCommander
             bFlashData.Enabled = connected;
             bServoTuning.Enabled = connected;
             bOpenLoop.Enabled = connected;
+            bControl.Enabled = connected && IsXcd2Family();
         }
     }
 }

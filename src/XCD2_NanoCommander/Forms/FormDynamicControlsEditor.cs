@@ -412,7 +412,7 @@ namespace XCD2_NanoCommander.Forms
                     }
 
                     if (oldButtons.Count > 0)
-                        btForm.bSave.Text = "Marge";
+                        btForm.bSave.Text = "Merge";
                     else
                         btForm.bSave.Text = "Save";
 
