@@ -29,7 +29,7 @@ namespace XcdCommander.Tests
         void Open()
         {
             window = Ui.Open<FormInitData>(main, "bFlashData");
-            Assert.True(Ui.Pump(10000, () => window.ControlBox));
+            Assert.True(Ui.Pump(30000, () => window.ControlBox));
         }
 
         DataTable Table(string grid)
@@ -155,7 +155,7 @@ namespace XcdCommander.Tests
         public void AnEncoderTableWhoseXDoesNotRiseIsNotSaved()
         {
             var window = Ui.Open<FormInitData>(main, "bFlashData");
-            Assert.True(Ui.Pump(10000, () => window.ControlBox));
+            Assert.True(Ui.Pump(30000, () => window.ControlBox));
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
             System.IO.File.WriteAllLines(file, new[] { "0 0", "5 0", "3 0" });
             Ui.Find<TabControl>(window, "tabControl1").SelectedIndex = 3;

@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using XCD2_NanoCommander;
+using XCD_NanoCommander;
+using Xunit;
+
+namespace XcdCommander.Tests
+{
+    public class ControlWindowTests : IDisposable
+    {
+        readonly DeviceStandin.Server server = StandIn.Start(d => { d.GyroType = 1; d.SetFloat(4379, 0, 1.5f); d.SetFloat(4370, 0, 0.25f); });
+        readonly Form1 main;
+        readonly FormXcd2Control window;
+
+        public ControlWindowTests()
+        {
+            main = Ui.Connect(server);
+            window = Ui.Open<FormXcd2Control>(main, "bControl");
+            Ui.Pump(300);
+        }
+
+        public void Dispose()
+        {
+            Ui.Close(main, server);
+        }
+
+        void Show(string page)
+        {
+            var tabs = Ui.Find<TabControl>(window, "tcMain");
+            tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(p => p.Name == page);
+        }
+
+        [Fact]
+        public void TheGyroTablesFillAndADriftEditWritesNineVariables()
+        {
+            Assert.Equal("Mpu6000", Ui.Find<TextBox>(window, "tbGyroType").Text);
+            Assert.Equal(1.5f, Ui.Find<DataGridView>(window, "dgvGyroOrient")[1, 0].Value);
+            Show("tbGyro");
+            Ui.Find<TabControl>(window, "tbcGyroConfig").SelectedIndex = 1;
+            var drift = Ui.Find<DataGridView>(window, "dgvGyroDrift");
+            Assert.Equal(0.25f, drift[1, 0].Value);
+            drift[2, 1].Value = 3f;
+            Ui.Raise(drift, "OnCellEndEdit", new DataGridViewCellEventArgs(2, 1));
+            Assert.Equal(3f, server.Device.GetFloat(4372, 0));
+            Assert.Equal(0.25f, server.Device.GetFloat(4370, 0));
+
+            drift[3, 2].Value = DBNull.Value;
+            Ui.Raise(drift, "OnCellEndEdit", new DataGridViewCellEventArgs(3, 2));
+            Assert.Equal(0f, drift[3, 2].Value);
+
+            Ui.Find<TabControl>(window, "tbcGyroConfig").SelectedIndex = 0;
+            var orient = Ui.Find<DataGridView>(window, "dgvGyroOrient");
+            orient[2, 0].Value = 9f;
+            Ui.Raise(orient, "OnCellEndEdit", new DataGridViewCellEventArgs(2, 0));
+            Assert.Equal(0f, server.Device.GetFloat(4380, 0));
+
+            Ui.Click(window, "bGyroCalibration");
+            Assert.Equal(1f, server.Device.GetFloat(0x1119, 0));
+            Assert.Equal(1000000f, server.Device.GetFloat(0x111A, 0));
+        }
+
+        [Fact]
+        public void OperationModeAndVelocitiesReachTheDevice()
+        {
+            Ui.Find<ComboBox>(window, "cbOperMode").SelectedIndex = 2;
+            Assert.Equal(2, server.Device.ControlMode);
+            Ui.Find<NumericUpDown>(window, "nudMaxVel").Value = 50;
+            Assert.Equal(50, Ui.Find<NumericUpDown>(window, "nudVelX").Maximum);
+            Ui.Find<NumericUpDown>(window, "nudVelX").Value = 20;
+            Ui.Find<NumericUpDown>(window, "nudVelY").Value = -5;
+            Assert.Equal(new[] { 20f, -5f }, server.Device.Velocity.Take(2));
+            Ui.Find<NumericUpDown>(window, "nudVelX").Value = 0;
+            Ui.Find<NumericUpDown>(window, "nudVelY").Value = 0;
+            Assert.Equal(new[] { 0f, 0f }, server.Device.Velocity.Take(2));
+        }
+
+        [Fact]
+        public void TheBridgeConfiguresItsChannelsAndMovesBuffers()
+        {
+            Show("tpBridge");
+            Ui.Find<ComboBox>(window, "cbBrgChannel").SelectedIndex = 1;
+            Ui.Find<CheckBox>(window, "cbBrgI2cMst").Checked = true;
+            Assert.Equal(1f, server.Device.GetFloat(0x1400, 0));
+            var address = Ui.Find<NumericUpDown>(window, "nmBrgI2cAddr");
+            address.Value = 0x51;
+            Assert.Equal(0x50, address.Value);
+            Assert.Equal(0x50, server.Device.GetFloat(5126, 0));
+
+            Ui.Find<ComboBox>(window, "cbBrgChannel").SelectedIndex = 0;
+            Ui.Find<NumericUpDown>(window, "nudBrgBuffSize").Value = 3;
+            Ui.Find<Be.Windows.Forms.HexBox>(window, "hbBrgTx").Text = "01 02 03";
+            Ui.Click(window, "bBrgTxSend");
+            Ui.Click(window, "bBrgRxRead");
+            Assert.Equal("01 02 03", Ui.Find<Be.Windows.Forms.HexBox>(window, "hbBrgRx").Text);
+
+            Ui.Find<NumericUpDown>(window, "nudBrgWrite").Value = 3;
+            Ui.Click(window, "bBrgWrite");
+            Assert.Equal(new[] { 0f, 3f, 16384f }, new[] { 0x1502, 0x1504, 0x1500 }.Select(v => server.Device.GetFloat(v, 0)));
+            Ui.Click(window, "button1");
+            Assert.StartsWith("Channel used: 0; Channel types: 0=0, 1=1, 2=2", window.Text);
+        }
+
+        [Fact]
+        public void PowerSaveTogglesAndTheSineStreamsUntilStopped()
+        {
+            Show("tpPowerSave");
+            Ui.Click(window, "buttonPowerSaveEnabeDisable");
+            Assert.Equal(1f, server.Device.GetFloat(0x3E2, 0));
+            Assert.Equal("Disable", Ui.Find<Button>(window, "buttonPowerSaveEnabeDisable").Text);
+
+            Show("tabPage4");
+            Ui.Click(window, "button8");
+            Assert.True(Ui.Pump(2000, () => server.Device.PositionCommand > 1f));
+            Ui.Click(window, "button8");
+            Assert.Equal("Start Sine Pos", Ui.Find<Button>(window, "button8").Text);
+            float last = server.Device.PositionCommand;
+            Ui.Pump(200);
+            Assert.Equal(last, server.Device.PositionCommand);
+        }
+
+        [Fact]
+        public void AnUpgradeSendsEveryRecordAndARunningServoRefusesIt()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".nmuf");
+            File.WriteAllBytes(file, new byte[] { 1, 2, 5, 1, 2, 1, 2, 4, 9, 9, 1, 4, 3 });
+            Show("tbSwUpgrade");
+            Ui.Answer(() => Ui.Click(window, "bLoadFile"), file);
+            server.Device.SetRaw(900, 0, 0x100);
+            Assert.Contains("Please make sure no XMS nor Servo is running prior to upgrade execution.", Ui.Answer(() => Ui.Click(window, "bStartUpgrade")));
+            server.Device.SetRaw(900, 0, 0);
+            Ui.Answer(() => Ui.Click(window, "bStartUpgrade"));
+            var status = Ui.Find<Label>(window, "lStatus");
+            Assert.True(Ui.Pump(20000, () => status.Visible && status.Text != ""));
+            Assert.Equal("Success!", status.Text);
+        }
+    }
+}
