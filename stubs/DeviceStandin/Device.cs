@@ -16,6 +16,8 @@ namespace DeviceStandin
         public byte[] Firmware = { 1, 0, 0, 0 }, AppVersion = { 1, 0, 0, 0 };
         public uint Serial = 12345;
         public int MoveMillis = 300;
+        /// <summary>A boot loader that refuses every record (StatusErrorPageWrite) and stays in boot.</summary>
+        public bool BootFails;
 
         int axis;
         readonly Dictionary<int, uint> vars = new Dictionary<int, uint>();
@@ -26,7 +28,7 @@ namespace DeviceStandin
         readonly byte[] gyroRegisters = new byte[256], cameraRegisters = new byte[256];
         readonly DateTime[] moveEnds = new DateTime[8];
         public readonly float[] Velocity = new float[8], OpenLoopCommand = new float[8];
-        public float PositionCommand;
+        public double PositionCommand;
         public bool Enabled;
         public readonly Dictionary<int, byte[]> Monitors = new Dictionary<int, byte[]>();
         public byte Address = 0xA4, ControlMode;
@@ -70,7 +72,7 @@ namespace DeviceStandin
             {
                 case 0: return Link(cmd, d);
                 case 1: return Sys(cmd, d);
-                case 2: return cmd == 7 || cmd == 4 ? Reply(2, cmd, 1) : cmd == 3 ? Reply(2, 2, 0) : null;
+                case 2: return cmd == 7 ? Reply(2, cmd, 1) : cmd == 4 ? Reply(2, cmd, (byte)(BootFails ? 0 : 1)) : cmd == 3 ? Reply(2, 2, (byte)(BootFails ? 4 : 0)) : null;
                 case 3: return App(cmd, d);
                 case 4: return CameraType == 0 ? null : Camera(cmd, d);
                 case 5: return Servo(cmd, d);
@@ -293,7 +295,7 @@ namespace DeviceStandin
                     Enabled = cmd == 7;
                     return Reply(5, cmd, 1);
                 case 20:
-                    PositionCommand = BitConverter.ToSingle(d, 0);
+                    PositionCommand = d.Length >= 8 ? BitConverter.ToDouble(d, 0) : BitConverter.ToSingle(d, 0);
                     return Reply(5, cmd, 1);
             }
             return null;

@@ -1,7 +1,7 @@
 // The device stand-in (see README and shared/device-standin.md): a console program that plays the
 // motion-controller device on a pseudo-terminal, for trying the program where no device is.
 //   mono DeviceStandin.exe /tmp/ttyXCD0 [--family XCD2|XCD] [--type S707|S750|S601|Sxxx|BootLoader]
-//        [--axes 2] [--gyro 0..4] [--camera None|QuarkCam|ActiveCam] [--firmware 1.0.0.0] [--serial 12345]
+//        [--axes 2] [--gyro 0..4] [--camera None|QuarkCam|ActiveCam] [--firmware 1.0.0.0] [--serial 12345] [--boot-fails yes]
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -114,6 +114,7 @@ namespace DeviceStandin
                     case "--camera": device.CameraType = (byte)Array.IndexOf(new[] { "NONE", "QUARKCAM", "ACTIVECAM" }, value.ToUpper()); break;
                     case "--firmware": device.Firmware = value.Split('.').Select(byte.Parse).ToArray(); break;
                     case "--serial": device.Serial = uint.Parse(value); break;
+                    case "--boot-fails": device.BootFails = value == "yes"; break;
                 }
             }
             var server = new Server(device, args.Length > 0 ? args[0] : "/tmp/ttyXCD0");

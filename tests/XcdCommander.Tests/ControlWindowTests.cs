@@ -80,6 +80,10 @@ namespace XcdCommander.Tests
         public void TheBridgeConfiguresItsChannelsAndMovesBuffers()
         {
             Show("tpBridge");
+            server.Device.SetFloat(0x1300, 0, 0x0B);
+            Ui.Find<ComboBox>(window, "cbBrgChannel").SelectedIndex = 2;
+            Assert.True(Ui.Find<CheckBox>(window, "cbBrgSpiMst").Checked && Ui.Find<CheckBox>(window, "cbBrgSpiPol").Checked);
+            Assert.Equal(1, Ui.Find<ComboBox>(window, "cbBrgSpiClk").SelectedIndex);
             Ui.Find<ComboBox>(window, "cbBrgChannel").SelectedIndex = 1;
             Ui.Find<CheckBox>(window, "cbBrgI2cMst").Checked = true;
             Assert.Equal(1f, server.Device.GetFloat(0x1400, 0));
@@ -112,10 +116,10 @@ namespace XcdCommander.Tests
 
             Show("tabPage4");
             Ui.Click(window, "button8");
-            Assert.True(Ui.Pump(2000, () => server.Device.PositionCommand > 1f));
+            Assert.True(Ui.Pump(2000, () => server.Device.PositionCommand > 1 && server.Device.PositionCommand <= 10));
             Ui.Click(window, "button8");
             Assert.Equal("Start Sine Pos", Ui.Find<Button>(window, "button8").Text);
-            float last = server.Device.PositionCommand;
+            double last = server.Device.PositionCommand;
             Ui.Pump(200);
             Assert.Equal(last, server.Device.PositionCommand);
         }
@@ -134,6 +138,45 @@ namespace XcdCommander.Tests
             var status = Ui.Find<Label>(window, "lStatus");
             Assert.True(Ui.Pump(20000, () => status.Visible && status.Text != ""));
             Assert.Equal("Success!", status.Text);
+
+            server.Device.BootFails = true;
+            var messages = Ui.Answer(() =>
+            {
+                Ui.Click(window, "bStartUpgrade");
+                Ui.Pump(20000, () => status.Text != "Success!");
+            });
+            Assert.Equal("Failed!", status.Text);
+            Assert.Contains("Boot error - StatusErrorPageWrite", messages);
+        }
+
+        [Fact]
+        public void RefreshTheEncoderFilterGyroDebugAndASinglePosition()
+        {
+            server.Device.SetFloat(4379, 0, 2.5f);
+            Ui.Click(window, "bRefresh");
+            Assert.DoesNotContain(Ui.Find<TabControl>(window, "tcMain").TabPages.Cast<TabPage>(), p => p.Name == "tbBode");
+            Assert.Equal(2.5f, Ui.Find<DataGridView>(window, "dgvGyroOrient")[1, 0].Value);
+
+            var filter = Ui.Find<Biquad>(window, "encoderFilter");
+            Assert.True(Ui.Pump(3000, () => filter.GetBqType() == "Low-Pass"));
+            Ui.Find<ComboBox>(window, "cbEncoderFilterAxis").SelectedIndex = 1;
+            filter[1, Enumerable.Range(0, filter.Rows.Count).First(r => filter.TagByRow(r) == Biquad.bqDamping)].Value = 0.7f;
+            filter[1, Enumerable.Range(0, filter.Rows.Count).First(r => filter.TagByRow(r) == Biquad.bqBandwidth)].Value = 100f;
+            Assert.NotEqual(0f, server.Device.GetFloat(0x1004, 1));
+            Assert.Equal(0f, server.Device.GetFloat(0x1004, 0));
+
+            Show("tbGyro");
+            Ui.Find<NumericUpDown>(window, "nudGyroReg").Value = 5;
+            Ui.Find<NumericUpDown>(window, "nudGyroData").Value = 0x7A;
+            Ui.Click(window, "bDBGGyroWrite");
+            Assert.Equal(0x7A, Ui.Find<NumericUpDown>(window, "nudGyroRead").Value);
+            Ui.Find<CheckBox>(window, "cbHex").Checked = true;
+            Assert.True(Ui.Find<NumericUpDown>(window, "nudGyroRead").Hexadecimal);
+
+            Show("tabPage4");
+            Ui.Find<TextBox>(window, "textBox3").Text = "12.5";
+            Ui.Click(window, "button7");
+            Assert.Equal(12.5, server.Device.PositionCommand);
         }
     }
 }
