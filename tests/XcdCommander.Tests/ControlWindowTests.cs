@@ -74,6 +74,14 @@ namespace XcdCommander.Tests
             Ui.Find<NumericUpDown>(window, "nudVelX").Value = 0;
             Ui.Find<NumericUpDown>(window, "nudVelY").Value = 0;
             Assert.Equal(new[] { 0f, 0f }, server.Device.Velocity.Take(2));
+
+            var ball = Ui.Find<XCD2_NanoCommander.Components.BallTracker>(window, "btVel");
+            Ui.Raise(ball, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+            Ui.Raise(ball, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 12, 10, 0));
+            Assert.InRange(server.Device.Velocity[1], -50f, 50f);
+            Assert.NotEqual(0f, server.Device.Velocity[1]);
+            Ui.Raise(ball, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 12, 10, 0));
+            Assert.Equal(new[] { 0f, 0f }, server.Device.Velocity.Take(2));
         }
 
         [Fact]
