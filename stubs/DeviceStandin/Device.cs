@@ -24,8 +24,9 @@ namespace DeviceStandin
         readonly Dictionary<byte, byte[]> flash = new Dictionary<byte, byte[]>();
         readonly List<byte> program = new List<byte>();
         readonly Dictionary<int, byte[]> bridge = new Dictionary<int, byte[]>();
-        readonly Dictionary<int, byte[]> settings = new Dictionary<int, byte[]>();
-        readonly byte[] gyroRegisters = new byte[256], cameraRegisters = new byte[256];
+        public readonly Dictionary<int, byte[]> Settings = new Dictionary<int, byte[]>();
+        readonly byte[] gyroRegisters = new byte[256];
+        public readonly byte[] CameraRegisters = new byte[256];
         readonly DateTime[] moveEnds = new DateTime[8];
         public readonly float[] Velocity = new float[8], OpenLoopCommand = new float[8];
         public double PositionCommand;
@@ -224,14 +225,14 @@ namespace DeviceStandin
                     if (d.Length > 1) gyroRegisters[d[0]] = d[1];
                     return Reply(3, cmd, gyroRegisters[d[0]]);
                 case 2: case 6:
-                    settings[0x300 | cmd] = d;
+                    Settings[0x300 | cmd] = d;
                     return Reply(3, cmd, 1);
                 case 7:
                     int key = 0x10000 | d[0] << 8 | d[1];
                     if (d.Length >= 14)
-                        settings[key] = d.Skip(2).ToArray();
+                        Settings[key] = d.Skip(2).ToArray();
                     else
-                        return Reply(3, cmd, settings.TryGetValue(key, out kept) ? kept : new byte[12]);
+                        return Reply(3, cmd, Settings.TryGetValue(key, out kept) ? kept : new byte[12]);
                     return Reply(3, cmd, 1);
             }
             return null;
@@ -242,26 +243,33 @@ namespace DeviceStandin
             byte[] kept;
             switch (cmd)
             {
+                // Bypass registers from 0x80 up are read-only: a write there answers no device code.
                 case 1:
-                    Array.Copy(d, 1, cameraRegisters, d[0], Math.Min(d.Length - 1, 256 - d[0]));
+                    if (d[0] >= 0x80)
+                        return Reply(4, cmd, 0);
+                    Array.Copy(d, 1, CameraRegisters, d[0], Math.Min(d.Length - 1, 256 - d[0]));
                     return Reply(4, cmd, 0x30);
+                // A read naming a bus device skips the device byte its write stored first.
                 case 2:
-                    return Reply(4, cmd, Join(new byte[] { 1 }, cameraRegisters.Skip(d[0]).Take(d[1])));
-                case 12: case 13: return Reply(4, cmd, CameraType);
+                    return Reply(4, cmd, Join(new byte[] { 1 }, CameraRegisters.Skip(d[0] + (d.Length > 2 ? 1 : 0)).Take(d[1])));
+                case 13: case 14: return Reply(4, cmd, CameraType);
                 case 4: case 5: case 7: case 11: case 15: case 0x24:
-                    if (d.Length > 0) settings[cmd] = d;
-                    return Reply(4, cmd, settings.TryGetValue(cmd, out kept) ? kept[0] : (byte)0);
+                    if (d.Length > 0) Settings[cmd] = d;
+                    return Reply(4, cmd, Settings.TryGetValue(cmd, out kept) ? kept[0] : (byte)0);
                 case 8:
-                    if (d.Length >= 4) settings[cmd] = d;
+                    if (d.Length >= 4) Settings[cmd] = d;
                     if (d.Length > 0) return Reply(4, cmd, 1);
-                    return settings.TryGetValue(cmd, out kept) ? Reply(4, cmd, (byte)(kept[1] != 0 ? 0x08 : 0), kept[2], kept[3]) : Reply(4, cmd, 0, 0, 0);
-                case 16: case 0x20: return Reply(4, cmd, 1);
+                    return Settings.TryGetValue(cmd, out kept) ? Reply(4, cmd, (byte)(kept[1] != 0 ? 0x08 : 0), kept[2], kept[3]) : Reply(4, cmd, 0, 0, 0);
+                case 16: return Reply(4, cmd, 1);
+                case 0x20:
+                    Settings[cmd] = d;
+                    return Reply(4, cmd, 1);
                 case 0x21: case 0x23:
-                    if (d.Length > 0) cameraRegisters[cmd == 0x23 ? 0x07 + 1 : 0x27 + 1] = d[0];
-                    return Reply(4, cmd, 1, cameraRegisters[cmd == 0x23 ? 0x07 + 1 : 0x27 + 1]);
+                    if (d.Length > 0) CameraRegisters[cmd == 0x23 ? 0x07 + 1 : 0x27 + 1] = d[0];
+                    return Reply(4, cmd, 1, CameraRegisters[cmd == 0x23 ? 0x07 + 1 : 0x27 + 1]);
                 case 0x22: case 0x30: case 0x31:
-                    if (d.Length > 0) settings[cmd] = d;
-                    if (!settings.TryGetValue(cmd, out kept)) kept = new byte[4];
+                    if (d.Length > 0) Settings[cmd] = d;
+                    if (!Settings.TryGetValue(cmd, out kept)) kept = new byte[4];
                     return cmd == 0x30 ? Reply(4, cmd, kept[1]) : Reply(4, cmd, kept.Take(cmd == 0x22 ? 4 : 3).ToArray());
             }
             return null;
