@@ -99,6 +99,14 @@ namespace XcdCommander.Tests
         /// </summary>
         public static List<string> Answer(Action action, params string[] files)
         {
+            return Answer(action, null, files);
+        }
+
+        /// <summary>
+        /// The same, letting the user act on each other dialog before confirming it.
+        /// </summary>
+        public static List<string> Answer(Action action, Action<Form> before, params string[] files)
+        {
             var texts = new List<string>();
             var known = Application.OpenForms.Cast<Form>().ToList();
             var names = new Dictionary<Form, string>();
@@ -125,7 +133,9 @@ namespace XcdCommander.Tests
                     var field = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     if (field != null && !texts.Contains((string)field.GetValue(dialog)))
                         texts.Add((string)field.GetValue(dialog));
-                    var confirm = buttons.FirstOrDefault(b => new[] { "OK", "Yes" }.Contains(b.Text.Replace("&", "")));
+                    if (before != null && field == null)
+                        before(dialog);
+                    var confirm = dialog.AcceptButton as Button ?? buttons.FirstOrDefault(b => new[] { "OK", "Yes" }.Contains(b.Text.Replace("&", "")));
                     Later(dialog, confirm != null ? (Action)confirm.PerformClick : dialog.Close);
                 }
             };
