@@ -265,8 +265,10 @@ namespace DeviceStandin
                     Settings[cmd] = d;
                     return Reply(4, cmd, 1);
                 case 0x21: case 0x23:
-                    if (d.Length > 0) CameraRegisters[cmd == 0x23 ? 0x07 + 1 : 0x27 + 1] = d[0];
-                    return Reply(4, cmd, 1, CameraRegisters[cmd == 0x23 ? 0x07 + 1 : 0x27 + 1]);
+                    // The value follows the bypass device byte at register 0x07 (AEX) or 0x27 (CVBS).
+                    int value = cmd == 0x23 ? 0x07 + 1 : 0x27 + 1;
+                    if (d.Length > 0) CameraRegisters[value] = d[0];
+                    return Reply(4, cmd, 1, CameraRegisters[value]);
                 case 0x22: case 0x30: case 0x31:
                     if (d.Length > 0) Settings[cmd] = d;
                     if (!Settings.TryGetValue(cmd, out kept)) kept = new byte[4];
