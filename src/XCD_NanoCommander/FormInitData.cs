@@ -1200,6 +1200,8 @@ namespace XCD_NanoCommander
       {
         Cursor Cur = Cursor.Current; Cursor.Current = Cursors.WaitCursor;
         dgvErrors.EndEdit();
+        // Mono's grid loses its new row while rows are loaded behind it, so it has none meanwhile.
+        dgvErrors.AllowUserToAddRows = false;
         tblErrors.AcceptChanges();
         DataTable tblErrorsSaved = tblErrors.Copy();
         tblErrors.Clear();
@@ -1244,6 +1246,7 @@ namespace XCD_NanoCommander
           tblErrors.Merge(tblErrorsSaved);
           MessageBox.Show(x.Message, "File error");
         }
+        dgvErrors.AllowUserToAddRows = true;
         Cursor.Current = Cur;
       }
     }

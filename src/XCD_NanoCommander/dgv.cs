@@ -107,6 +107,35 @@ namespace XCD_NanoCommander
                 if (IsCurrentCellDirty && !(CurrentCell is DataGridViewTextBoxCell))
                     CommitEdit(DataGridViewDataErrorContexts.Commit);
             };
+            // Mono's grid never raises CurrentCellDirtyStateChanged: a check box commits on its click.
+            CellContentClick += (s, e) =>
+            {
+                if (CurrentCell is DataGridViewCheckBoxCell && IsCurrentCellInEditMode)
+                    CommitEdit(DataGridViewDataErrorContexts.Commit);
+            };
+        }
+
+        object editedValue;
+
+        protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
+        {
+            editedValue = this[e.ColumnIndex, e.RowIndex].Value;
+            base.OnCellBeginEdit(e);
+        }
+
+        /// <summary>
+        /// Mono's grid raises CellValueChanged at every commit of an edit, also of the value the cell
+        /// already holds; such a commit is no change.
+        /// </summary>
+        protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
+        {
+            if (IsCurrentCellInEditMode && CurrentCell.ColumnIndex == e.ColumnIndex && CurrentCell.RowIndex == e.RowIndex)
+            {
+                if (Equals(CurrentCell.Value, editedValue))
+                    return;
+                editedValue = CurrentCell.Value;
+            }
+            base.OnCellValueChanged(e);
         }
 
         public void Build(RowDesc[] descs)

@@ -13,6 +13,8 @@ namespace DeviceStandin
     {
         public readonly Device Device;
         public readonly Pty Pty;
+        /// <summary>The exchanges logged so far, one line each, as standard error shows them.</summary>
+        public readonly List<string> Log = new List<string>();
 
         public Server(Device device, string link)
         {
@@ -87,7 +89,12 @@ namespace DeviceStandin
                 lock (Device)
                     reply = Device.Answer(body);
                 if (log)
-                    Console.Error.WriteLine("grp {0} cmd {1} [{2}] -> {3}", body[1], body[2], Hex(body.Skip(3)), reply == null ? "no answer" : "[" + Hex(reply) + "]");
+                {
+                    string line = string.Format("grp {0} cmd {1} [{2}] -> {3}", body[1], body[2], Hex(body.Skip(3)), reply == null ? "no answer" : "[" + Hex(reply) + "]");
+                    lock (Log)
+                        Log.Add(line);
+                    Console.Error.WriteLine(line);
+                }
                 if (reply != null)
                     output.AddRange(new byte[] { 0xE4, 0xA5, address, 0xD5, (byte)(reply.Length + 3) }.Concat(reply).Concat(new byte[] { 0xDA }));
             }

@@ -166,12 +166,19 @@ namespace XcdCommander.Tests
             Assert.Equal(2.5f, Ui.Find<DataGridView>(window, "dgvGyroOrient")[1, 0].Value);
 
             var filter = Ui.Find<Biquad>(window, "encoderFilter");
+            Show((filter.Parent as TabPage ?? filter.Parent.Parent as TabPage).Name);
             Assert.True(Ui.Pump(3000, () => filter.GetBqType() == "Low-Pass"));
             Ui.Find<ComboBox>(window, "cbEncoderFilterAxis").SelectedIndex = 1;
-            filter[1, Enumerable.Range(0, filter.Rows.Count).First(r => filter.TagByRow(r) == Biquad.bqDamping)].Value = 0.7f;
-            filter[1, Enumerable.Range(0, filter.Rows.Count).First(r => filter.TagByRow(r) == Biquad.bqBandwidth)].Value = 100f;
+            Assert.Equal(0, StandIn.Sent(server, "grp 6 cmd 134"));
+            Ui.EditCell(filter, 3, "0.7");
+            Ui.EditCell(filter, 2, "100");
+            Assert.Equal(2, StandIn.Sent(server, "grp 6 cmd 134"));
             Assert.NotEqual(0f, server.Device.GetFloat(0x1004, 1));
             Assert.Equal(0f, server.Device.GetFloat(0x1004, 0));
+            Ui.EditCell(filter, 1, "Full Biquad");
+            Assert.True(Ui.Pump(1000, () => filter.Rows.Count == 6));
+            Ui.ClickCell(filter, 1, 5);
+            Assert.Equal("Zero Damping", filter[0, 5].Value);
 
             Show("tbGyro");
             Ui.Find<NumericUpDown>(window, "nudGyroReg").Value = 5;

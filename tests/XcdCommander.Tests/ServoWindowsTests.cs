@@ -32,38 +32,66 @@ namespace XcdCommander.Tests
             return window;
         }
 
-        static void Edit(dgv grid, int tag, object value)
+        /// <summary>
+        /// Shows the grid's tab, as a user must before editing it.
+        /// </summary>
+        static T Show<T>(Form window, string name) where T : Control
         {
-            grid[1, Enumerable.Range(0, grid.Rows.Count).First(r => grid.TagByRow(r) == tag)].Value = value;
+            var grid = Ui.Find<T>(window, name);
+            for (Control c = grid; c.Parent != null; c = c.Parent)
+                if (c is TabPage)
+                    ((TabControl)c.Parent).SelectedTab = (TabPage)c;
+            Ui.Pump(50);
+            return grid;
+        }
+
+        static void Edit(dgv grid, int tag, string value)
+        {
+            Ui.EditCell(grid, Enumerable.Range(0, grid.Rows.Count).First(r => grid.TagByRow(r) == tag), value);
         }
 
         [Fact]
         public void EditedGainsAdvancedValuesMotionParametersAndPresetsReachTheDevice()
         {
             var window = OpenTuning();
-            Edit(Ui.Find<dgv>(window, "dgvTuning"), 2, 3.5f);
+            Ui.Pump(1200);
+            Assert.Equal(0, StandIn.Sent(server, "grp 6 cmd 6"));
+            Edit(Show<dgv>(window, "dgvTuning"), 2, "3.5");
+            Ui.Pump(300);
+            Assert.Equal(1, StandIn.Sent(server, "grp 6 cmd 6 [0D 00 00 00 60 40]"));
             Assert.Equal(3.5f, server.Device.GetFloat(13, 0));
-            Edit(Ui.Find<dgv>(window, "dgvConfig"), 21, 0.25f);
+            Edit(Show<dgv>(window, "dgvConfig"), 21, "0.25");
             Assert.Equal(0.25f, server.Device.GetFloat(40, 0));
-            Ui.Find<dgv>(window, "dgvMotionPars")[1, 0].Value = "5";
+            Ui.EditCell(Show<dgv>(window, "dgvMotionPars"), 0, "5");
             Assert.Equal(5f, server.Device.GetFloat(1, 0));
             var preset = (DataGridView)Ui.Find<TabControl>(window, "tabServoPreset").TabPages[0].Controls[0];
-            preset[1, 0].Value = "7";
+            Show<TabControl>(window, "tabServoPreset");
+            Ui.EditCell(preset, 0, "7");
             Assert.Equal(7f, server.Device.GetFloat(1027, 0));
         }
 
         [Fact]
-        public void ABiquadWritesItsCoefficientsAndItsEnableBit()
+        public void ABiquadShowsEachTypeWritesItsCoefficientsAndKeepsItsEnableBit()
         {
             var window = OpenTuning();
-            var biquad = Ui.Find<Biquad>(window, "dgvBiquad1");
+            var biquad = Show<Biquad>(window, "dgvBiquad1");
+            Edit(biquad, Biquad.bqType, "Notch");
+            Assert.True(Ui.Pump(1000, () => biquad.Rows.Count == 5));
+            Assert.Equal(new object[] { "Resonance (Hz)", "Width (Hz)", "Attenuation" }, Enumerable.Range(2, 3).Select(r => biquad[0, r].Value));
+            Assert.Equal(0, StandIn.Sent(server, "grp 6 cmd 6"));
             Edit(biquad, Biquad.bqType, "Low-Pass");
-            Edit(biquad, Biquad.bqDamping, 0.7f);
-            Edit(biquad, Biquad.bqBandwidth, 700f);
+            Assert.True(Ui.Pump(1000, () => biquad.Rows.Count == 4));
+            Edit(biquad, Biquad.bqDamping, "0.7");
+            Edit(biquad, Biquad.bqBandwidth, "700");
             float[] expected = { -1.4034f, 0.5460f, 0.0357f, 0.0713f, 0.0357f };
             for (int i = 0; i < 5; i++)
                 Assert.Equal(expected[i], server.Device.GetFloat(17 + i, 0), 3);
-            Edit(biquad, Biquad.bqEnable, true);
+            StandIn.Sent(server, "");
+            Ui.ClickCell(biquad, 1, 0);
+            Assert.Equal(0x1000u, server.Device.GetRaw(900, 0) & 0x1000);
+            Ui.ClickCell(biquad, 1, 2);
+            Ui.Pump(1200);
+            Assert.Equal(1, StandIn.Sent(server, "grp 5 cmd 13 [00 84 03"));
             Assert.Equal(0x1000u, server.Device.GetRaw(900, 0) & 0x1000);
         }
 
@@ -108,7 +136,8 @@ namespace XcdCommander.Tests
             var window = OpenTuning();
             Ui.Find<TextBox>(window, "txtPos1").Text = "12";
             Ui.Find<TextBox>(window, "txtDelay").Text = "300";
-            Edit(Ui.Find<Biquad>(window, "dgvBiquad2"), Biquad.bqType, "Notch");
+            Edit(Show<Biquad>(window, "dgvBiquad2"), Biquad.bqType, "Notch");
+            Ui.Pump(100);
             window.Close();
             Configuration.Xml.Config.Flush();
             Assert.Contains("<BiquadSelector2>Notch</BiquadSelector2>", File.ReadAllText("XCD2_Config.xml"));
@@ -162,11 +191,17 @@ namespace XcdCommander.Tests
             Ui.Click(window, "ButtonZeroOLC");
             Assert.Equal(0f, server.Device.OpenLoopCommand[0]);
 
-            grid[1, 0].Value = true;
+            Show<dgv>(window, "dgvConfig");
+            Ui.ClickCell(grid, 1, 0);
             Assert.Equal(0x80000u, server.Device.GetRaw(900, 0) & 0x80000);
-            grid[1, 3].Value = false;
+            Ui.ClickCell(grid, 1, 3);
             Assert.Equal(1u, server.Device.GetRaw(910, 0) & 1);
-            grid[1, 9].Value = "2.5";
+            Ui.ClickCell(grid, 1, 3);
+            Ui.ClickCell(grid, 0, 5);
+            Assert.Equal(0u, server.Device.GetRaw(910, 0) & 1);
+            StandIn.Sent(server, "");
+            Ui.EditCell(grid, 9, "2.5");
+            Assert.Equal(1, StandIn.Sent(server, "grp 6 cmd 6"));
             Assert.Equal(2.5f, server.Device.GetFloat(53, 0));
 
             Ui.Find<ComboBox>(window, "cbAxis").SelectedIndex = 1;

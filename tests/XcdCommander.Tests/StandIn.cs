@@ -24,6 +24,20 @@ namespace XcdCommander.Tests
             return server;
         }
 
+        /// <summary>
+        /// The exchanges logged since the last call whose request starts with the text, for
+        /// example "grp 6 cmd 6 [0D 00"; the log is emptied.
+        /// </summary>
+        public static int Sent(Server server, string request)
+        {
+            lock (server.Log)
+            {
+                int count = server.Log.Count(l => l.StartsWith(request));
+                server.Log.Clear();
+                return count;
+            }
+        }
+
         public static Xcd2Controller Connect(Server server)
         {
             var controller = XCD_NanoCommander.Form1.Xcd2Controller;

@@ -93,6 +93,35 @@ namespace XcdCommander.Tests
         }
 
         /// <summary>
+        /// Clicks a grid cell as the mouse does: the cell becomes current and a check box toggles.
+        /// </summary>
+        public static void ClickCell(DataGridView grid, int column, int row)
+        {
+            var rect = grid.GetCellDisplayRectangle(column, row, false);
+            var args = new MouseEventArgs(MouseButtons.Left, 1, rect.X + rect.Width / 2, rect.Y + rect.Height / 2, 0);
+            foreach (string method in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                Raise(grid, method, args);
+            Pump(20);
+        }
+
+        /// <summary>
+        /// Edits a value cell as a user does: click into it, type or choose the text, then click
+        /// the name cell of another row, which ends the edit.
+        /// </summary>
+        public static void EditCell(DataGridView grid, int row, string text)
+        {
+            ClickCell(grid, 1, row);
+            grid.BeginEdit(true);
+            var combo = grid.EditingControl as ComboBox;
+            if (combo != null)
+                combo.SelectedItem = text;
+            else
+                grid.EditingControl.Text = text;
+            ClickCell(grid, 0, row == 0 ? 1 : 0);
+            Pump(50);
+        }
+
+        /// <summary>
         /// Runs the action and answers the dialogs it shows as a user would: a file dialog gets
         /// the next of the files, any other dialog is confirmed with its OK or Yes button. Returns
         /// the texts the dialogs showed.

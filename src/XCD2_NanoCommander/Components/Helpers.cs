@@ -411,13 +411,19 @@ namespace XCD_NanoCommander
         }
 
         public void SetBqFactors(float[] rowVals, int bqInd, float Period, bool Enable) {
+            CellValueChanged -= dgv_CellValueChanged;
             SetValueByTag(bqEnable, Enable);
             SetBqFactors(rowVals, bqInd, Period);
         }
 
         public event DataGridViewCellEventHandler bqCellValueChanged;
         void dgv_CellValueChanged(object sender, DataGridViewCellEventArgs e) {
-            bqCellValueChanged(this, e);
+            // Mono's grid breaks when the rows are rebuilt during its commit of the type cell, so a
+            // type change is handled once the commit is over.
+            if (TagByRow(e.RowIndex) == bqType)
+                BeginInvoke((Action)(() => { CurrentCell = null; bqCellValueChanged(this, e); }));
+            else
+                bqCellValueChanged(this, e);
         }
 
         protected override void Dispose(bool disposing)
@@ -532,8 +538,11 @@ namespace XCD_NanoCommander
         public void DeselectCell(bool restoreOnly = false) {
             if (Cell != null) {
                 Cell.Style.BackColor = Color.White;
+                // Mono's grid commits again when the current cell moves during its commit, and
+                // raises CellValueChanged that calls back here: the move waits until it is over.
+                dgv table = Table;
                 if (!restoreOnly)
-                    Table.CurrentCell = Table.Rows[0].Cells[0];
+                    table.BeginInvoke((Action)(() => table.CurrentCell = table.Rows[0].Cells[0]));
             }
             Table = null;
             Cell = null;
