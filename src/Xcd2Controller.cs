@@ -986,8 +986,7 @@ public class Xcd2Controller: Communication
 
 		int length = Content.Length;
 		int chunkLength = 0;
-		// A byte counter, so more than 256 chunks would wrap the chunk number.
-		byte chunkNum = 0;
+		UInt16 chunkNum = 0;
 
 		while (length > 0 & result)
 		{
@@ -1122,7 +1121,13 @@ public class Xcd2Controller: Communication
 
 	public bool RestoreFromFlash()
 	{
-		return true;
+		// The power-up state is what a software reset gives; the device answers again once it has
+		// restarted.
+		ForcedSoftwareReset(0x6767);
+		for (int i = 0; i < 20; i++)
+			if (SendPacket(SysGrpCommands.GetAxisNum) != null)
+				return true;
+		return false;
 	}
 
 	/// <summary>

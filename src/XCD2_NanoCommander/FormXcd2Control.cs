@@ -89,15 +89,14 @@ namespace XCD2_NanoCommander
                 dt.Interval = 5;
                 dt.Tick += (s, e) =>
                 {
-                    // These are parsed on every tick, so edits to amplitude and period apply while
-                    // streaming.
+                    // These are parsed on every tick, so edits to amplitude and frequency apply
+                    // while streaming.
                     double amp = double.Parse(textBox2.Text);
                     double freq = double.Parse(textBox4.Text);
                     double t = sw.ElapsedMilliseconds * 0.001;
 
-                    // The field read as freq acts as the period in seconds; amp 10, period 2, t
-                    // 0.5 gives 10.
-                    double pos = amp * MathematicsMath.Sin(2 * MathematicsMath.PI / freq * t);
+                    // freq is in Hz; amp 10, freq 0.5, t 0.5 gives 10.
+                    double pos = amp * MathematicsMath.Sin(2 * MathematicsMath.PI * freq * t);
 
                     var data = new List<byte>();
                     data.AddRange(BitConverter.GetBytes(pos));

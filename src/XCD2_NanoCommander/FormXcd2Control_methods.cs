@@ -81,8 +81,8 @@ namespace XCD2_NanoCommander
         }
         private void cbOrientationActive_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Only the orientation index is sent here, with no overlay flags.
-            byte cmd = (byte)(cbOrientationActive.SelectedIndex << 3);
+            byte cmd = BuildOverlayConfig(cbOrientationOverlayActive.Checked, cbOrientationFontActive.Checked, cbOrientation10SecActive.Checked);
+            cmd |= (byte)(cbOrientationActive.SelectedIndex << 3);
             Xcd2Controller.SetOrientation(cmd);
         }
 

@@ -336,9 +336,11 @@ namespace XCD_Commander
             int i = Port.IndexOf(" ");
             IntPtr SilabsSpiHandle = IntPtr.Zero;
             SilabsSpi_OpenAdapter((ushort)Convert.ToInt16(Port.Substring(i, Port.Length - i)), ref SilabsSpiHandle);
-            // The early return here skips the restore at the end, so MaxRetries stays at 1.
             if (SilabsSpiHandle == IntPtr.Zero)
+            {
+              MaxRetries = savedMaxRetries;
               return PortStatusBusy;   // Port busy or can not be openned
+            }
 
             IntPtr s = Communication.SilabsSpiHandle;
             Communication.SilabsSpiHandle = SilabsSpiHandle;
@@ -354,7 +356,10 @@ namespace XCD_Commander
               IntPtr SilabsIICHandle = IntPtr.Zero;
               SilabsIIC_OpenAdapter((ushort)Convert.ToInt16(Port.Substring(i, Port.Length - i)), ref SilabsIICHandle);
               if (SilabsIICHandle == IntPtr.Zero)
+              {
+                  MaxRetries = savedMaxRetries;
                   return PortStatusBusy;   // Port busy or can not be openned
+              }
 
               IntPtr s = Communication.SilabsIICHandle;
               Communication.SilabsIICHandle = SilabsIICHandle;
@@ -381,7 +386,10 @@ namespace XCD_Commander
               Communication._serialPort = s;
             }
             else
+            {
+              MaxRetries = savedMaxRetries;
               return PortStatusBusy;
+            }
             comname = savedName;
           }
           

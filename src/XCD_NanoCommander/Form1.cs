@@ -19,6 +19,7 @@ namespace XCD_NanoCommander
         public Form1()
         {
             InitializeComponent();
+            cbRate.Text = Configuration.Xml.Config.GetData("Main", "Connection", "Rate", cbRate.Text);
         }
 
         public static bool IsXcd2Family()
@@ -115,12 +116,15 @@ namespace XCD_NanoCommander
             if (IsXcd2Family())
                 options |= Compiler.GVL_NG58 | Compiler.GVL_GYRO | Compiler.GVL_BRGE;
             Compiler.BuildtVarList(out names, out ids, (ushort)options);
+            Configuration.Xml.Config.AddData("Main", "Connection", "Rate", cbRate.Text);
             SetConnected(true);
             bgStatusReader.RunWorkerAsync();
         }
 
         private void bDisconnect_Click(object sender, EventArgs e)
         {
+            foreach (Form window in OwnedForms)
+                window.Close();
             bgStatusReader.CancelAsync();
             ResetStatus();
             while (bgStatusReader.IsBusy)

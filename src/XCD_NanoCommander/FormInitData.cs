@@ -104,12 +104,11 @@ namespace XCD_NanoCommander
       /// </summary>
       public byte[] ToFlash()
       {
-        int Len = Ids.Length * 6;
-        // 6·n is either a multiple of 4 or 2 past one, so adding 2 and clearing the low bits
-        // rounds up. For example, 12 stays 12 and 18 becomes 20.
-        Len = (Len + 2) & ~3;
+        // Two spare bytes, the ids, then the values ending the payload, which DecodeFlash reads
+        // back; the length is rounded up to a multiple of 4. For example, 3 ids give 20 bytes.
+        int Len = (Ids.Length * 6 + 2 + 3) & ~3;
         byte[] Flash = new byte[Len];
-        Buffer.BlockCopy(Ids, 0, Flash, 0, Ids.Length * 2);
+        Buffer.BlockCopy(Ids, 0, Flash, 2, Ids.Length * 2);
         Buffer.BlockCopy(Vals, 0, Flash, Len - Vals.Length * 4, Vals.Length * 4);
         return Flash;
       }
@@ -342,10 +341,10 @@ namespace XCD_NanoCommander
           // configuration table. Parameters keeps the payload of the last valid one.
           if(BitConverter.ToUInt32(Flash, Ind + 0) == Compiler.Adler32(Flash, Ind + 4, ySize - 4))
           {
-            Parameters = new byte[ySize - 10];
-            Buffer.BlockCopy(Flash, Ind + 8, Parameters, 0, ySize - 10);
+            Parameters = new byte[ySize - 8];
+            Buffer.BlockCopy(Flash, Ind + 8, Parameters, 0, ySize - 8);
             // The payload matches VarList.ToFlash: 2 bytes before the ids, then 2-byte ids, then
-            // 4-byte values aligned to the end of the record. Example: a 30-byte record gives (30
+            // 4-byte values aligned to the end of the record. Example: a 28-byte record gives (28
             // - 10) / 6 = 3 variables.
             int Count = (ySize - 10) / 6;
             VarList V = new VarList(Count);
@@ -363,10 +362,10 @@ namespace XCD_NanoCommander
           VarList V3 = new VarList(2);
           V3.Ids[0] = 951;
           V3.Ids[1] = 950;
-          // These offsets count from the start of the whole buffer, not from Ind. The size is 2
-          // bytes written into a zeroed float slot, so the slot's upper bytes stay 0.
-          Buffer.BlockCopy(Flash, 16, V3.Vals, 0, 2);
-          Buffer.BlockCopy(Flash, 8, V3.Vals, 4, 4);
+          // These offsets count from Ind. The size is 2 bytes written into a zeroed float slot, so
+          // the slot's upper bytes stay 0.
+          Buffer.BlockCopy(Flash, Ind + 16, V3.Vals, 0, 2);
+          Buffer.BlockCopy(Flash, Ind + 8, V3.Vals, 4, 4);
           // A one-byte Xms only marks that a program record exists in flash. GetFlashOptions tests
           // its length.
           Array.Resize(ref Xms, 1);
@@ -499,11 +498,11 @@ namespace XCD_NanoCommander
           }
           else
           {
-            // Other controllers get the image built here: the whole section is erased first, then
-            // rewritten.
+            // Other controllers get the image built here first; then the whole section is erased
+            // and rewritten.
+            byte[] Flash = EncodeFlash(Opt);
             if(!Form1.Xcd2Controller.FlashErase(Xcd2Controller.FlashSection.fsVars))
               throw new Exception("Cannot erase flash");
-            byte[] Flash = EncodeFlash(Opt);
             Form1.Xcd2Controller.FlashWrite(Xcd2Controller.FlashSection.fsVars, Flash);
           }
         }
@@ -1017,9 +1016,9 @@ namespace XCD_NanoCommander
     }
     private void FlashVarTable2VarList(int Column)
     {
-      for(int ix = 0; ix < tblFlashVars.Rows.Count; ix++)
+      for(int Row = VarsTblDesc.Length; Row < tblFlashVars.Rows.Count; Row++)
       {
-        FlashVars.Vals[ix] = (float)tblFlashVars.Rows[ix][Column];
+        FlashVars.Vals[Row + tblFlashVarsIndex - VarsTblDesc.Length] = (float)tblFlashVars.Rows[Row][Column];
       }
     }
 

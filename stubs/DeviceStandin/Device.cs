@@ -138,7 +138,9 @@ namespace DeviceStandin
                 return Reply(1, cmd, 0);
             switch (cmd)
             {
-                case 6: return Reply(1, cmd, 1);
+                case 6:
+                    LoadVarsFromFlash();
+                    return Reply(1, cmd, 1);
                 case 7:
                     if ((d[2] & 1) != 0)
                         SaveVarsToFlash();
@@ -201,6 +203,30 @@ namespace DeviceStandin
             }
         }
 
+        /// <summary>
+        /// A software reset is a power-up: the RAM variables come back from the variables records
+        /// of the Vars section, one record an axis, and the others start again.
+        /// </summary>
+        void LoadVarsFromFlash()
+        {
+            vars.Clear();
+            byte[] f = Flash(0);
+            for (int at = 0, ax = 0; at + 8 <= f.Length;)
+            {
+                int size = (BitConverter.ToUInt16(f, at + 6) + 3) & ~3;
+                if (size == 0 || size > 0xFFFF)
+                    break;
+                if (BitConverter.ToUInt16(f, at + 4) == 0xAA01)
+                {
+                    int n = (size - 10) / 6;
+                    for (int i = 0; i < n; i++)
+                        SetRaw(BitConverter.ToUInt16(f, at + 10 + 2 * i), ax, BitConverter.ToUInt32(f, at + size - 4 * (n - i)));
+                    ax++;
+                }
+                at += size;
+            }
+        }
+
         static uint Adler32(byte[] data, int offset, int count)
         {
             uint a = 1, b = 0;
@@ -226,6 +252,9 @@ namespace DeviceStandin
                     return Reply(3, cmd, gyroRegisters[d[0]]);
                 case 2: case 6:
                     Settings[0x300 | cmd] = d;
+                    // The drift state shows in variable 4367.
+                    if (cmd == 6)
+                        SetFloat(4367, axis, d[0] != 0 ? 1 : 0);
                     return Reply(3, cmd, 1);
                 case 7:
                     int key = 0x10000 | d[0] << 8 | d[1];

@@ -1,4 +1,4 @@
-// The device stand-in (see README and shared/device-standin.md): a console program that plays the
+// The device stand-in (see README): a console program that plays the
 // motion-controller device on a pseudo-terminal, for trying the program where no device is.
 //   mono DeviceStandin.exe /tmp/ttyXCD0 [--family XCD2|XCD] [--type S707|S750|S601|Sxxx|BootLoader]
 //        [--axes 2] [--gyro 0..4] [--camera None|QuarkCam|ActiveCam] [--firmware 1.0.0.0] [--serial 12345] [--boot-fails yes]

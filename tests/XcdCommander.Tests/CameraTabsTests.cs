@@ -103,6 +103,12 @@ namespace XcdCommander.Tests
 
             Find<ComboBox>("cbOrientationActive").SelectedIndex = 2;
             Assert.Equal(0x10, Kept(11));
+            Find<CheckBox>("cbOrientationOverlayActive").Checked = true;
+            Assert.Equal(0x11, Kept(11));
+            Find<CheckBox>("cbOrientationOverlayActive").Checked = false;
+            server.Device.Settings[11] = new byte[] { 0x11 };
+            Ui.Click(window, "bRefresh");
+            Assert.True(Find<CheckBox>("cbOrientationOverlayActive").Checked);
             Ui.Click(window, "button4");
             Assert.Equal(3 << 3, Kept(0x20));
             Find<CheckBox>("cbKeyListener").Checked = true;

@@ -64,8 +64,9 @@ namespace XcdCommander.Tests
         }
 
         [Fact]
-        public void AReplyWithAWrongStopByteIsDiscardedAndTheNextTaken()
+        public void AReplyWithAWrongStopByteIsDiscardedAndTheNextTakenEvenAfterABusyPort()
         {
+            Assert.Equal(XCD_Commander.Communication.PortStatusBusy, controller.TestPort("/nonexistent/tty", 115200));
             var line = new DeviceStandin.Pty(Path.Combine(Path.GetTempPath(), "ttyXCDbroken" + Guid.NewGuid().ToString("N")));
             try
             {

@@ -69,6 +69,12 @@ namespace XcdCommander.Tests
             Assert.Equal(2, Fields(panel, 0, 1)[0].Value);
             Assert.Equal(Color.Green, Fields(panel, 0, 1)[0].BackColor);
 
+            var types = Ui.Find<FlowLayoutPanel>(editor, "fpVarsOut");
+            Ui.Find<NumericUpDown>(editor, "nudVarsOut").Value = 3;
+            ((ComboBox)types.Controls[0]).SelectedIndex = 1;
+            ((ComboBox)types.Controls[1]).SelectedIndex = 3;
+            Ui.Find<NumericUpDown>(editor, "nudVarsOut").Value = 2;
+            Assert.Equal(new[] { 1, 3 }, types.Controls.Cast<ComboBox>().Select(c => c.SelectedIndex));
             Define("Assign", 6, 6, new[] { 1, 3 }, new[] { 0, 2 });
             var outs = Fields(panel, 1, 0);
             outs[0].Value = 40;

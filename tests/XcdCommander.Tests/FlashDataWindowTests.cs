@@ -72,13 +72,14 @@ namespace XcdCommander.Tests
         }
 
         [Fact]
-        public void RestoringReadsFlashAndRamAgain()
+        public void RestoringBringsRamBackToTheSavedValues()
         {
             Open();
             Ui.Answer(() => Ui.Click(window, "buttonDownload"));
             server.Device.SetFloat(13, 0, 9f);
-            Ui.Answer(() => Ui.Click(window, "buttonUpload"));
-            Assert.Equal(9f, Cell("KP", 2));
+            Assert.Empty(Ui.Answer(() => Ui.Click(window, "buttonUpload")).Where(m => !m.StartsWith("You are about")));
+            Assert.Equal(2.5f, server.Device.GetFloat(13, 0));
+            Assert.Equal(2.5f, Cell("KP", 2));
             Assert.Equal(2.5f, Cell("KP", 1));
         }
 
@@ -152,17 +153,27 @@ namespace XcdCommander.Tests
         }
 
         [Fact]
-        public void AnEncoderTableWhoseXDoesNotRiseIsNotSaved()
+        public void SavingFromRamWritesTheRamValuesAndABadEncoderTableErasesNothing()
         {
+            server.Device.SetFloat(13, 0, 2.5f);
             var window = Ui.Open<FormInitData>(main, "bFlashData");
             Assert.True(Ui.Pump(30000, () => window.ControlBox));
+            Assert.Empty(Ui.Answer(() => Ui.Click(window, "buttonDownload")));
+            byte[] saved = server.Device.Flash(0).ToArray();
+            server.Device.SetFloat(13, 0, 7f);
+            window.Close();
+            window = Ui.Open<FormInitData>(main, "bFlashData");
+            Assert.True(Ui.Pump(30000, () => window.ControlBox));
+            var kp = ((System.Data.DataTable)Ui.Find<DataGridView>(window, "dgvFlashVars").DataSource).Rows.Cast<System.Data.DataRow>().Single(r => (string)r[0] == "KP");
+            Assert.Equal(2.5f, kp[1]);
+
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
             System.IO.File.WriteAllLines(file, new[] { "0 0", "5 0", "3 0" });
             Ui.Find<TabControl>(window, "tabControl1").SelectedIndex = 3;
             Ui.Answer(() => Ui.Click(window, "buttonErrImport"), file);
             var messages = Ui.Answer(() => Ui.Click(window, "buttonDownload"));
             Assert.Contains("Encoder compensation values should follow in strictly ascending points", messages);
-            Assert.Equal(0xFF, server.Device.Flash(0)[0]);
+            Assert.Equal(saved, server.Device.Flash(0));
         }
     }
 }

@@ -110,8 +110,8 @@ namespace XCD2_NanoCommander.Forms
 
         private void PopulateVarTypes(FlowLayoutPanel panel, byte count)
         {
-            // New selectors go at the end. Removal takes them from the front, so when the count
-            // shrinks the last-added selectors are kept.
+            // New selectors go at the end, and removal takes them from the end, so when the count
+            // shrinks the first selectors keep their types.
             if (panel.Controls.Count < count)
                 while (panel.Controls.Count < count)
                 {
@@ -127,7 +127,7 @@ namespace XCD2_NanoCommander.Forms
                 }
             else
                 while (panel.Controls.Count != count)
-                    panel.Controls.RemoveAt(0);
+                    panel.Controls.RemoveAt(panel.Controls.Count - 1);
         }
 
         private void bGenerate_Click(object sender, EventArgs e)
