@@ -548,7 +548,9 @@ namespace XCD2_NanoCommander
             gyroOrientTbl.Columns.Add("Sensor Y", typeof(System.Single)).DefaultValue = 0;
             gyroOrientTbl.Columns.Add("Sensor Z", typeof(System.Single)).DefaultValue = 0;
             // Mono's grid makes columns only for a table bound with them, so the table gets its
-            // columns before it is bound.
+            // columns before it is bound. It binds anew when its handle is made, which drops the
+            // column settings below, so the handle is made first.
+            IntPtr handle = dgvGyroOrient.Handle;
             dgvGyroOrient.DataSource = gyroOrientTbl;
             dgvGyroOrient.Columns["Name"].ReadOnly = true;
             dgvGyroOrient.Columns["Name"].DefaultCellStyle.BackColor = Color.LightGray;
@@ -601,7 +603,9 @@ namespace XCD2_NanoCommander
             gyroDriftTbl.Columns.Add("x^1", typeof(System.Single)).DefaultValue = 0;
             gyroDriftTbl.Columns.Add("x^0", typeof(System.Single)).DefaultValue = 0;
             // Mono's grid makes columns only for a table bound with them, so the table gets its
-            // columns before it is bound.
+            // columns before it is bound. It binds anew when its handle is made, which drops the
+            // column settings below, so the handle is made first.
+            IntPtr handle = dgvGyroDrift.Handle;
             dgvGyroDrift.DataSource = gyroDriftTbl;
             dgvGyroDrift.Columns["Name"].ReadOnly = true;
             dgvGyroDrift.Columns["Name"].DefaultCellStyle.BackColor = Color.LightGray;

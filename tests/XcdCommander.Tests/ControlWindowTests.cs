@@ -38,23 +38,19 @@ namespace XcdCommander.Tests
             Assert.Equal("Mpu6000", Ui.Find<TextBox>(window, "tbGyroType").Text);
             Assert.Equal(1.5f, Ui.Find<DataGridView>(window, "dgvGyroOrient")[1, 0].Value);
             Show("tbGyro");
+            var orient = Ui.Find<DataGridView>(window, "dgvGyroOrient");
+            Ui.ClickCell(orient, 2, 0);
+            Assert.False(orient.BeginEdit(true));
+
             Ui.Find<TabControl>(window, "tbcGyroConfig").SelectedIndex = 1;
             var drift = Ui.Find<DataGridView>(window, "dgvGyroDrift");
             Assert.Equal(0.25f, drift[1, 0].Value);
-            drift[2, 1].Value = 3f;
-            Ui.Raise(drift, "OnCellEndEdit", new DataGridViewCellEventArgs(2, 1));
+            Ui.EditCell(drift, 1, "3", 2);
             Assert.Equal(3f, server.Device.GetFloat(4372, 0));
             Assert.Equal(0.25f, server.Device.GetFloat(4370, 0));
 
-            drift[3, 2].Value = DBNull.Value;
-            Ui.Raise(drift, "OnCellEndEdit", new DataGridViewCellEventArgs(3, 2));
+            Ui.EditCell(drift, 2, "", 3);
             Assert.Equal(0f, drift[3, 2].Value);
-
-            Ui.Find<TabControl>(window, "tbcGyroConfig").SelectedIndex = 0;
-            var orient = Ui.Find<DataGridView>(window, "dgvGyroOrient");
-            orient[2, 0].Value = 9f;
-            Ui.Raise(orient, "OnCellEndEdit", new DataGridViewCellEventArgs(2, 0));
-            Assert.Equal(0f, server.Device.GetFloat(4380, 0));
 
             Ui.Click(window, "bGyroCalibration");
             Assert.Equal(1f, server.Device.GetFloat(0x1119, 0));

@@ -108,9 +108,9 @@ namespace XcdCommander.Tests
         /// Edits a value cell as a user does: click into it, type or choose the text, then click
         /// the name cell of another row, which ends the edit.
         /// </summary>
-        public static void EditCell(DataGridView grid, int row, string text)
+        public static void EditCell(DataGridView grid, int row, string text, int column = 1)
         {
-            ClickCell(grid, 1, row);
+            ClickCell(grid, column, row);
             grid.BeginEdit(true);
             var combo = grid.EditingControl as ComboBox;
             if (combo != null)
