@@ -120,15 +120,16 @@ namespace XcdCommander.Tests
         {
             Open();
             Ui.Find<TabControl>(window, "tabControl1").SelectedIndex = 3;
-            Ui.Answer(() => Ui.Click(window, "buttonErrImport"), File("enc.txt", "## table", "0 0.1", "10 -0.2", "20 0.3"));
+            var grid = Ui.Find<DataGridView>(window, "dgvErrors");
+            Ui.Answer(() => Ui.Click(window, "buttonErrImport"), File("enc.txt", "## table", "0 0.1", "10 -0.2", "20 0.3", "30 0"));
+            Assert.Equal(new object[] { 0f, 10f, 20f, 30f }, grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[1].Value));
             Ui.Answer(() => Ui.Click(window, "buttonErrExport"), File("out.txt"));
-            Assert.Equal(new[] { "## Encoder error table", "0\t0.1", "10\t-0.2", "20\t0.3" }, System.IO.File.ReadAllLines(File("out.txt")));
+            Assert.Equal(new[] { "## Encoder error table", "0\t0.1", "10\t-0.2", "20\t0.3", "30\t0" }, System.IO.File.ReadAllLines(File("out.txt")));
 
             var messages = Ui.Answer(() => Ui.Click(window, "buttonErrImport"), File("bad.txt", "0 0.1 5"));
             Assert.Contains("Wrong file format", messages);
-            var grid = Ui.Find<DataGridView>(window, "dgvErrors");
-            Assert.Equal(3, ((DataTable)grid.DataSource).Rows.Count);
-            grid[2, 1].Value = 0.5f;
+            Assert.Equal(4, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+            Ui.EditCell(grid, 1, "0.5", 2);
             Ui.Answer(() => Ui.Click(window, "buttonErrExport"), File("out.txt"));
             Assert.Equal("10\t0.5", System.IO.File.ReadAllLines(File("out.txt"))[2]);
 
