@@ -52,6 +52,10 @@ namespace XcdCommander.Tests
             Ui.EditCell(drift, 2, "", 3);
             Assert.Equal(0f, drift[3, 2].Value);
 
+            Ui.Find<CheckBox>(window, "cbGyroDrift").Checked = true;
+            Ui.Click(window, "bRefresh");
+            Assert.True(Ui.Find<CheckBox>(window, "cbGyroDrift").Checked);
+
             Ui.Click(window, "bGyroCalibration");
             Assert.Equal(1f, server.Device.GetFloat(0x1119, 0));
             Assert.Equal(1000000f, server.Device.GetFloat(0x111A, 0));
