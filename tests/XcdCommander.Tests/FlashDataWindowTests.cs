@@ -129,6 +129,8 @@ namespace XcdCommander.Tests
             var messages = Ui.Answer(() => Ui.Click(window, "buttonErrImport"), File("bad.txt", "0 0.1 5"));
             Assert.Contains("Wrong file format", messages);
             Assert.Equal(4, grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+            Ui.EditCell(grid, grid.NewRowIndex, "60");
+            Assert.Equal(60f, ((DataTable)grid.DataSource).Rows[4][1]);
             Ui.EditCell(grid, 1, "0.5", 2);
             Ui.Answer(() => Ui.Click(window, "buttonErrExport"), File("out.txt"));
             Assert.Equal("10\t0.5", System.IO.File.ReadAllLines(File("out.txt"))[2]);
