@@ -174,18 +174,18 @@ namespace XCD_NanoCommander
 
     private void OnReadComplete(object sender, EventArgs e)
     {
-      // ReadComplete is raised on the worker thread, so UI changes go through Invoke. DoEvents
-      // lets the status label repaint before decoding.
+      // ReadComplete is raised on the worker thread, so UI changes, the grids' tables among them,
+      // go through Invoke. DoEvents lets the status label repaint before decoding.
       this.Invoke(new Action(() => { lStatus.Text = "Rendering..."; lStatus.Visible = true; Application.DoEvents(); }));
       ReadGuiDataFromXcd x = (ReadGuiDataFromXcd)sender;
-      DecodeFlash(x.flashData, Xcd2Controller.FlashSection.fsVars, true);
-      DecodeFlash(x.flashXmsData, Xcd2Controller.FlashSection.fsXms, false);
-      // The worker already read axis 0 RAM, so ReadRam(true) uses these values instead of reading
-      // again.
-      FlashVars.Vals = (float[])x.Vals.Clone();
-      ReadRam(true);
       this.Invoke(new Action(() =>
         {
+        DecodeFlash(x.flashData, Xcd2Controller.FlashSection.fsVars, true);
+        DecodeFlash(x.flashXmsData, Xcd2Controller.FlashSection.fsXms, false);
+        // The worker already read axis 0 RAM, so ReadRam(true) uses these values instead of reading
+        // again.
+        FlashVars.Vals = (float[])x.Vals.Clone();
+        ReadRam(true);
         lStatus.Visible = false;
         dgvConfig.Invalidate();
         dgvFlashVars.Invalidate();
@@ -247,11 +247,14 @@ namespace XCD_NanoCommander
         VarList2ConfigTable(2, FlashVars);
         VarList2FlashVarTable(2, FlashVars);
         VarList2ProgramTable(2, FlashVars);
+        // The other axes are read into a list of their own, so FlashVars keeps axis 0's words,
+        // which a save from RAM writes.
+        VarList Axis = new VarList(FlashVars.Ids);
         for(int ix = 1; ix < Form1.Xcd2Controller.GetAxisNum(); ix++)
         {
           Form1.Xcd2Controller.SetCommAxis(ix);
-          Form1.Xcd2Controller.ReadVars(FlashVars.Ids, ref FlashVars.Vals);
-          VarList2FlashVarTable(2 * (ix + 1), FlashVars);
+          Form1.Xcd2Controller.ReadVars(Axis.Ids, ref Axis.Vals);
+          VarList2FlashVarTable(2 * (ix + 1), Axis);
         }
       }
     }
@@ -321,11 +324,13 @@ namespace XCD_NanoCommander
     /// </summary>
     private bool DecodeFlash(byte[] Flash, Xcd2Controller.FlashSection section, bool UpdateIfError)
     {
-      RetainedSections = new byte[0];
       if(section == Xcd2Controller.FlashSection.fsXms)
         Xms = new byte[0];
       if(section == Xcd2Controller.FlashSection.fsVars)
+      {
         Parameters = new byte[0];
+        RetainedSections = new byte[0];
+      }
       int Ind = 0, Axis = 1;
       while(Ind < Flash.Length)
       {
@@ -362,9 +367,10 @@ namespace XCD_NanoCommander
           VarList V3 = new VarList(2);
           V3.Ids[0] = 951;
           V3.Ids[1] = 950;
-          // These offsets count from Ind. The size is 2 bytes written into a zeroed float slot, so
-          // the slot's upper bytes stay 0.
-          Buffer.BlockCopy(Flash, Ind + 16, V3.Vals, 0, 2);
+          // These offsets count from Ind: the program starts at Ind + 8 and holds its size at its
+          // byte 16. The size is 2 bytes written into a zeroed float slot, so the slot's upper
+          // bytes stay 0.
+          Buffer.BlockCopy(Flash, Ind + 24, V3.Vals, 0, 2);
           Buffer.BlockCopy(Flash, Ind + 8, V3.Vals, 4, 4);
           // A one-byte Xms only marks that a program record exists in flash. GetFlashOptions tests
           // its length.
@@ -375,6 +381,9 @@ namespace XCD_NanoCommander
           if(BitConverter.ToUInt32(Flash, Ind + 0) == Compiler.Adler32(Flash, Ind + 4, ySize - 4))
           {
             EncCompTableDecode(Flash, Ind + 8, ySize - 8);
+            // The record is kept as it is, for a save that keeps the flash's encoder table.
+            RetainedSections = new byte[ySize];
+            Buffer.BlockCopy(Flash, Ind, RetainedSections, 0, ySize);
           }
           break;
         case 44309: // Hall2d Compensation
@@ -400,7 +409,11 @@ namespace XCD_NanoCommander
       {
         throw new Exception("Encoder compensation values should follow in strictly ascending points");
       }
-      List<byte> Flash = new List<byte>(RetainedSections);
+      List<byte> Flash = new List<byte>();
+      if( (Opt & (DownloadFlashBox.saveOptions.Encoder | DownloadFlashBox.saveOptions.EncoderRestore)) == 0 )
+      {
+        Flash.AddRange(RetainedSections);
+      }
       if( (Opt & DownloadFlashBox.saveOptions.Encoder) != 0 )
       {
         Flash.AddRange(FlashData.EncodeRecord(EncCompTableEncode(), 41811));
@@ -504,6 +517,8 @@ namespace XCD_NanoCommander
             if(!Form1.Xcd2Controller.FlashErase(Xcd2Controller.FlashSection.fsVars))
               throw new Exception("Cannot erase flash");
             Form1.Xcd2Controller.FlashWrite(Xcd2Controller.FlashSection.fsVars, Flash);
+            // As for the XCD2 family, the window then holds what flash holds, the kept records too.
+            DecodeFlash(Flash, Xcd2Controller.FlashSection.fsVars, true);
           }
         }
         catch(Exception ex)
@@ -1141,6 +1156,8 @@ namespace XCD_NanoCommander
       // The handler is detached while rows are loaded in bulk, so the defaulting and renumbering
       // do not run for each decoded point.
       tblErrors.RowChanged -= new DataRowChangeEventHandler(tblErrors_RowChanged);
+      // Mono's grid loses its new row while rows are loaded behind it, so it has none meanwhile.
+      dgvErrors.AllowUserToAddRows = false;
       tblErrors.Clear();
       // Each point is 8 bytes: X, then the error, both as 4-byte floats. Trailing bytes shorter
       // than a point are ignored.
@@ -1152,6 +1169,7 @@ namespace XCD_NanoCommander
         R[2] = BitConverter.ToSingle(Flash, Ind + 8 * ix + 4);
         tblErrors.Rows.Add(R);
       }
+      dgvErrors.AllowUserToAddRows = true;
       tblErrors.RowChanged += new DataRowChangeEventHandler(tblErrors_RowChanged);
     }
 

@@ -278,9 +278,10 @@ namespace DeviceStandin
                         return Reply(4, cmd, 0);
                     Array.Copy(d, 1, CameraRegisters, d[0], Math.Min(d.Length - 1, 256 - d[0]));
                     return Reply(4, cmd, 0x30);
-                // A read naming a bus device skips the device byte its write stored first.
+                // A read naming a bus device skips the device byte its write stored first. Past
+                // the last register it answers zeros, as many bytes as were asked.
                 case 2:
-                    return Reply(4, cmd, Join(new byte[] { 1 }, CameraRegisters.Skip(d[0] + (d.Length > 2 ? 1 : 0)).Take(d[1])));
+                    return Reply(4, cmd, Join(new byte[] { 1 }, CameraRegisters.Skip(d[0] + (d.Length > 2 ? 1 : 0)).Concat(new byte[d[1]]).Take(d[1])));
                 case 13: case 14: return Reply(4, cmd, CameraType);
                 case 4: case 5: case 7: case 11: case 15: case 0x24:
                     if (d.Length > 0) Settings[cmd] = d;

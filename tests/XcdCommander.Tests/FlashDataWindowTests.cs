@@ -50,13 +50,33 @@ namespace XcdCommander.Tests
             return path;
         }
 
-        [Fact]
-        public void OpeningReadsTheRamValuesOfEachAxis()
+        /// <summary>
+        /// An encoder compensation record of the points (X, error) as flash holds it.
+        /// </summary>
+        public static byte[] EncoderRecord(params float[] points)
         {
+            return FlashData.EncodeRecord(points.SelectMany(BitConverter.GetBytes).ToArray(), 41811);
+        }
+
+        [Fact]
+        public void OpeningAndUpdateReadTheRamValuesOfEachAxisAndWhatFlashHolds()
+        {
+            EncoderRecord(0, 0.1f, 10.5f, -0.2f, 20, 0.3f, 30, 0).CopyTo(server.Device.Flash(0), 0);
+            // A program whose byte 16 holds its size, 48, and byte 8 another word.
+            byte[] program = new byte[48];
+            program[16] = 48;
+            program[8] = 0x77; program[9] = 0x07;
+            FlashData.EncodeRecord(program, 43601).CopyTo(server.Device.Flash(1), 0);
             Open();
             Assert.Equal(2.5f, Cell("KP", 2));
             Assert.Equal(3.5f, Cell("KP", 4));
             Assert.Equal(float.NaN, Cell("KP", 1));
+            Assert.Equal(48u, Table("dgvProgram").Rows[0][1]);
+
+            Ui.Click(window, "bUpdate");
+            Assert.True(Ui.Pump(30000, () => window.ControlBox));
+            var grid = Ui.Find<DataGridView>(window, "dgvErrors");
+            Assert.Equal(new object[] { 0f, 10.5f, 20f, 30f }, grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[1].Value));
         }
 
         [Fact]
@@ -156,19 +176,24 @@ namespace XcdCommander.Tests
         }
 
         [Fact]
-        public void SavingFromRamWritesTheRamValuesAndABadEncoderTableErasesNothing()
+        public void SavingFromRamWritesAxis0sRamValuesKeepsTheEncoderTableAndABadEncoderTableErasesNothing()
         {
             server.Device.SetFloat(13, 0, 2.5f);
+            server.Device.SetRaw(900, 0, 0x00010000);
+            server.Device.SetRaw(900, 1, 0x00080000);
+            byte[] encoder = FlashDataWindowTests.EncoderRecord(0, 0.1f, 10, 0.2f);
+            encoder.CopyTo(server.Device.Flash(0), 0);
             var window = Ui.Open<FormInitData>(main, "bFlashData");
             Assert.True(Ui.Pump(30000, () => window.ControlBox));
             Assert.Empty(Ui.Answer(() => Ui.Click(window, "buttonDownload")));
             byte[] saved = server.Device.Flash(0).ToArray();
+            Assert.Contains(Enumerable.Range(0, 256), i => saved.Skip(i).Take(encoder.Length).SequenceEqual(encoder));
             server.Device.SetFloat(13, 0, 7f);
             window.Close();
             window = Ui.Open<FormInitData>(main, "bFlashData");
             Assert.True(Ui.Pump(30000, () => window.ControlBox));
-            var kp = ((System.Data.DataTable)Ui.Find<DataGridView>(window, "dgvFlashVars").DataSource).Rows.Cast<System.Data.DataRow>().Single(r => (string)r[0] == "KP");
-            Assert.Equal(2.5f, kp[1]);
+            var rows = ((System.Data.DataTable)Ui.Find<DataGridView>(window, "dgvFlashVars").DataSource).Rows.Cast<System.Data.DataRow>();
+            Assert.Equal(new object[] { 2.5f, "Normal", false }, new[] { "KP", "Drive Mode", "Inverse Drive Output" }.Select(n => rows.Single(r => (string)r[0] == n)[1]));
 
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
             System.IO.File.WriteAllLines(file, new[] { "0 0", "5 0", "3 0" });
