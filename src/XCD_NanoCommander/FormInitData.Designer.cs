@@ -27,7 +27,7 @@ namespace XCD_NanoCommander
       this.tabPageProgram = new System.Windows.Forms.TabPage();
       this.dgvProgram = new System.Windows.Forms.DataGridView();
       this.tabPageEncComp = new System.Windows.Forms.TabPage();
-      this.dgvErrors = new System.Windows.Forms.DataGridView();
+      this.dgvErrors = new XCD_NanoCommander.dgv();
       this.tableLayoutPanel1 = new System.Windows.Forms.TableLayoutPanel();
       this.buttonErrImport = new System.Windows.Forms.Button();
       this.buttonErrExport = new System.Windows.Forms.Button();
@@ -448,7 +448,7 @@ namespace XCD_NanoCommander
     private System.Windows.Forms.TabControl tabControl1;
     private System.Windows.Forms.TabPage tabPageFlashVar;
     private System.Windows.Forms.TabPage tabPageEncComp;
-    private System.Windows.Forms.DataGridView dgvErrors;
+    private XCD_NanoCommander.dgv dgvErrors;
     private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
     private System.Windows.Forms.Button buttonErrImport;
     private System.Windows.Forms.Button buttonErrExport;

@@ -1110,9 +1110,6 @@ namespace XCD_NanoCommander
       tblErrors.Columns.Add("Error (mm)", typeof(float));
 
       dgvErrors.DataSource = tblErrors;
-      // Mono's grid starts its next new row before it commits the one typed, which cancels that
-      // one, so the typed row is committed when its edit ends.
-      dgvErrors.CellEndEdit += (s, e) => { if(dgvErrors.Rows[e.RowIndex].IsNewRow) BindingContext[tblErrors].EndCurrentEdit(); };
 
       // # column style
       dgvErrors.Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;

@@ -115,6 +115,64 @@ namespace XCD_NanoCommander
             };
         }
 
+        DataRow addedRow;
+
+        /// <summary>
+        /// Bound to a table, Mono's grid adds two rows when its new row is entered, commits the first
+        /// one blank, and shows a stale row for each row it commits. So entering the new row adds
+        /// nothing; an edit begun there adds a row to the table, which the table's handlers give its
+        /// defaults, and edits that row. A click there adds the row, which typing or a second click
+        /// edits. A row so added and left unedited goes again.
+        /// </summary>
+        protected override void OnUserAddedRow(DataGridViewRowEventArgs e)
+        {
+            if (!(DataSource is DataTable))
+                base.OnUserAddedRow(e);
+        }
+
+        protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+        {
+            // The binding has no item for the new row and would take the current cell to its last
+            // item, so it is there first.
+            if (DataSource is DataTable && rowIndex > 0 && rowIndex == NewRowIndex)
+                BindingContext[DataSource, DataMember].Position = rowIndex - 1;
+            return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, throughMouseClick);
+        }
+
+        public override bool BeginEdit(bool selectAll)
+        {
+            var table = DataSource as DataTable;
+            if (table != null && CurrentCell != null && CurrentCell.RowIndex == NewRowIndex)
+            {
+                int column = CurrentCell.ColumnIndex;
+                DataRow row = table.NewRow();
+                table.Rows.Add(row);
+                CurrentCell = this[column, NewRowIndex - 1];
+                addedRow = row;
+                if (MouseButtons != MouseButtons.None)
+                    return false;
+            }
+            return base.BeginEdit(selectAll);
+        }
+
+        protected override void OnCellEndEdit(DataGridViewCellEventArgs e)
+        {
+            addedRow = null;
+            base.OnCellEndEdit(e);
+        }
+
+        protected override void OnCurrentCellChanged(EventArgs e)
+        {
+            base.OnCurrentCellChanged(e);
+            DataRow row = addedRow;
+            var current = CurrentCell == null ? null : CurrentCell.OwningRow.DataBoundItem as DataRowView;
+            if (row != null && (current == null || current.Row != row))
+            {
+                addedRow = null;
+                BeginInvoke((Action)(() => { if (row.RowState != DataRowState.Detached) row.Table.Rows.Remove(row); }));
+            }
+        }
+
         object editedValue;
 
         protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)

@@ -136,11 +136,20 @@ namespace XcdCommander.Tests
         }
 
         [Fact]
-        public void TheEncoderTableImportsExportsClearsAndKeepsItsRowsAfterABadImport()
+        public void TheEncoderTableTakesTypedPointsImportsExportsClearsAndKeepsItsRowsAfterABadImport()
         {
             Open();
             Ui.Find<TabControl>(window, "tabControl1").SelectedIndex = 3;
             var grid = Ui.Find<DataGridView>(window, "dgvErrors");
+            foreach (string[] point in new[] { new[] { "0", "0.01" }, new[] { "10", "0.02" }, new[] { "20", "-0.01" } })
+            {
+                int row = grid.NewRowIndex;
+                Ui.EditCell(grid, row, point[0]);
+                Ui.EditCell(grid, row, point[1], 2);
+            }
+            Ui.Answer(() => Ui.Click(window, "buttonErrExport"), File("typed.txt"));
+            Assert.Equal(new[] { "## Encoder error table", "0\t0.01", "10\t0.02", "20\t-0.01" }, System.IO.File.ReadAllLines(File("typed.txt")));
+
             Ui.Answer(() => Ui.Click(window, "buttonErrImport"), File("enc.txt", "## table", "0 0.1", "10 -0.2", "20 0.3", "30 0"));
             Assert.Equal(new object[] { 0f, 10f, 20f, 30f }, grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[1].Value));
             Ui.Answer(() => Ui.Click(window, "buttonErrExport"), File("out.txt"));
