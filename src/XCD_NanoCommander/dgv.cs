@@ -174,16 +174,19 @@ namespace XCD_NanoCommander
         }
 
         object editedValue;
+        string editedText;
 
         protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
         {
             editedValue = this[e.ColumnIndex, e.RowIndex].Value;
+            editedText = Convert.ToString(this[e.ColumnIndex, e.RowIndex].FormattedValue);
             base.OnCellBeginEdit(e);
         }
 
         /// <summary>
         /// Mono's grid raises CellValueChanged at every commit of an edit, also of the value the cell
-        /// already holds; such a commit is no change.
+        /// already holds, and commits the text the cell showed, which may be rounded. Such a commit
+        /// is no change, and the cell keeps its value.
         /// </summary>
         protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
         {
@@ -191,7 +194,13 @@ namespace XCD_NanoCommander
             {
                 if (Equals(CurrentCell.Value, editedValue))
                     return;
+                if (Convert.ToString(CurrentCell.EditedFormattedValue) == editedText)
+                {
+                    CurrentCell.Value = editedValue;
+                    return;
+                }
                 editedValue = CurrentCell.Value;
+                editedText = Convert.ToString(CurrentCell.EditedFormattedValue);
             }
             base.OnCellValueChanged(e);
         }

@@ -93,6 +93,19 @@ namespace XcdCommander.Tests
             Ui.Pump(1200);
             Assert.Equal(1, StandIn.Sent(server, "grp 5 cmd 13 [00 84 03"));
             Assert.Equal(0x1000u, server.Device.GetRaw(900, 0) & 0x1000);
+
+            // A click into a coefficient that shows fewer digits than it holds, then out, is no edit.
+            Edit(biquad, Biquad.bqType, "Native");
+            Assert.True(Ui.Pump(1000, () => biquad.Rows.Count == 7));
+            StandIn.Sent(server, "");
+            foreach (int row in new[] { 3, 4, 6 })
+            {
+                Ui.ClickCell(biquad, 1, row);
+                Ui.ClickCell(biquad, 1, row);
+                Ui.ClickCell(biquad, 0, 0);
+            }
+            Ui.Pump(300);
+            Assert.Equal(0, StandIn.Sent(server, "grp 6 cmd 6"));
         }
 
         [Fact]
