@@ -161,6 +161,10 @@ namespace XcdCommander.Tests
             Find<NumericUpDown>("udCamData").Value = 1;
             Ui.Click(window, "bCamWrite");
             Assert.Equal(Color.Red, Find<NumericUpDown>("udCamData").BackColor);
+
+            Find<NumericUpDown>("udCamReg").Value = 255;
+            Ui.Click(window, "bCamRead");
+            Assert.Equal(Color.Green, Find<NumericUpDown>("udCamRead").BackColor);
         }
 
         [Fact]
