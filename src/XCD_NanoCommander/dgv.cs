@@ -166,7 +166,7 @@ namespace XCD_NanoCommander
             base.OnCurrentCellChanged(e);
             DataRow row = addedRow;
             var current = CurrentCell == null ? null : CurrentCell.OwningRow.DataBoundItem as DataRowView;
-            if (row != null && (current == null || current.Row != row))
+            if (row != null && IsHandleCreated && (current == null || current.Row != row))
             {
                 addedRow = null;
                 BeginInvoke((Action)(() => { if (row.RowState != DataRowState.Detached) row.Table.Rows.Remove(row); }));
