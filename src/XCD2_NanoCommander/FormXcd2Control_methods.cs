@@ -500,8 +500,13 @@ namespace XCD2_NanoCommander
             }
 
             Xcd2Controller.ClosePort();
-            Form1 tempForm = new Form1();
-            int rate = int.Parse(tempForm.cbRate.Text);
+            // The throwaway main window that gives the rate is made on the window's thread, as
+            // every control is: libgdiplus breaks when two threads make controls at once.
+            int rate = (int)Invoke(new Func<int>(() =>
+            {
+                using (Form1 tempForm = new Form1())
+                    return int.Parse(tempForm.cbRate.Text);
+            }));
             Xcd2Controller.CommOpen(rate);
         }
 
