@@ -1153,8 +1153,6 @@ namespace XCD_NanoCommander
       // The handler is detached while rows are loaded in bulk, so the defaulting and renumbering
       // do not run for each decoded point.
       tblErrors.RowChanged -= new DataRowChangeEventHandler(tblErrors_RowChanged);
-      // Mono's grid loses its new row while rows are loaded behind it, so it has none meanwhile.
-      dgvErrors.AllowUserToAddRows = false;
       tblErrors.Clear();
       // Each point is 8 bytes: X, then the error, both as 4-byte floats. Trailing bytes shorter
       // than a point are ignored.
@@ -1166,7 +1164,6 @@ namespace XCD_NanoCommander
         R[2] = BitConverter.ToSingle(Flash, Ind + 8 * ix + 4);
         tblErrors.Rows.Add(R);
       }
-      dgvErrors.AllowUserToAddRows = true;
       tblErrors.RowChanged += new DataRowChangeEventHandler(tblErrors_RowChanged);
     }
 
@@ -1217,8 +1214,6 @@ namespace XCD_NanoCommander
       {
         Cursor Cur = Cursor.Current; Cursor.Current = Cursors.WaitCursor;
         dgvErrors.EndEdit();
-        // Mono's grid loses its new row while rows are loaded behind it, so it has none meanwhile.
-        dgvErrors.AllowUserToAddRows = false;
         tblErrors.AcceptChanges();
         DataTable tblErrorsSaved = tblErrors.Copy();
         tblErrors.Clear();
@@ -1263,7 +1258,6 @@ namespace XCD_NanoCommander
           tblErrors.Merge(tblErrorsSaved);
           MessageBox.Show(x.Message, "File error");
         }
-        dgvErrors.AllowUserToAddRows = true;
         Cursor.Current = Cur;
       }
     }
