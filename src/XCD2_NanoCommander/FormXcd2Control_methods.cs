@@ -385,6 +385,9 @@ namespace XCD2_NanoCommander
         private void bgUpgradeThread_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             string filename = (string)e.Argument;
+            // The main window owns this one and outlives it, so the port is reopened through it
+            // even when this window is closed during the upgrade.
+            Form owner = Owner;
             List<byte[]> packets = new List<byte[]>();
 
             if (filename == null)
@@ -500,9 +503,9 @@ namespace XCD2_NanoCommander
             }
 
             Xcd2Controller.ClosePort();
-            // The throwaway main window that gives the rate is made on the window's thread, as
+            // The throwaway main window that gives the rate is made on the windows' thread, as
             // every control is: libgdiplus breaks when two threads make controls at once.
-            int rate = (int)Invoke(new Func<int>(() =>
+            int rate = (int)owner.Invoke(new Func<int>(() =>
             {
                 using (Form1 tempForm = new Form1())
                     return int.Parse(tempForm.cbRate.Text);

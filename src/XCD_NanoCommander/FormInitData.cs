@@ -324,10 +324,11 @@ namespace XCD_NanoCommander
     /// </summary>
     private bool DecodeFlash(byte[] Flash, Xcd2Controller.FlashSection section, bool UpdateIfError)
     {
-      if(section == Xcd2Controller.FlashSection.fsXms)
-        Xms = new byte[0];
+      // The Vars section is decoded first, and the XCD family keeps its program record there, so
+      // Xms is emptied only then and a record found in either section stays.
       if(section == Xcd2Controller.FlashSection.fsVars)
       {
+        Xms = new byte[0];
         Parameters = new byte[0];
         RetainedSections = new byte[0];
       }
@@ -372,9 +373,10 @@ namespace XCD_NanoCommander
           // bytes stay 0.
           Buffer.BlockCopy(Flash, Ind + 24, V3.Vals, 0, 2);
           Buffer.BlockCopy(Flash, Ind + 8, V3.Vals, 4, 4);
-          // A one-byte Xms only marks that a program record exists in flash. GetFlashOptions tests
-          // its length.
-          Array.Resize(ref Xms, 1);
+          // Xms keeps the program itself, so a save that keeps the flash's program writes it back
+          // unchanged. GetFlashOptions tests its length.
+          Xms = new byte[BitConverter.ToUInt16(Flash, Ind + 6) - 8];
+          Buffer.BlockCopy(Flash, Ind + 8, Xms, 0, Xms.Length);
           VarList2ProgramTable(1, V3);
           break;
         case 41811: // Enc Compensation

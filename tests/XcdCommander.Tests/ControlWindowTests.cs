@@ -133,7 +133,7 @@ namespace XcdCommander.Tests
         }
 
         [Fact]
-        public void AnUpgradeSendsEveryRecordAndARunningServoRefusesIt()
+        public void AnUpgradeSendsEveryRecordReopensThePortAndARunningServoRefusesIt()
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".nmuf");
             File.WriteAllBytes(file, new byte[] { 1, 2, 5, 1, 2, 1, 2, 4, 9, 9, 1, 4, 3 });
@@ -155,6 +155,14 @@ namespace XcdCommander.Tests
             });
             Assert.Equal("Failed!", status.Text);
             Assert.Contains("Boot error - StatusErrorPageWrite", messages);
+
+            server.Device.BootFails = false;
+            StandIn.Sent(server, "");
+            Ui.Answer(() => Ui.Click(window, "bStartUpgrade"));
+            window.Close();
+            Assert.True(Ui.Pump(20000, () => StandIn.Sent(server, "grp 2 cmd 4") > 0));
+            Ui.Pump(1000);
+            Assert.NotNull(Form1.Xcd2Controller.ReadVars(new ushort[] { 13 }));
         }
 
         [Fact]

@@ -185,18 +185,22 @@ namespace XcdCommander.Tests
         }
 
         [Fact]
-        public void SavingFromRamWritesAxis0sRamValuesKeepsTheEncoderTableAndABadEncoderTableErasesNothing()
+        public void SavingFromRamWritesAxis0sRamValuesKeepsTheEncoderTableAndProgramAndABadEncoderTableErasesNothing()
         {
             server.Device.SetFloat(13, 0, 2.5f);
             server.Device.SetRaw(900, 0, 0x00010000);
             server.Device.SetRaw(900, 1, 0x00080000);
             byte[] encoder = FlashDataWindowTests.EncoderRecord(0, 0.1f, 10, 0.2f);
-            encoder.CopyTo(server.Device.Flash(0), 0);
+            byte[] program = new byte[50];
+            program[16] = 50;
+            program = FlashData.EncodeRecord(program, 43601);
+            encoder.Concat(program).ToArray().CopyTo(server.Device.Flash(0), 0);
             var window = Ui.Open<FormInitData>(main, "bFlashData");
             Assert.True(Ui.Pump(30000, () => window.ControlBox));
             Assert.Empty(Ui.Answer(() => Ui.Click(window, "buttonDownload")));
             byte[] saved = server.Device.Flash(0).ToArray();
             Assert.Contains(Enumerable.Range(0, 256), i => saved.Skip(i).Take(encoder.Length).SequenceEqual(encoder));
+            Assert.Contains(BitConverter.ToString(program), BitConverter.ToString(saved));
             server.Device.SetFloat(13, 0, 7f);
             window.Close();
             window = Ui.Open<FormInitData>(main, "bFlashData");
