@@ -459,7 +459,8 @@ namespace XCD2_NanoCommander
                     {
                         // Pushing the index past the packet count is what ends the do-while loop.
                         i = packets.Count + 1; //avoid going to the next packet
-                        MessageBox.Show("Boot error - " + ((BootStatus)outData[3]).ToString(), "Error");
+                        // Shown on the windows' thread, as every window is (see the rate below).
+                        owner.Invoke(new Action(() => MessageBox.Show("Boot error - " + ((BootStatus)outData[3]).ToString(), "Error")));
                     }
                 }
                 else

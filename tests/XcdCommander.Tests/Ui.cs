@@ -145,6 +145,8 @@ namespace XcdCommander.Tests
             {
                 foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !known.Contains(f)).ToList())
                 {
+                    // A window made on another thread than the windows' one breaks libgdiplus.
+                    Assert.False(dialog.InvokeRequired);
                     var buttons = All(dialog).OfType<Button>().ToList();
                     if (dialog.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm")
                     {
