@@ -91,25 +91,24 @@ namespace XCD2_NanoCommander
             // shrunk below its first layout.
             this.MinimumSize = new System.Drawing.Size(Size.Width, Size.Height);
 
-            // Reading last settings
-            RtAxis1.Value = Configuration.Xml.Config.GetData("WatchWindow", "RTMonitor", "RtAxis1", 0);
-            RtVar1.SelectedIndex = ReadSelectedIndexFromFile("RTMonitor", "RtVar1");
-            tbScaling1.Text = Configuration.Xml.Config.GetData("WatchWindow", "RTMonitor", "tbScaling1", "");
-            // Simulates an Enter key press so the restored text is parsed into RtVarScalling1 and
-            // the channel is flagged for resending.
-            if (tbScaling1.Text != "")
-                tbScaling1_KeyPress(tbScaling1, new KeyPressEventArgs((Char)13));
-
-            RtAxis2.Value = Configuration.Xml.Config.GetData("WatchWindow", "RTMonitor", "RtAxis2", 0);
-            RtVar2.SelectedIndex = ReadSelectedIndexFromFile("RTMonitor", "RtVar2");
-            tbScaling2.Text = Configuration.Xml.Config.GetData("WatchWindow", "RTMonitor", "tbScaling2", "");
-            if (tbScaling2.Text != "")
-                tbScaling2_KeyPress(tbScaling2, new KeyPressEventArgs((Char)13));
-
-            // Assigning a stored axis outside Minimum..Maximum, or an index beyond the list,
-            // throws. The catch leaves the defaults that SetLayout set.
+            // Reading last settings. Assigning a stored axis outside Minimum..Maximum, or an index
+            // beyond the list, throws. The catch leaves the defaults that SetLayout set.
             try
             {
+                RtAxis1.Value = Configuration.Xml.Config.GetData("WatchWindow", "RTMonitor", "RtAxis1", 0);
+                RtVar1.SelectedIndex = ReadSelectedIndexFromFile("RTMonitor", "RtVar1");
+                tbScaling1.Text = Configuration.Xml.Config.GetData("WatchWindow", "RTMonitor", "tbScaling1", "");
+                // Simulates an Enter key press so the restored text is parsed into RtVarScalling1 and
+                // the channel is flagged for resending.
+                if (tbScaling1.Text != "")
+                    tbScaling1_KeyPress(tbScaling1, new KeyPressEventArgs((Char)13));
+
+                RtAxis2.Value = Configuration.Xml.Config.GetData("WatchWindow", "RTMonitor", "RtAxis2", 0);
+                RtVar2.SelectedIndex = ReadSelectedIndexFromFile("RTMonitor", "RtVar2");
+                tbScaling2.Text = Configuration.Xml.Config.GetData("WatchWindow", "RTMonitor", "tbScaling2", "");
+                if (tbScaling2.Text != "")
+                    tbScaling2_KeyPress(tbScaling2, new KeyPressEventArgs((Char)13));
+
                 WatchAxis0.Value = Configuration.Xml.Config.GetData("WatchWindow", "Watch", "Axis_0", 0);
                 WatchVar0.SelectedIndex = ReadSelectedIndexFromFile("Watch", "Var_0");
 
@@ -525,8 +524,8 @@ namespace XCD2_NanoCommander
             string rtValue = null;
             // fieldIndex advances only for active slots, because results hold one value per active
             // slot in slot order, the same order in which DoWork built varList. WacthVarsSt can
-            // change on the worker between a read and this report, which would misalign them.
-            for (int cw = 0, fieldIndex = 0; (results != null) && (cw < 4); cw++)
+            // change on the worker between a read and this report, so a report stops at its last value.
+            for (int cw = 0, fieldIndex = 0; (results != null) && (cw < 4) && (fieldIndex < results.Length); cw++)
             {
                 if (WacthVarsSt[cw].Active == true)
                 {

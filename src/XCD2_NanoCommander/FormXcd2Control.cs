@@ -90,16 +90,17 @@ namespace XCD2_NanoCommander
                 dt.Tick += (s, e) =>
                 {
                     // These are parsed on every tick, so edits to amplitude and frequency apply
-                    // while streaming.
-                    double amp = double.Parse(textBox2.Text);
-                    double freq = double.Parse(textBox4.Text);
+                    // while streaming; a tick skips while either field is not a number.
+                    double amp, freq;
+                    if (!double.TryParse(textBox2.Text, out amp) || !double.TryParse(textBox4.Text, out freq))
+                        return;
                     double t = sw.ElapsedMilliseconds * 0.001;
 
                     // freq is in Hz; amp 10, freq 0.5, t 0.5 gives 10.
                     double pos = amp * MathematicsMath.Sin(2 * MathematicsMath.PI * freq * t);
 
                     var data = new List<byte>();
-                    data.AddRange(BitConverter.GetBytes(pos));
+                    data.AddRange(BitConverter.GetBytes((float)pos));
 
                     byte[] recv = Xcd2Controller.SendPacket(ServoGrpCommand.PositionLoop, data.ToArray());
                 };

@@ -735,7 +735,10 @@ namespace XCD2_NanoCommander
             StringFormat _StringFlags = new StringFormat();
             _StringFlags.Alignment = StringAlignment.Center;
             _StringFlags.LineAlignment = StringAlignment.Center;
-            graological.DrawString(_TabPage.Text, font, _TextBrush, _TabRect, new StringFormat(_StringFlags));
+            graological.DrawString(_TabPage.Text, font, _TextBrush, _TabRect, _StringFlags);
+            _StringFlags.Dispose();
+            font.Dispose();
+            _TextBrush.Dispose();
         }
 
         private void cbOperMode_SelectedIndexChanged(object sender, EventArgs e)

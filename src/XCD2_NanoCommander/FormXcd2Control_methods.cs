@@ -378,7 +378,9 @@ namespace XCD2_NanoCommander
             }
             bStartUpgrade.Text = "Start Upgrade";
             panelUpgradeStatus.Visible = false;
-            // Cancellation is only seen between packets, when the loop condition is tested.
+            // Cancellation is only seen between packets, when the loop condition is tested; the
+            // button comes back when the worker has finished.
+            bStartUpgrade.Enabled = false;
             bgUpgradeThread.CancelAsync();
         }
 
@@ -398,7 +400,7 @@ namespace XCD2_NanoCommander
 
             bgUpgradeThread.ReportProgress(0, UpgardeState.UPGRADE_STATE_WAIT_FOR_RESPONCE);
             byte[] data;
-            using (BinaryReader reader = new BinaryReader(File.Open(filename, FileMode.Open)))
+            using (BinaryReader reader = new BinaryReader(File.Open(filename, FileMode.Open, FileAccess.Read)))
             {
                 data = new byte[reader.BaseStream.Length];
                 data = reader.ReadBytes((int)reader.BaseStream.Length);
@@ -410,6 +412,8 @@ namespace XCD2_NanoCommander
             while (oreder < data.Length)
             {
                 int len = data[oreder + 2];
+                if (len == 0) // a record that holds no bytes never moves on: not an upgrade file
+                    throw new InvalidDataException("Empty record at " + oreder);
                 packets.Add(data.ToList<byte>().GetRange(oreder, len).ToArray());
                 oreder += len;
             }
@@ -435,6 +439,8 @@ namespace XCD2_NanoCommander
                 if (outData == null)
                 {
                     Thread.Sleep(50);
+                    if (++iCommErrors > 10)
+                        i = packets.Count + 1; //avoid going to the next packet
                     continue;
                 }
                 // A 4-byte reply of xx 02 02 00 acknowledges the packet. Only then does the index
@@ -452,7 +458,7 @@ namespace XCD2_NanoCommander
                 }
                 else if (outData.Length == 4 && outData[1] == 0x02 && outData[2] == 0x02 && outData[3] == 0x07)
                     { }
-                else if (outData.Length >= 3 && outData[1] == 0x02)
+                else if (outData.Length >= 4 && outData[1] == 0x02)
                 {
                     ++iCommErrors;
                     if (iCommErrors > 5) //too much errors. abort
@@ -490,10 +496,11 @@ namespace XCD2_NanoCommander
 
             } while (i < packets.Count && !bgUpgradeThread.CancellationPending);
 
-            // The result stays ERROR unless the run was not cancelled and CallApplication returns
-            // true.
+            // The result stays ERROR unless every packet was written, the run was not cancelled
+            // and CallApplication returns true.
             e.Result = UpgardeState.UPGRADE_STATE_ERROR;
-            if (!bgUpgradeThread.CancellationPending)
+            e.Cancel = bgUpgradeThread.CancellationPending;
+            if (!e.Cancel && i == packets.Count)
             {
                 bgUpgradeThread.ReportProgress(100, UpgardeState.UPGRADE_STATE_PROGRAM);
                 Thread.Sleep(500);
@@ -566,13 +573,15 @@ namespace XCD2_NanoCommander
         private void bgUpgradeThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             bStartUpgrade.Text = "Start Upgrade";
+            bStartUpgrade.Enabled = true;
             panelUpgradeStatus.Visible = false;
             lStatus.Visible = true;
             // The result label takes the place of the hidden progress panel.
             lStatus.Left = panelUpgradeStatus.Left;
             lStatus.Top = panelUpgradeStatus.Top;
 
-            UpgardeState res = (UpgardeState)e.Result;
+            // The result is there only when the worker neither threw nor was cancelled.
+            UpgardeState res = e.Error != null || e.Cancelled ? UpgardeState.UPGRADE_STATE_ERROR : (UpgardeState)e.Result;
             if (e.Cancelled)
             {
                 lStatus.Text = "Canceled!";

@@ -335,7 +335,7 @@ namespace DeviceStandin
                     Enabled = cmd == 7;
                     return Reply(5, cmd, 1);
                 case 20:
-                    PositionCommand = d.Length >= 8 ? BitConverter.ToDouble(d, 0) : BitConverter.ToSingle(d, 0);
+                    PositionCommand = BitConverter.ToSingle(d, 0);
                     return Reply(5, cmd, 1);
             }
             return null;

@@ -123,8 +123,13 @@ namespace XcdCommander.Tests
             Assert.Equal("Disable", Ui.Find<Button>(window, "buttonPowerSaveEnabeDisable").Text);
 
             Show("tabPage4");
+            StandIn.Sent(server, "");
             Ui.Click(window, "button8");
             Assert.True(Ui.Pump(2000, () => server.Device.PositionCommand > 1 && server.Device.PositionCommand <= 10));
+            lock (server.Log)
+                Assert.All(server.Log.Where(l => l.StartsWith("grp 5 cmd 20")), l => Assert.Matches(@"^grp 5 cmd 20 \[(\S\S ){3}\S\S\]", l));
+            Ui.Find<TextBox>(window, "textBox2").Text = "";
+            Ui.Pump(100);
             Ui.Click(window, "button8");
             Assert.Equal("Start Sine Pos", Ui.Find<Button>(window, "button8").Text);
             double last = server.Device.PositionCommand;
@@ -147,16 +152,32 @@ namespace XcdCommander.Tests
             Assert.True(Ui.Pump(20000, () => status.Visible && status.Text != ""));
             Assert.Equal("Success!", status.Text);
 
+            // Stopped, the button waits for the worker; the run shows as cancelled.
+            Ui.Answer(() =>
+            {
+                Ui.Click(window, "bStartUpgrade");
+                Ui.Click(window, "bStartUpgrade");
+                Ui.Click(window, "bStartUpgrade");
+                Ui.Pump(20000, () => status.Visible);
+            });
+            Assert.Equal("Canceled!", status.Text);
+
             server.Device.BootFails = true;
+            StandIn.Sent(server, "");
             var messages = Ui.Answer(() =>
             {
                 Ui.Click(window, "bStartUpgrade");
-                Ui.Pump(20000, () => status.Text != "Success!");
+                Ui.Pump(20000, () => status.Visible);
             });
             Assert.Equal("Failed!", status.Text);
             Assert.Contains("Boot error - StatusErrorPageWrite", messages);
+            Assert.Equal(0, StandIn.Sent(server, "grp 2 cmd 4"));
 
             server.Device.BootFails = false;
+            File.Delete(file);
+            Ui.Answer(() => { Ui.Click(window, "bStartUpgrade"); Ui.Pump(20000, () => status.Visible); });
+            Assert.Equal("Failed!", status.Text);
+            File.WriteAllBytes(file, new byte[] { 1, 2, 5, 1, 2, 1, 2, 4, 9, 9, 1, 4, 3 });
             StandIn.Sent(server, "");
             Ui.Answer(() => Ui.Click(window, "bStartUpgrade"));
             window.Close();

@@ -86,9 +86,15 @@ namespace XcdCommander.Tests
             Assert.Equal(Color.Green, ins[0].BackColor);
             Assert.Equal(Color.Red, ins[1].BackColor);
 
-            Define("Nothing", 4, 99, new int[0], new[] { 0 });
+            Define("Read", 6, 4, new[] { 1 }, new[] { 3 });
+            server.Device.SetFloat(40, 0, 3e9f);
+            Fields(panel, 2, 0)[0].Value = 40;
             CommandButton(panel, 2).PerformClick();
             Assert.Equal(Color.Red, Fields(panel, 2, 1)[0].BackColor);
+
+            Define("Nothing", 4, 99, new int[0], new[] { 0 });
+            CommandButton(panel, 3).PerformClick();
+            Assert.Equal(Color.Red, Fields(panel, 3, 1)[0].BackColor);
 
             Ui.Click(editor, "bClear");
             Assert.Empty(panel.Controls);

@@ -121,6 +121,10 @@ namespace XcdCommander.Tests
             Assert.Equal(1, Ui.Find<NumericUpDown>(watch, "WatchAxis2").Value);
             Assert.Equal("POS", Ui.Find<ComboBox>(watch, "RtVar2").Text);
             Assert.Equal("0.5", Ui.Find<TextBox>(watch, "tbScaling2").Text);
+
+            watch.Close();
+            Configuration.Xml.Config.AddData("WatchWindow", "RTMonitor", "RtAxis1", "5", true);
+            Assert.Equal(0, Ui.Find<NumericUpDown>(OpenWatch(), "RtAxis1").Value);
         }
     }
 }

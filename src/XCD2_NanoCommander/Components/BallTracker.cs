@@ -59,7 +59,8 @@ namespace XCD2_NanoCommander.Components
 
             // The background is filled with the parent's color, so the control needs a parent
             // whenever it paints.
-            g.FillRectangle(new SolidBrush(Parent.BackColor), ClientRectangle);
+            using (SolidBrush back = new SolidBrush(Parent.BackColor))
+                g.FillRectangle(back, ClientRectangle);
 
             circleRect.Width = FDiameter;
             circleRect.Height = FDiameter;
@@ -67,31 +68,35 @@ namespace XCD2_NanoCommander.Components
 
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
 
-            Pen P = new Pen(Color.Green);
-            P.DashCap = System.Drawing.Drawing2D.DashCap.Round;
-            P.DashPattern = new float[] { 4, 2, 1, 3 };
-            g.DrawLine(P, new Point(0, FRadius), new Point(FDiameter, FRadius));
-            g.DrawLine(P, new Point(FRadius, 0), new Point(FRadius, FDiameter));
-
-            // Draws four centered rings, each a quarter of the diameter smaller. A diameter of 160
-            // gives 160, 120, 80 and 40.
-            for (int I = 0; I < 4; I++)
+            using (Pen P = new Pen(Color.Green))
+            using (Pen ring = new Pen(Color.Blue, 1))
+            using (StringFormat SF = new StringFormat(StringFormatFlags.DirectionVertical))
+            using (SolidBrush ball = new SolidBrush(Color.Red))
             {
-                g.DrawEllipse(new Pen(Color.Blue, 1), circleRect);
-                circleRect.X += FDiameter / 8;
-                circleRect.Y += FDiameter / 8;
-                circleRect.Width -= FDiameter / 4;
-                circleRect.Height -= FDiameter / 4;
+                P.DashCap = System.Drawing.Drawing2D.DashCap.Round;
+                P.DashPattern = new float[] { 4, 2, 1, 3 };
+                g.DrawLine(P, new Point(0, FRadius), new Point(FDiameter, FRadius));
+                g.DrawLine(P, new Point(FRadius, 0), new Point(FRadius, FDiameter));
+
+                // Draws four centered rings, each a quarter of the diameter smaller. A diameter of 160
+                // gives 160, 120, 80 and 40.
+                for (int I = 0; I < 4; I++)
+                {
+                    g.DrawEllipse(ring, circleRect);
+                    circleRect.X += FDiameter / 8;
+                    circleRect.Y += FDiameter / 8;
+                    circleRect.Width -= FDiameter / 4;
+                    circleRect.Height -= FDiameter / 4;
+                }
+
+                Font F = this.Font;
+                SizeF SZ = g.MeasureString(FCaptionX, F);
+                g.DrawString(FCaptionX, F, Brushes.Black, 0, FRadius - SZ.Height + SZ.Height / 6);
+                SZ = g.MeasureString(FCaptionY, F);
+                g.DrawString(FCaptionY, F, Brushes.Black, FRadius - SZ.Width / 8, 0, SF);
+
+                g.FillEllipse(ball, new Rectangle(FBallPosition.X - FBallSize / 2, FBallPosition.Y - FBallSize / 2, FBallSize, FBallSize));
             }
-
-            Font F = this.Font;
-            SizeF SZ = g.MeasureString(FCaptionX, F);
-            g.DrawString(FCaptionX, F, Brushes.Black, 0, FRadius - SZ.Height + SZ.Height / 6);
-            SZ = g.MeasureString(FCaptionY, F);
-            StringFormat SF = new StringFormat(StringFormatFlags.DirectionVertical);
-            g.DrawString(FCaptionY, F, Brushes.Black, FRadius - SZ.Width / 8, 0, SF);
-
-            g.FillEllipse(new SolidBrush(Color.Red), new Rectangle(FBallPosition.X - FBallSize / 2, FBallPosition.Y - FBallSize / 2, FBallSize, FBallSize));
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
         }
 

@@ -28,15 +28,12 @@ namespace XCD2_NanoCommander.Components
                 return;
 
             ComboBoxItem Item = (ComboBoxItem)Items[e.Index];
-            if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
-                e.Graphics.FillRectangle(new SolidBrush(Color.LightGray), e.Bounds);
-            else
-                e.Graphics.FillRectangle(new SolidBrush(BackColor), e.Bounds);
+            using (Brush back = new SolidBrush((e.State & DrawItemState.Selected) == DrawItemState.Selected ? Color.LightGray : BackColor))
+                e.Graphics.FillRectangle(back, e.Bounds);
 
-            Font textFont = new Font(Font, Item.Style);
-            Brush textBrush = new SolidBrush(Item.ForeColor);
-
-            e.Graphics.DrawString(Item.Text, textFont, textBrush, e.Bounds.X, e.Bounds.Y);
+            using (Font textFont = new Font(Font, Item.Style))
+            using (Brush textBrush = new SolidBrush(Item.ForeColor))
+                e.Graphics.DrawString(Item.Text, textFont, textBrush, e.Bounds.X, e.Bounds.Y);
         }
 
         protected override void Dispose(bool disposing)

@@ -216,7 +216,9 @@ namespace XCD2_NanoCommander.Forms
                         j += 4;
                         break;
                     case 0x7F7FFFFF:
-                        if ((j + 3) < result.Length)
+                        // NaN, infinity and values past the box's range can't be shown either.
+                        if ((j + 3) < result.Length && BitConverter.ToSingle(result, j) >= (double)nud.Minimum
+                                                    && BitConverter.ToSingle(result, j) <= (double)nud.Maximum)
                             nud.Value = (decimal)BitConverter.ToSingle(result, j);
                         else
                             nud.BackColor = Color.Red;
@@ -353,9 +355,9 @@ namespace XCD2_NanoCommander.Forms
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 var serializer = new XmlSerializer(typeof(List<DynamicButton>));
-                TextReader reader = new StreamReader(openFileDialog.FileName);
-                var buttons = (List<DynamicButton>)serializer.Deserialize(reader);
-                reader.Close();
+                List<DynamicButton> buttons;
+                using (TextReader reader = new StreamReader(openFileDialog.FileName))
+                    buttons = (List<DynamicButton>)serializer.Deserialize(reader);
 
                 var newForm = new FormDynamicControls();
                 newForm.Text = Path.GetFileName(openFileDialog.FileName) + " - " + newForm.Text;
