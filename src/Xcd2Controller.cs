@@ -158,7 +158,7 @@ public class Xcd2Controller: Communication
 
 		//-- validate that the aProceedState and the request command are the same. If they are not the same, then we will
 		//-- just return back.
-		if ((reply[1] != GRP_SYS) && (reply[2] != (byte)SysGrpCommands.GetVersion))
+		if ((reply[1] != GRP_SYS) || (reply[2] != (byte)SysGrpCommands.GetVersion))
 			return (false);
 
 		// Reset so the shift loop below builds the serial from zero rather than from the caller's
@@ -455,7 +455,7 @@ public class Xcd2Controller: Communication
 				byte[] replyPacket = this.SendPacket(VarsGrpCommand.AxisReportFloat, payload.ToArray());
 
 				// Check for changes...!
-				if ((replyPacket[1] != GRP_VARS) && (replyPacket[2] != ((byte)VarsGrpCommand.ReportFloat)))
+				if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.AxisReportFloat)))
 					return false;
 
 				// Analyse the answers
@@ -491,7 +491,7 @@ public class Xcd2Controller: Communication
 		Int32 result = 1;
 		byte[] replyPacket = this.SendPacket(SysGrpCommands.GetAxisNum, null);
 
-		if ((replyPacket != null) &&
+		if ((replyPacket != null) && (replyPacket.Length > 3) &&
 			(replyPacket[1] == GRP_SYS) &&
 			(replyPacket[2] == (byte)SysGrpCommands.GetAxisNum))
 			result = replyPacket[3];
@@ -645,7 +645,7 @@ public class Xcd2Controller: Communication
 				byte[] replyPacket = this.SendPacket(VarsGrpCommand.AxisAssignFloat, payload.ToArray());
 
 				// Check for changes...!
-				if ((replyPacket[1] != GRP_VARS) && (replyPacket[2] != ((byte)VarsGrpCommand.AxisAssignFloat)))
+				if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.AxisAssignFloat)))
 					return false;
 
 				// Decrement number of variables left to write
@@ -723,7 +723,7 @@ public class Xcd2Controller: Communication
 				byte[] replyPacket = this.SendPacket(VarsGrpCommand.AssignFloat, payload.ToArray());
 
 				// Check for changes...!
-				if ((replyPacket[1] != GRP_VARS) && (replyPacket[2] != ((byte)VarsGrpCommand.AssignFloat)))
+				if ((replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.AssignFloat)))
 					return false;
 
 				// Decrement number of variables left to write
@@ -746,10 +746,10 @@ public class Xcd2Controller: Communication
 
 	/// <summary>
 	/// Splits the script into PROG_CHUNK pieces numbered from 0. Example: 100 bytes are sent as
-	/// chunk 0 (40), chunk 1 (40) and chunk 2 (20). Each chunk's result is discarded, so this
-	/// method gives no sign of a failed chunk.
+	/// chunk 0 (40), chunk 1 (40) and chunk 2 (20). It stops at the first failed chunk and
+	/// returns false.
 	/// </summary>
-	public void XmsProgramWrite(byte[] Prog)
+	public bool XmsProgramWrite(byte[] Prog)
 	{
 		int length = Prog.Length;
 		byte chunkLength = 0;
@@ -766,11 +766,13 @@ public class Xcd2Controller: Communication
 			// last chunk can be shorter.
 			byte[] buff = Prog.Skip(chunkNum * PROG_CHUNK).Take(chunkLength).ToArray();
 
-			XmsProgramWrite(buff, chunkNum);
+			if (!XmsProgramWrite(buff, chunkNum))
+				return (false);
 			chunkNum++;
 			length -= chunkLength;
 		}
 
+		return (true);
 	}
 
 	/// <summary>
@@ -954,14 +956,14 @@ public class Xcd2Controller: Communication
 		int length = 2;
 		int readIndex = 0;
 
-		// The loop ends only once 100 entries have been stored. If a reply carries no entries,
-		// readIndex stops moving and the requests repeat.
+		// The loop ends only once 100 entries have been stored. A reply that carries no entry
+		// is refused, so readIndex always moves on.
 		for (int i = 0; readIndex < 100; readIndex = readIndex + length, i++)
 		{
 			byte[] reply = this.SendPacket(SysGrpCommands.FaultStackRead, new byte[] { (byte)i, 0 });
 
 			// Do the checks
-			if ((reply == null) || (reply.Length < 4) || (reply[1] != GRP_SYS) | (reply[2] != ((byte)SysGrpCommands.FaultStackRead)))
+			if ((reply == null) || (reply.Length < 7) || (reply[1] != GRP_SYS) | (reply[2] != ((byte)SysGrpCommands.FaultStackRead)))
 				return (null);
 
 			length = (reply.Length - 3) / 4;
@@ -2198,11 +2200,11 @@ public class Xcd2Controller: Communication
 	public bool ScopeGetStatus(out bool enabled, out int channelsCount, out int dilution, out UInt32 baudrate)
 	{
 		// With no payload, the enable command returns the status. Dilution is read at offset 5 and
-		// the baud rate at 7, so the reply needs 11 bytes, but only 6 are checked.
+		// the baud rate at 7, so the reply needs 11 bytes.
 		byte[] replyPacket = this.SendPacket(VarsGrpCommand.ScopeEnable);
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 6) || (replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.ScopeEnable)))
+		if ((replyPacket == null) || (replyPacket.Length < 11) || (replyPacket[1] != GRP_VARS) || (replyPacket[2] != ((byte)VarsGrpCommand.ScopeEnable)))
 		{
 			enabled = false;
 			channelsCount = 0;

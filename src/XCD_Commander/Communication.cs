@@ -286,7 +286,8 @@ namespace XCD_Commander
               }
               else
               {
-                Uart_Open(ref _serialPort, baudrate);
+                if (!Uart_Open(ref _serialPort, baudrate))
+                  return false;
                 Media = Media_Uart;
                 Baudrate = baudrate;
               }
@@ -388,6 +389,7 @@ namespace XCD_Commander
             else
             {
               MaxRetries = savedMaxRetries;
+              comname = savedName;
               return PortStatusBusy;
             }
             comname = savedName;
@@ -407,9 +409,7 @@ namespace XCD_Commander
       private int TestCommunication()
       {
         byte[] received = SendPacket(LinkGrpCommands.GetChannelIndex, null);
-        // The indexes assume the reply has at least four bytes. A shorter non-null reply throws
-        // IndexOutOfRangeException.
-        if (received != null && received[1] == (byte)CommGroupId.Link && received[2] == (byte)LinkGrpCommands.GetChannelIndex)
+        if (received != null && received.Length > 3 && received[1] == (byte)CommGroupId.Link && received[2] == (byte)LinkGrpCommands.GetChannelIndex)
           return received[3];
         else
           return PortStatusUnknown;
@@ -453,7 +453,7 @@ namespace XCD_Commander
         /// <summary> Check if communication port is open. </summary>
         public bool Uart_IsOpen()
         {
-            return _serialPort.IsOpen;
+            return _serialPort != null && _serialPort.IsOpen;
         }
         /// <summary> Check if communication port exists. </summary>
         public bool Uart_IsExist()
@@ -632,8 +632,10 @@ namespace XCD_Commander
                 SlabSpiLib.SetSpiDelay(Handle, 0, 0, 0, 0, 0);
 
                 // The open counts as a success only if reading the control byte back gives the
-                // value that was written.
-                return chk[0] == originalControlBytes[0];
+                // value that was written; else the adapter is closed again.
+                if (chk[0] == originalControlBytes[0])
+                    return true;
+                SilabsSpi_CloseAdapter(ref Handle);
             }
             Handle = IntPtr.Zero;
             return false;
@@ -764,6 +766,7 @@ namespace XCD_Commander
         {
           if (false == SlabIICLib.SlabIICLibLoaded)
             return false;
+          SilabsIIC_CloseAdapter(ref Handle); // an adapter already open here is closed, not lost
           int ret = SlabIICLib.Open(ref Handle, Id, 0x10C4, 0xEA90);
 
           if (ret != 0)
@@ -783,7 +786,10 @@ namespace XCD_Commander
           ret = SlabIICLib.SetSmbusConfig(Handle, 500000, (byte)0x02, (byte)0x01,
                                                 100, 100, (byte)0x01, 0);
           if (ret != 0)
+          {
+            SilabsIIC_CloseAdapter(ref Handle);
             return false;
+          }
 
           // Opening an adapter sets the static Media field. Because TestPort restores Media after
           // probing, the call has to come before that restore.
@@ -852,7 +858,7 @@ namespace XCD_Commander
             I2cAddr = oldAddress;
             if (rsp != null)
               sent = false;
-          } while (sent && FRetriesRemaining-- != 0);
+          } while (sent && (FRetriesRemaining--) > 1);
 
           return rsp;
         }

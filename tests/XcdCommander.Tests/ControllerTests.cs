@@ -88,13 +88,54 @@ namespace XcdCommander.Tests
         }
 
         [Fact]
+        public void RepliesOfTheRightGroupToAnotherCommandAreRefused()
+        {
+            var line = new DeviceStandin.Pty(Path.Combine(Path.GetTempPath(), "ttyXCDforeign" + Guid.NewGuid().ToString("N")));
+            try
+            {
+                controller.comname = line.Link;
+                Assert.True(controller.CommOpen(115200));
+                var answer = new Thread(() =>
+                {
+                    foreach (byte[] body in new[] {
+                        new byte[] { 17, 1, 99, 2, 1, 0, 7, 1, 2, 3, 4, 1, 1, 0, 0, 0, 0 }, // version layout, another command
+                        new byte[] { 7, 6, 4, 0, 0, 0x20, 0x40 }, // a plain read's reply to an axis read
+                        new byte[] { 4, 6, 6, 1 },                // a plain write's reply to an axis write
+                        new byte[] { 4, 6, 0x86, 1 } })           // an axis write's reply to a plain write
+                    {
+                        line.Read(new byte[64]);
+                        line.Write(new byte[] { 0xE4, 0xA5, 0xA4, 0xD5, (byte)(body.Length + 3) }.Concat(body).Concat(new byte[] { 0xDA }).ToArray());
+                    }
+                });
+                answer.Start();
+                byte[] version = new byte[4], type = new byte[2], app = new byte[4], reply;
+                uint serial = 0;
+                Assert.False(controller.GetVersion(ref version, ref serial, ref type, ref app, out reply));
+                Assert.Null(controller.ReadVarsAxis(new ushort[] { 40 }, new[] { 1 }));
+                Assert.False(controller.WriteVarsAxis(new ushort[] { 40 }, new[] { 1f }, new[] { 1 }));
+                Assert.False(controller.WriteVars(new ushort[] { 40 }, new[] { 1f }));
+                answer.Join();
+            }
+            finally
+            {
+                line.Close();
+            }
+        }
+
+        [Fact]
         public void TestPortOnASilentPortFindsNoDevice()
         {
             var silent = new DeviceStandin.Pty(Path.Combine(Path.GetTempPath(), "ttyXCDsilent" + Guid.NewGuid().ToString("N")));
             try
             {
                 Assert.Equal(XCD_Commander.Communication.PortStatusUnknown, controller.TestPort(silent.Link, 115200));
+                string name = controller.comname;
                 Assert.Equal(XCD_Commander.Communication.PortStatusBusy, controller.TestPort("/nonexistent/tty", 115200));
+                Assert.Equal(name, controller.comname);
+                controller.comname = "/nonexistent/tty";
+                Assert.False(controller.CommOpen(115200));
+                controller.CommClose();
+                Assert.False(controller.IsOpen());
             }
             finally
             {
