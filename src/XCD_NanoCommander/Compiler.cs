@@ -1650,6 +1650,7 @@ namespace XCD_NanoCommander
                         // instruction emitted.
                         DefineLabel(Lex1, (short)(Code.Count));
                         cP++;
+                        SkipWhites();
                     }
                     else
                     {
@@ -1943,6 +1944,7 @@ namespace XCD_NanoCommander
                                 Code.Add((byte)S.Length);
                                 for(int q=0;q<S.Length;q++) Code.Add((byte)S[q]);
                             }
+                            SkipWhites();
                         }
                         else
                         {
@@ -2765,6 +2767,7 @@ namespace XCD_NanoCommander
             {
                 names.Add(" ");
                 ids.Add(0xFFFF);
+                tags.Add(VT_NONE);
             }
             for (UInt16 i = 0; i < varNames.Length; i++)
             {

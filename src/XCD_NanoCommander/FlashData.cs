@@ -75,9 +75,11 @@ namespace XCD_NanoCommander
             {
                 UInt32 currentAddr = segments[segIndex].StartAddress;
                 int byteCounter = 0;
-                while (byteCounter < segments[segIndex].Binary.Length)
+                // A swapped segment goes out in whole pairs; an odd one ends with an 0xFF pad.
+                int segLength = segments[segIndex].Binary.Length + (swapEndianness ? segments[segIndex].Binary.Length & 1 : 0);
+                while (byteCounter < segLength)
                 {
-                    int linePayload = segments[segIndex].Binary.Length - byteCounter;
+                    int linePayload = segLength - byteCounter;
                     if (linePayload > maxPayload)
                         linePayload = maxPayload;
 
@@ -98,12 +100,12 @@ namespace XCD_NanoCommander
                     {
                         int j = byteCounter + i;
                         // Piccolo images are written with each pair of bytes exchanged (index ^
-                        // 1), so byte 0 goes out as byte 1 and back. An odd-length Piccolo segment
-                        // makes the last line read one byte past the end.
+                        // 1), so byte 0 goes out as byte 1 and back.
                         if (swapEndianness)
                             j = j ^ 1;
-                        checksum += segments[segIndex].Binary[j];
-                        retVal.Append(segments[segIndex].Binary[j].ToString("X2"));
+                        byte b = j < segments[segIndex].Binary.Length ? segments[segIndex].Binary[j] : (byte)0xFF;
+                        checksum += b;
+                        retVal.Append(b.ToString("X2"));
                     }
 
                     retVal.Append(((~checksum) & 0xFF).ToString("X2"));

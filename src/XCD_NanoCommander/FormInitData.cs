@@ -287,7 +287,8 @@ namespace XCD_NanoCommander
             // the field is at 6. After the record is added, ToRead is -36, so the next field is at
             // 26.
             ushort Len = BitConverter.ToUInt16(Bytes, Bytes.Length + ToRead - 8 + 6);
-            if(Len == 0xFFFF)
+            // A length of 0 would never move on, so it ends the chain as well.
+            if(Len == 0xFFFF || Len == 0)
               break;
             // Record lengths are rounded up to a multiple of 4, for example 18 becomes 20, because
             // records are laid out on 4-byte boundaries.
@@ -442,8 +443,10 @@ namespace XCD_NanoCommander
         if( (Opt & DownloadFlashBox.saveOptions.ProgramRam) != 0 )
         {
           // If reading the RAM program fails, the Xms last decoded from flash is written instead.
-          if(Form1.Xcd2Controller.XmsProgramRead(out Xms))
+          byte[] RamXms;
+          if(Form1.Xcd2Controller.XmsProgramRead(out RamXms))
           {
+            Xms = RamXms;
             Xms2VarList(Xms);
             VarList2ProgramTable(1, FlashVars);
           }
@@ -814,7 +817,7 @@ namespace XCD_NanoCommander
               // bit is set in idVar, the index is 0. Otherwise, if it is set in idVar+1, the index
               // is 1, and if neither is set, the index is 2. The index selects from Values, for
               // example SafModes.
-              Val = (uint)(Val == 1 ? 0 : ((FlashVal >> ConfTblDesc[ix].oBit) & 1) == 1 ? 1 : 2);
+              Val = (uint)((Val & 1) == 1 ? 0 : ((FlashVal >> ConfTblDesc[ix].oBit) & 1) == 1 ? 1 : 2);
             }
           }
         }
@@ -858,7 +861,7 @@ namespace XCD_NanoCommander
             if(Index >= 0)
             {
               FlashVal = BitConverter.ToUInt32(BitConverter.GetBytes(Vals[Index]), 0);
-              Val = (uint)(Val == 1 ? 0 : ((FlashVal >> ConfTblDesc[ix].oBit) & 1) == 1 ? 1 : 2);
+              Val = (uint)((Val & 1) == 1 ? 0 : ((FlashVal >> ConfTblDesc[ix].oBit) & 1) == 1 ? 1 : 2);
             }
           }
         }
@@ -1015,7 +1018,7 @@ namespace XCD_NanoCommander
             if(Index >= 0)
             {
               FlashVal = BitConverter.ToUInt32(BitConverter.GetBytes(VL.Vals[Index]), 0);
-              Val = (uint)(Val == 1 ? 0 : ((FlashVal >> VarsTblDesc[Row].oBit) & 1) == 1 ? 1 : 2);
+              Val = (uint)((Val & 1) == 1 ? 0 : ((FlashVal >> VarsTblDesc[Row].oBit) & 1) == 1 ? 1 : 2);
             }
           }
         }
@@ -1065,7 +1068,7 @@ namespace XCD_NanoCommander
 
       // Flash column style
       dgvProgram.Columns[1].AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCells;
-      dgvProgram.Columns[0].ReadOnly = true;
+      dgvProgram.Columns[1].ReadOnly = true;
       ((DataGridViewTextBoxColumn)dgvProgram.Columns[1]).MaxInputLength = 12;
       dgvProgram.Columns[1].SortMode = DataGridViewColumnSortMode.NotSortable;
 

@@ -47,6 +47,10 @@ namespace XcdCommander.Tests
             Assert.Equal((uint)FlashData.targetStm32FxxOTP, target);
             Assert.Equal(0x8010000u, start);
 
+            byte[] odd = { 1, 2, 3, 4, 5 };
+            string[] piccolo = FlashData.EncodeS19(odd, FlashData.targetPiccoloFlash, 0).Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(odd, FlashData.DecodeS19(piccolo, out target, out start).Take(5));
+
             lines[1] = "S2" + lines[1].Substring(2);
             var error = Assert.Throws<Exception>(() => FlashData.DecodeS19(lines, out target, out start));
             Assert.StartsWith("Wrong file format", error.Message);
@@ -63,6 +67,11 @@ namespace XcdCommander.Tests
             Assert.True(config >= 0 && press >= 0);
             Assert.Equal(1, names.Count(n => n == "BAPRESS"));
             Assert.Equal(ids[config] + 1, ids[press]);
+
+            Compiler.BuildtVarList(out names, out ids, Compiler.GVL_NONE | Compiler.GVL_USER);
+            Compiler.GetVarList(out names, out ids, 0, Compiler.VT_NONE);
+            Assert.Equal(Compiler.VT_NONE, Compiler.GetVarTag(0xFFFF));
+            Assert.NotNull(Compiler.Compile("start:  // the loop\r\nPOS = 1\r\ngoto start\r\n"));
         }
     }
 }

@@ -67,7 +67,9 @@ namespace XcdCommander.Tests
             program[16] = 48;
             program[8] = 0x77; program[9] = 0x07;
             FlashData.EncodeRecord(program, 43601).CopyTo(server.Device.Flash(1), 0);
+            server.Device.SetRaw(902, 0, 3);
             Open();
+            Assert.Equal("Disable", Cell("Negative Limit Switch", 2));
             Assert.Equal(2.5f, Cell("KP", 2));
             Assert.Equal(3.5f, Cell("KP", 4));
             Assert.Equal(float.NaN, Cell("KP", 1));
@@ -77,6 +79,10 @@ namespace XcdCommander.Tests
             Assert.True(Ui.Pump(30000, () => window.ControlBox));
             var grid = Ui.Find<DataGridView>(window, "dgvErrors");
             Assert.Equal(new object[] { 0f, 10.5f, 20f, 30f }, grid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => r.Cells[1].Value));
+
+            Array.Clear(server.Device.Flash(0), 0, 8); // a record of length 0
+            Ui.Click(window, "bUpdate");
+            Assert.True(Ui.Pump(30000, () => window.ControlBox));
         }
 
         [Fact]
