@@ -233,10 +233,11 @@ namespace XCD_NanoCommander
                         TextBoxOLC.Text = "0";
                     }
                 }
-                if ((chgH & 1) != 0) pictureBoxNL.Image = imageList1.Images[2];
-                if ((chgH & 2) != 0) pictureBoxPL.Image = imageList1.Images[2];
-                if ((chgH & 4) != 0) pictureBoxEmerg.Image = imageList1.Images[2];
-                if ((chgH & 8) != 0) pictureBoxMNC.Image = imageList1.Images[2];
+                // An active switch shows red, an inactive one green.
+                if ((chgH & 1) != 0) pictureBoxNL.Image = imageList1.Images[(aSt[1] & 1) != 0 ? 1 : 0];
+                if ((chgH & 2) != 0) pictureBoxPL.Image = imageList1.Images[(aSt[1] & 2) != 0 ? 1 : 0];
+                if ((chgH & 4) != 0) pictureBoxEmerg.Image = imageList1.Images[(aSt[1] & 4) != 0 ? 1 : 0];
+                if ((chgH & 8) != 0) pictureBoxMNC.Image = imageList1.Images[(aSt[1] & 8) != 0 ? 1 : 0];
 
                 if (e.ProgressPercentage == 1)
                 {
@@ -379,15 +380,16 @@ namespace XCD_NanoCommander
                 // iSafetyDisable and iSafetyInvert are adjacent, so one 8-byte copy fills both
                 // slots.
                 System.Buffer.BlockCopy(aVal, 0, ConfVals, (iSafetyDisable)*4, 8);
-                Form1.Xcd2Controller.Config((byte)ConfVals[iAxis], new double[] { ConfVars[iSafetyDisable], aVal[0] });
-                Form1.Xcd2Controller.Config((byte)ConfVals[iAxis], new double[] { ConfVars[iSafetyInvert], aVal[1] });
+                Form1.Xcd2Controller.Config((byte)ConfVals[iAxis], new double[] { ConfVars[iSafetyDisable], ConfVals[iSafetyDisable] });
+                Form1.Xcd2Controller.Config((byte)ConfVals[iAxis], new double[] { ConfVars[iSafetyInvert], ConfVals[iSafetyInvert] });
             }
             // Rows 8 to 11 map to ConfVars[3] to [6]. For example, row 9 gives index 9-8+3=4,
             // which is var 53.
             if (n >= iAxis)
             {
-                float aVal = Convert.ToSingle(dgvConfig[1, n].Value.ToString());
-                Form1.Xcd2Controller.WriteVar(ConfVars[n-iAxis+iENR], aVal);
+                float aVal;
+                if (float.TryParse(Convert.ToString(dgvConfig[1, n].Value), out aVal))
+                    Form1.Xcd2Controller.WriteVar(ConfVars[n-iAxis+iENR], aVal);
             }
         }
 

@@ -207,7 +207,7 @@ namespace XCD_NanoCommander
                 // PresetVarsNames must keep the same length and order as PresetVars, because the
                 // row index picks the device variable when a value is written back.
                 for (int k = 0; k < PresetVarsNames.Length; k++)
-                    tblServoPresets[i].Rows.Add(new object[] { PresetVarsNames[k], var_vals[k] });
+                    tblServoPresets[i].Rows.Add(new object[] { PresetVarsNames[k], var_vals == null ? float.NaN : var_vals[k] });
                 dgvServoPresets[i].Tag = i; // used for identify the right table
                 dgvServoPresets[i].CellBeginEdit += dgv_CellBeginEdit;
                 dgvServoPresets[i].CellEndEdit += dgv_CellEndEdit;
@@ -222,10 +222,12 @@ namespace XCD_NanoCommander
         {
             Graphics g = e.Graphics;
             g.FillRectangle(e.State == DrawItemState.Selected ? SystemBrushes.ControlLightLight : SystemBrushes.Control, e.Bounds);
-            StringFormat sf = new StringFormat();
-            sf.Alignment = StringAlignment.Center;
-            sf.LineAlignment = StringAlignment.Center;
-            g.DrawString(tabServoPreset.TabPages[e.Index].Text, e.Font, Brushes.Black, e.Bounds, new StringFormat(sf));
+            using (StringFormat sf = new StringFormat())
+            {
+                sf.Alignment = StringAlignment.Center;
+                sf.LineAlignment = StringAlignment.Center;
+                g.DrawString(tabServoPreset.TabPages[e.Index].Text, e.Font, Brushes.Black, e.Bounds, sf);
+            }
 
         }
         private void dgvServoPresets_CellValueChanged(object sender, DataGridViewCellEventArgs e)
@@ -344,8 +346,8 @@ namespace XCD_NanoCommander
 
         private void buttonMoveTo1_Click(object sender, EventArgs e)
         {
-            if (txtPos1.Text == "") return;
-            float pos = Convert.ToSingle(txtPos1.Text);
+            float pos;
+            if (!float.TryParse(txtPos1.Text, out pos)) return;
             lock ("bgStatusReader") // Avoid conflicts with bgStatusReader
             {
                 Form1.Xcd2Controller.Move(pos, 0);
@@ -355,14 +357,14 @@ namespace XCD_NanoCommander
 
         private void buttonMoveTo2_Click(object sender, EventArgs e)
         {
-            if (txtPos2.Text == "") return;
-            float pos = Convert.ToSingle(txtPos2.Text);
+            float pos;
+            if (!float.TryParse(txtPos2.Text, out pos)) return;
             Form1.Xcd2Controller.Move(pos, 0);
         }
         private void buttonMoveTo1_1_Click(object sender, EventArgs e)
         {
-            if (txtPos1_1.Text == "") return;
-            float pos = Convert.ToSingle(txtPos1_1.Text);
+            float pos;
+            if (!float.TryParse(txtPos1_1.Text, out pos)) return;
             lock ("bgStatusReader") // Avoid conflicts with bgStatusReader
             {
                 Form1.Xcd2Controller.Move(pos, 1);
@@ -372,8 +374,8 @@ namespace XCD_NanoCommander
 
         private void buttonMoveTo2_1_Click(object sender, EventArgs e)
         {
-            if (txtPos2_1.Text == "") return;
-            float pos = Convert.ToSingle(txtPos2_1.Text);
+            float pos;
+            if (!float.TryParse(txtPos2_1.Text, out pos)) return;
             Form1.Xcd2Controller.Move(pos, 1);
         }
 
@@ -393,7 +395,8 @@ namespace XCD_NanoCommander
                     // The cached status is marked as moving right after the move is sent, before
                     // the next status read. This needs StatusChanged to have delivered a non-null
                     // status first.
-                    Status[0] |= 0x08;     // STATUS_IS_MOVING
+                    if (Status != null)
+                        Status[0] |= 0x08;     // STATUS_IS_MOVING
                 }
                 bgBackAndForce.RunWorkerAsync(pos);
             }
@@ -415,7 +418,8 @@ namespace XCD_NanoCommander
                 {
                     Form1.Xcd2Controller.Move(pos[0], 1);
                     Form1.ResetStatus();    // Avoid bgStatusReader being locked for a long time when a motion is executed
-                    Status[0] |= 0x08;     // STATUS_IS_MOVING
+                    if (Status != null)
+                        Status[0] |= 0x08;     // STATUS_IS_MOVING
                 }
                 bgBackAndForce1.RunWorkerAsync(pos);
             }
@@ -646,18 +650,19 @@ namespace XCD_NanoCommander
 
         private void dgvMotionPars_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            float value = Convert.ToSingle(dgvMotionPars[1, e.RowIndex].Value.ToString());
-            Form1.Xcd2Controller.WriteVar(MotionPars[e.RowIndex], value);
+            float value;
+            if (float.TryParse(Convert.ToString(dgvMotionPars[1, e.RowIndex].Value), out value))
+                Form1.Xcd2Controller.WriteVar(MotionPars[e.RowIndex], value);
             cellEditActive.DeselectCell(false);
         }
 
         private void FormServoTuning_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyCode.ToString() == "1")
+            if (e.KeyCode == Keys.D1)
             {
                 buttonMoveTo1_Click(sender, null);
             }
-            else if (e.KeyCode.ToString() == "2")
+            else if (e.KeyCode == Keys.D2)
             {
                 buttonMoveTo2_Click(sender, null);
             }
@@ -706,9 +711,11 @@ namespace XCD_NanoCommander
             {
                 dgvBiquad1.SetBqType();
                 uint[] uflags = new uint[1];
-                System.Buffer.BlockCopy(TuneVals, iFlags * 4, uflags, 0, 4);
                 if (TuneVals != null)
+                {
+                    System.Buffer.BlockCopy(TuneVals, iFlags * 4, uflags, 0, 4);
                     dgvBiquad1.SetBqFactors(TuneVals, iBqVars, TuneVals[iPeriod], (uflags[0] & 0x1000) != 0);
+                }
             }
             else
             {
@@ -748,9 +755,11 @@ namespace XCD_NanoCommander
             {
                 dgvBiquad2.SetBqType();
                 uint[] uflags = new uint[1];
-                System.Buffer.BlockCopy(TuneVals, iFlags * 4, uflags, 0, 4);
                 if (TuneVals != null)
+                {
+                    System.Buffer.BlockCopy(TuneVals, iFlags * 4, uflags, 0, 4);
                     dgvBiquad2.SetBqFactors(TuneVals, iBq2Vars, TuneVals[iPeriod], (uflags[0] & 0x2000) != 0);
+                }
             }
             else
             {
@@ -796,7 +805,8 @@ namespace XCD_NanoCommander
             // TuneVals[iAxis] supplies the axis used by the flag writes in the biquad handlers.
             // forceUpdate makes the next position tick resync within 200 ms instead of up to a
             // second.
-            TuneVals[iAxis] = cbAxis.SelectedIndex;
+            if (TuneVals != null)
+                TuneVals[iAxis] = cbAxis.SelectedIndex;
             Form1.Xcd2Controller.SetCommAxis(cbAxis.SelectedIndex);
             forceUpdate = true;
         }

@@ -217,6 +217,10 @@ namespace XcdCommander.Tests
             Assert.Equal(1, StandIn.Sent(server, "grp 6 cmd 6"));
             Assert.Equal(2.5f, server.Device.GetFloat(53, 0));
 
+            Func<string, System.Drawing.Color> light = name => ((System.Drawing.Bitmap)Ui.Find<PictureBox>(window, name).Image).GetPixel(6, 6);
+            server.Device.SetRaw(904, 0, 1);
+            Assert.True(Ui.Pump(3000, () => light("pictureBoxNL") != light("pictureBoxPL")));
+
             Ui.Find<ComboBox>(window, "cbAxis").SelectedIndex = 1;
             Assert.Equal(1f, server.Device.GetFloat(980, 0));
         }
