@@ -136,6 +136,10 @@ namespace XcdCommander.Tests
             Assert.Equal(2, panel.Controls.Count);
             CommandButton(panel, 0).PerformClick();
             Assert.Equal(2, Fields(panel, 0, 1)[0].Value);
+
+            File.WriteAllText(file, "no command list");
+            Assert.Single(Ui.Answer(() => Ui.Click(editor, "bLoad"), file));
+            Assert.Single(Application.OpenForms.OfType<FormDynamicControls>());
         }
     }
 }

@@ -356,8 +356,16 @@ namespace XCD2_NanoCommander.Forms
             {
                 var serializer = new XmlSerializer(typeof(List<DynamicButton>));
                 List<DynamicButton> buttons;
-                using (TextReader reader = new StreamReader(openFileDialog.FileName))
-                    buttons = (List<DynamicButton>)serializer.Deserialize(reader);
+                try
+                {
+                    using (TextReader reader = new StreamReader(openFileDialog.FileName))
+                        buttons = (List<DynamicButton>)serializer.Deserialize(reader);
+                }
+                catch (InvalidOperationException ex) // the file holds no command list
+                {
+                    MessageBox.Show(ex.Message);
+                    return;
+                }
 
                 var newForm = new FormDynamicControls();
                 newForm.Text = Path.GetFileName(openFileDialog.FileName) + " - " + newForm.Text;
