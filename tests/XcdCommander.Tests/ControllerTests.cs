@@ -101,7 +101,8 @@ namespace XcdCommander.Tests
                         new byte[] { 17, 1, 99, 2, 1, 0, 7, 1, 2, 3, 4, 1, 1, 0, 0, 0, 0 }, // version layout, another command
                         new byte[] { 7, 6, 4, 0, 0, 0x20, 0x40 }, // a plain read's reply to an axis read
                         new byte[] { 4, 6, 6, 1 },                // a plain write's reply to an axis write
-                        new byte[] { 4, 6, 0x86, 1 } })           // an axis write's reply to a plain write
+                        new byte[] { 4, 6, 0x86, 1 },             // an axis write's reply to a plain write
+                        new byte[] { 3, 1, 23 } })                // an axis count without the count
                     {
                         line.Read(new byte[64]);
                         line.Write(new byte[] { 0xE4, 0xA5, 0xA4, 0xD5, (byte)(body.Length + 3) }.Concat(body).Concat(new byte[] { 0xDA }).ToArray());
@@ -114,6 +115,7 @@ namespace XcdCommander.Tests
                 Assert.Null(controller.ReadVarsAxis(new ushort[] { 40 }, new[] { 1 }));
                 Assert.False(controller.WriteVarsAxis(new ushort[] { 40 }, new[] { 1f }, new[] { 1 }));
                 Assert.False(controller.WriteVars(new ushort[] { 40 }, new[] { 1f }));
+                Assert.Equal(1, controller.GetAxisNum());
                 answer.Join();
             }
             finally
