@@ -120,6 +120,15 @@ namespace XcdCommander.Tests
             Ui.Find<TextBox>(window, "txtPos2_1").Text = "-20";
             Ui.Click(window, "buttonMoveTo2_1");
             Assert.True(Ui.Pump(3000, () => Ui.Find<TextBox>(window, "txtFPos").Text == "100.0000" && Ui.Find<TextBox>(window, "txtFPos_1").Text == "-20.0000"));
+
+            // Text that is not a number moves nothing; the 2 key moves to the second position.
+            StandIn.Sent(server, "");
+            Ui.Find<TextBox>(window, "txtPos1").Text = "x";
+            Ui.Click(window, "buttonMoveTo1");
+            Ui.Find<TextBox>(window, "txtPos2").Text = "7";
+            Ui.Raise(window, "OnKeyDown", new KeyEventArgs(Keys.D2));
+            Assert.Equal(1, StandIn.Sent(server, "grp 5 cmd 2"));
+            Assert.True(Ui.Pump(3000, () => Ui.Find<TextBox>(window, "txtFPos").Text == "7.0000"));
         }
 
         [Fact]
