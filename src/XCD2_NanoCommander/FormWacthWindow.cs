@@ -339,7 +339,10 @@ namespace XCD2_NanoCommander
 
                             // The "900" entry is appended after the compiler list, so its
                             // SelectedIndex does not map into varWatchIds. It is detected by its
-                            // text and sent as the literal id 900 instead.
+                            // text and sent as the literal id 900 instead. A pass started while
+                            // Load restores the settings can run this on the worker (Mono), and
+                            // see the entry's index before its text; that index reads no id, and
+                            // the restore's change event brings another pass.
                             if (WatchVar0.Text == "900")
                             {
                                 var_index[0] = 900;
@@ -349,7 +352,7 @@ namespace XCD2_NanoCommander
                             else
                             {
                                 var_index[0] = WatchVar0.SelectedIndex;
-                                WatchAxis0.Enabled = Compiler.CheckVarTag(varWatchIds[var_index[0]], 1024);
+                                WatchAxis0.Enabled = var_index[0] < varWatchIds.Length && Compiler.CheckVarTag(varWatchIds[var_index[0]], 1024);
                                 Found900[0] = false;
                             }
 
@@ -362,7 +365,7 @@ namespace XCD2_NanoCommander
                             else
                             {
                                 var_index[1] = WatchVar1.SelectedIndex;
-                                WatchAxis1.Enabled = Compiler.CheckVarTag(varWatchIds[var_index[1]], 1024);
+                                WatchAxis1.Enabled = var_index[1] < varWatchIds.Length && Compiler.CheckVarTag(varWatchIds[var_index[1]], 1024);
                                 Found900[1] = false;
                             }
 
@@ -375,7 +378,7 @@ namespace XCD2_NanoCommander
                             else
                             {
                                 var_index[2] = WatchVar2.SelectedIndex;
-                                WatchAxis2.Enabled = Compiler.CheckVarTag(varWatchIds[var_index[2]], 1024);
+                                WatchAxis2.Enabled = var_index[2] < varWatchIds.Length && Compiler.CheckVarTag(varWatchIds[var_index[2]], 1024);
                                 Found900[2] = false;
                             }
 
@@ -388,7 +391,7 @@ namespace XCD2_NanoCommander
                             else
                             {
                                 var_index[3] = WatchVar3.SelectedIndex;
-                                WatchAxis3.Enabled = Compiler.CheckVarTag(varWatchIds[var_index[3]], 1024);
+                                WatchAxis3.Enabled = var_index[3] < varWatchIds.Length && Compiler.CheckVarTag(varWatchIds[var_index[3]], 1024);
                                 Found900[3] = false;
                             }
                         });
@@ -400,10 +403,10 @@ namespace XCD2_NanoCommander
                             WacthVarsSt[cw].Active = false;
                             if (Found900[cw] == false)
                             {
-                                // Index 0 is treated as "nothing selected" and skipped. The upper
-                                // test uses '>' rather than '>=', so an index equal to
-                                // varWatchIds.Length still gets through to the array read below.
-                                if (var_index[cw] < 1 || var_index[cw] > varWatchIds.Length)
+                                // Index 0 is treated as "nothing selected" and skipped, and so
+                                // is the "900" entry's index, varWatchIds.Length, read before
+                                // its text (see above).
+                                if (var_index[cw] < 1 || var_index[cw] >= varWatchIds.Length)
                                     continue;
 
                                 WacthVarsSt[cw].Axis = (byte)var_axis[cw];

@@ -98,7 +98,7 @@ namespace XcdCommander.Tests
             Pick(Ui.Find<ComboBox>(watch, "WatchVar0"), "POS");
             Ui.Pump(200);
             Ui.Find<CheckBox>(watch, "cbLog").Checked = true;
-            Ui.Pump(3000);
+            Ui.Pump(1000);
             watch.Close();
             string[] lines = File.ReadAllLines(Directory.GetFiles(".", "*_*.txt").Single());
             Assert.True(lines.Length > 5);
