@@ -217,9 +217,10 @@ namespace XCD2_NanoCommander.Forms
                         break;
                     case 0x7F7FFFFF:
                         // NaN, infinity and values past the box's range can't be shown either.
-                        if ((j + 3) < result.Length && BitConverter.ToSingle(result, j) >= (double)nud.Minimum
-                                                    && BitConverter.ToSingle(result, j) <= (double)nud.Maximum)
-                            nud.Value = (decimal)BitConverter.ToSingle(result, j);
+                        float single;
+                        if ((j + 3) < result.Length && (single = BitConverter.ToSingle(result, j)) >= (double)nud.Minimum
+                                                    && single <= (double)nud.Maximum)
+                            nud.Value = (decimal)single;
                         else
                             nud.BackColor = Color.Red;
                         j += 4;
