@@ -181,7 +181,7 @@ namespace XCD_Commander
       /// All transfers are serialized on Interlock. The result is null when no media is open or
       /// when every retry fails.
       /// </summary>
-      public byte[] SendPacket(byte group, byte command, byte[] parms, byte link_control = (byte) LINK_CNTR_NONE)
+      public byte[] SendPacket(byte group, byte command, byte[] parms, byte link_control = LINK_CNTR_NONE)
       {
         lock (Interlock)
         {
@@ -518,7 +518,7 @@ namespace XCD_Commander
                 _serialPort.DiscardInBuffer();
                 _serialPort.Write(data.ToArray(), 0, data.Count);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 commErrors++;
             }
@@ -540,7 +540,7 @@ namespace XCD_Commander
               Synchronize();
               // This is the address byte that follows the sync pair. It is read and then ignored,
               // so replies sent to any address are accepted.
-              byte sync1 = (byte)_serialPort.ReadByte();
+              byte address = (byte)_serialPort.ReadByte();
               byte stx = (byte)_serialPort.ReadByte();
 
               if (stx == PACKET_IDX_START)
@@ -571,7 +571,7 @@ namespace XCD_Commander
           return null;
         }
 
-        public byte[] TransactionUart(byte group, byte command, byte[] parms, byte link_control = (byte)LINK_CNTR_NONE)
+        public byte[] TransactionUart(byte group, byte command, byte[] parms, byte link_control = LINK_CNTR_NONE)
         {
             byte[] req = CreateCommand(group, command, parms);
             Uart_SendPacket(req);
@@ -591,11 +591,11 @@ namespace XCD_Commander
         static IntPtr SilabsSpiHandle = IntPtr.Zero;
         public static uint SilabsSpi_FindAdapters()
         {
-          uint m_Devices = 0;
+          uint devices = 0;
           if (false == SlabSpiLib.SpiLoaded)
             return 0;
-          SlabSpiLib.GetNumDevices(ref m_Devices);
-          return m_Devices; 
+          SlabSpiLib.GetNumDevices(ref devices);
+          return devices; 
         }
 
         public bool SilabsSpi_OpenAdapter(ushort Id, ref IntPtr Handle)
@@ -623,7 +623,7 @@ namespace XCD_Commander
                 originalControlBytes[0] |= (1) << 3;
                 originalControlBytes[0] |= (1) << (0);
 
-                SlabSpiLib.SetSpiControlByte(Handle, (byte)0, originalControlBytes[0]);
+                SlabSpiLib.SetSpiControlByte(Handle, 0, originalControlBytes[0]);
 
                 // Verify
                 byte[] chk = new byte[10];
@@ -643,7 +643,6 @@ namespace XCD_Commander
 
         public bool SilabsSpi_TestAdapter(ushort Id)
         {
-            IntPtr ptrHandle = IntPtr.Zero;
             return false;
         }
 
@@ -672,7 +671,7 @@ namespace XCD_Commander
               if (0 != SlabSpiLib.TransferWrite(Communication.SilabsSpiHandle, sendData, (uint)sendData.Length, true, 500, ref numBytesWritten))
                   throw new Exception("Write error");
           }
-          catch (Exception ex)
+          catch (Exception)
           {
             commErrors++;
           }
@@ -710,12 +709,12 @@ namespace XCD_Commander
           return received;            
         }
 
-        public byte[] SilabsSpi_Transaction(byte group, byte command, byte[] parms, byte link_control = (byte)LINK_CNTR_NONE)
+        public byte[] SilabsSpi_Transaction(byte group, byte command, byte[] parms, byte link_control = LINK_CNTR_NONE)
         {
           byte[] req = CreateCommand(group, command, parms);
 
           byte[] rsp;
-          bool sent = true;
+          bool waiting = true;
 
           // The loop sends at least once and makes up to FMaxRetries attempts in total. When
           // FMaxRetries is 2, the request is sent twice.
@@ -735,8 +734,8 @@ namespace XCD_Commander
 
             rsp = SilabsSpi_GetResponce();
             if (rsp != null)
-              sent = false;
-          } while (sent && (FRetriesRemaining-- > 1));
+              waiting = false;
+          } while (waiting && (FRetriesRemaining-- > 1));
           
           return rsp;
         }
@@ -755,11 +754,11 @@ namespace XCD_Commander
         {
           if (false == SlabIICLib.SlabIICLibLoaded)
             return 0;
-          uint m_Devices = 0;
+          uint devices = 0;
           // These numbers are the USB vendor and product IDs that the library's open call uses to
           // match devices.
-          SlabIICLib.GetNumDevices(ref m_Devices, 0x10C4, 0xEA90);
-          return m_Devices;
+          SlabIICLib.GetNumDevices(ref devices, 0x10C4, 0xEA90);
+          return devices;
         }
 
         public bool SilabsIIC_OpenAdapter(ushort Id, ref IntPtr Handle)
@@ -783,8 +782,8 @@ namespace XCD_Commander
 
           // Sets up the SMBus bridge: 500 kHz bit rate, 100 ms read and write timeouts, and the
           // other flags passed to the vendor call.
-          ret = SlabIICLib.SetSmbusConfig(Handle, 500000, (byte)0x02, (byte)0x01,
-                                                100, 100, (byte)0x01, 0);
+          ret = SlabIICLib.SetSmbusConfig(Handle, 500000, 0x02, 0x01,
+                                                100, 100, 0x01, 0);
           if (ret != 0)
           {
             SilabsIIC_CloseAdapter(ref Handle);
@@ -804,12 +803,12 @@ namespace XCD_Commander
             Handle = IntPtr.Zero;
         }
 
-        public byte[] SilabsIIC_Transaction(byte group, byte command, byte[] parms, byte link_control = (byte)LINK_CNTR_NONE)
+        public byte[] SilabsIIC_Transaction(byte group, byte command, byte[] parms, byte link_control = LINK_CNTR_NONE)
         {
           byte[] req = CreateCommand(group, command, parms);
 
           byte[] rsp;
-          bool sent = true;
+          bool waiting = true;
 
           FRetriesRemaining = FMaxRetries;
           do
@@ -825,8 +824,8 @@ namespace XCD_Commander
 
             rsp = SilabsIIC_GetResponce();
             if (rsp != null)
-              sent = false;
-          } while (sent && (FRetriesRemaining--) > 1);
+              waiting = false;
+          } while (waiting && (FRetriesRemaining--) > 1);
 
           return rsp; 
         }
@@ -836,7 +835,7 @@ namespace XCD_Commander
           byte[] req = CreateCommand(group, command, parms);
 
           byte[] rsp;
-          bool sent = true;
+          bool waiting = true;
 
           FRetriesRemaining = FMaxRetries;
           do
@@ -857,8 +856,8 @@ namespace XCD_Commander
             rsp = SilabsIIC_GetResponce();
             I2cAddr = oldAddress;
             if (rsp != null)
-              sent = false;
-          } while (sent && (FRetriesRemaining--) > 1);
+              waiting = false;
+          } while (waiting && (FRetriesRemaining--) > 1);
 
           return rsp;
         }
@@ -880,7 +879,7 @@ namespace XCD_Commander
           {
             int numBytesWritten = SlabIICLib.WriteRequest(SilabsIICHandle, I2cAddr, sendData, (byte)sendData.Length);
           }
-          catch (Exception ex)
+          catch (Exception)
           {
             commErrors++;
           }
@@ -981,8 +980,6 @@ namespace XCD_Commander
         {
             uint remainder = 0xffffffff;
 
-            uint[] workspace = new uint[nBytes];
-
             for (int byteIdx = 0; byteIdx < nBytes; byteIdx++)
             {
                 uint data = message[byteIdx];
@@ -998,7 +995,6 @@ namespace XCD_Commander
                         remainder <<= 1;
                 }
 
-                workspace[byteIdx] = remainder;
             }
 
             // The remainder is returned without a final XOR.
