@@ -156,7 +156,7 @@ public class Xcd2Controller: Communication
 		if (reply == null || reply.Length < 17)
 			return (false);
 
-		//-- validate that the aProceedState and the request command are the same. If they are not the same, then we will
+		//-- validate that the reply's group and command are those of the request. If they are not, then we will
 		//-- just return back.
 		if ((reply[1] != GRP_SYS) || (reply[2] != (byte)SysGrpCommands.GetVersion))
 			return (false);
@@ -171,7 +171,7 @@ public class Xcd2Controller: Communication
 			app_version[loop] = reply[13 + loop];
 			// Bytes 10, 9, 8 and 7 are taken in that order and shifted in, so reply[7] ends up as
 			// the lowest byte. Example: bytes 7..10 = 01 02 03 04 gives 0x04030201.
-			serial = (uint)((serial << 8) + reply[10 - loop]);
+			serial = (serial << 8) + reply[10 - loop];
 		}
 
 		device_type[0] = reply[11];
@@ -230,7 +230,7 @@ public class Xcd2Controller: Communication
 		// Sent through CommChangeAddress with the new address, so the reply is expected from the
 		// device at its new address.
 		byte[] sdata = CommChangeAddress((byte)CommAddressDestination.caUart,
-			(byte)LinkGrpCommands.SetAddress, data.ToArray(), (byte)address);
+			(byte)LinkGrpCommands.SetAddress, data.ToArray(), address);
 
 		// Set internal storage of current address
 		this._SetCommAddress(address);
@@ -329,11 +329,11 @@ public class Xcd2Controller: Communication
 			int chunk = 0;
 
 			// Index of the next id to send. It runs across all packets.
-			int ignore = 0;
+			int sent = 0;
 
-			// Index of the next value to store. It stays in step with ignore because each packet
+			// Index of the next value to store. It stays in step with sent because each packet
 			// returns exactly chunk values.
-			int skip = 0;
+			int stored = 0;
 
 			while (i > 0)
 			{
@@ -343,7 +343,7 @@ public class Xcd2Controller: Communication
 				// Prepare the payload for the i_th packet
 				List<Byte> payload = new List<byte>();
 				for (int j = 0; j < chunk; j++)
-					payload.AddRange(BitConverter.GetBytes(VarId[ignore++]));
+					payload.AddRange(BitConverter.GetBytes(VarId[sent++]));
 
 				// Send the packet
 				byte[] replyPacket = this.SendPacket(VarsGrpCommand.ReportFloat, payload.ToArray());
@@ -361,7 +361,7 @@ public class Xcd2Controller: Communication
 					// Each value is a 4-byte float in host byte order, starting after the 3-byte
 					// header.
 					float val = BitConverter.ToSingle(replyPacket, 3 + (j * 4));
-					Vals[skip++] = val;
+					Vals[stored++] = val;
 				}
 
 				// Decrement number of variables left to read
@@ -433,9 +433,9 @@ public class Xcd2Controller: Communication
 
 			int chunk = 0;
 
-			int ignore = 0;
+			int sent = 0;
 
-			int skip = 0;
+			int stored = 0;
 
 			while (i > 0)
 			{
@@ -446,9 +446,9 @@ public class Xcd2Controller: Communication
 				List<Byte> payload = new List<byte>();
 				for (int j = 0; j < chunk; j++)
 				{
-					payload.AddRange(BitConverter.GetBytes(VarId[ignore]));
-					payload.Add((byte)axis[ignore]);
-					ignore++; // ...skipping thtough the array
+					payload.AddRange(BitConverter.GetBytes(VarId[sent]));
+					payload.Add((byte)axis[sent]);
+					sent++;
 				}
 
 				// Send the packet
@@ -462,7 +462,7 @@ public class Xcd2Controller: Communication
 				for (int j = 0; j < chunk; j++)
 				{
 					float val = BitConverter.ToSingle(replyPacket, 3 + (j * 4));
-					Vals[skip++] = val;
+					Vals[stored++] = val;
 				}
 
 				// Decrement number of variables left to read
@@ -622,7 +622,7 @@ public class Xcd2Controller: Communication
 
 			int chunk = 0;
 
-			int ignore = 0;
+			int sent = 0;
 
 			while (i > 0)
 			{
@@ -634,10 +634,10 @@ public class Xcd2Controller: Communication
 				for (int j = 0; j < chunk; j++)
 				{
 					// Add packet payload
-					payload.AddRange(BitConverter.GetBytes(VarId[ignore]));
-					payload.AddRange(BitConverter.GetBytes(Vals[ignore]));
-					payload.Add((byte)Axis[ignore]);
-					ignore++; // ...skipping thtough the array
+					payload.AddRange(BitConverter.GetBytes(VarId[sent]));
+					payload.AddRange(BitConverter.GetBytes(Vals[sent]));
+					payload.Add((byte)Axis[sent]);
+					sent++;
 
 				}
 
@@ -704,7 +704,7 @@ public class Xcd2Controller: Communication
 
 			int chunk = 0;
 
-			int ignore = 0;
+			int sent = 0;
 
 			while (i > 0)
 			{
@@ -715,8 +715,8 @@ public class Xcd2Controller: Communication
 				List<Byte> payload = new List<byte>();
 				for (int j = 0; j < chunk; j++)
 				{
-					payload.AddRange(BitConverter.GetBytes(VarId[ignore]));
-					payload.AddRange(BitConverter.GetBytes(Vals[ignore++]));
+					payload.AddRange(BitConverter.GetBytes(VarId[sent]));
+					payload.AddRange(BitConverter.GetBytes(Vals[sent++]));
 				}
 
 				// Send the packet
@@ -1001,7 +1001,7 @@ public class Xcd2Controller: Communication
 
 			while (buff.Count() < FLASH_CHUNK) buff.Add(0xFF);
 
-			result = FlashWrite(FlashArea, (UInt16)chunkNum, buff.ToArray());
+			result = FlashWrite(FlashArea, chunkNum, buff.ToArray());
 
 			chunkNum++;
 			length -= chunkLength;
@@ -1020,7 +1020,7 @@ public class Xcd2Controller: Communication
 		payloadList.Add(0x5A);
 		payloadList.Add((byte)FlashArea);
 
-		payloadList.AddRange(BitConverter.GetBytes((UInt16)Chunk));
+		payloadList.AddRange(BitConverter.GetBytes(Chunk));
 		payloadList.AddRange(Content);
 
 		byte[] replyPacket = this.SendPacket(SysGrpCommands.FlashWrite, payloadList.ToArray());
@@ -1042,7 +1042,7 @@ public class Xcd2Controller: Communication
 
 		payloadList.Add((byte)FlashArea);
 
-		payloadList.AddRange(BitConverter.GetBytes((UInt16)Chunk));
+		payloadList.AddRange(BitConverter.GetBytes(Chunk));
 
 		reply = this.SendPacket(SysGrpCommands.FlashRead, payloadList.ToArray());
 
@@ -1068,7 +1068,7 @@ public class Xcd2Controller: Communication
 	{
 		List<Byte> payloadList = new List<byte>();
 
-		payloadList.Add((byte)FlashArea);
+		payloadList.Add(FlashArea);
 
 		byte[] replyPacket = this.SendPacket(SysGrpCommands.FlashValidate, payloadList.ToArray());
 
@@ -1193,13 +1193,11 @@ public class Xcd2Controller: Communication
 	/// <returns>Always true.</returns>
 	public bool ForcedSoftwareReset(UInt16 ResetEnableId)
 	{
-		List<Byte> Payload = new List<byte>();
-
 		if (ResetEnableId == 0x6767)
 		{
 			// Send the reset command. The device will respond with "Success", however, about 20 ms later it will
 			// get reseted. The response can thus get lost, depending on the inter packet timeout.
-			byte[] RetPack = this.SendPacket(SysGrpCommands.SwReset);
+			this.SendPacket(SysGrpCommands.SwReset);
 		}
 
 		return (true);
@@ -1429,19 +1427,16 @@ public class Xcd2Controller: Communication
 
 	/// <summary>
 	/// Returns 0 when the reply is missing or the header does not match, so 0 is also the failure
-	/// value. The reply command byte is compared with the literal 1.
+	/// value.
 	/// </summary>
 	public int GetOperationMode()
 	{
-		int result = 0;
 		byte[] packet = this.SendPacket( AppGrpCommand.SetControlMode, null);
 
-		if((packet == null) || (packet.Length < 4) || (packet[1] != GRP_APP) || (packet[2] != 1))
+		if((packet == null) || (packet.Length < 4) || (packet[1] != GRP_APP) || (packet[2] != (byte)AppGrpCommand.SetControlMode))
 			return 0;
 
-		result = packet[3];
-
-		return result;
+		return packet[3];
 	}
 
 	public bool SetOperationMode( int mode )
@@ -1450,7 +1445,7 @@ public class Xcd2Controller: Communication
 		byte[] replyPacket = this.SendPacket( AppGrpCommand.SetControlMode, new byte[1] { (byte)mode } );
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != 1))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_APP) || (replyPacket[2] != (byte)AppGrpCommand.SetControlMode))
 			return (false);
 
 		return (true);
@@ -1520,7 +1515,7 @@ public class Xcd2Controller: Communication
 
 		payloadList.Add(cfg);
 		// Payload: config byte followed by the sample count, little-endian on the usual platforms.
-		payloadList.AddRange(BitConverter.GetBytes((ushort)value));
+		payloadList.AddRange(BitConverter.GetBytes(value));
 
 		byte[] replyPacket = this.SendPacket(AppGrpCommand.GyroCalibration, payloadList.ToArray());
 
@@ -1630,7 +1625,7 @@ public class Xcd2Controller: Communication
 		byte[] replyPacket = this.SendPacket(LinkGrpCommands.BufferWrite, payload.ToArray());
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.BufferWrite)) || (replyPacket[3] != 1))
+		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.BufferWrite)) || (replyPacket[3] != (byte)CommResult.crSuccessful))
 			return (false);
 
 		return true;
@@ -1651,7 +1646,7 @@ public class Xcd2Controller: Communication
 		byte[] replyPacket = this.SendPacket(LinkGrpCommands.BufferRead, buff.ToArray());
 
 		// Do the checks
-		if ((replyPacket == null) || (replyPacket.Length < (4 + length)) || (replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.BufferRead)) || (replyPacket[3] != 1))
+		if ((replyPacket == null) || (replyPacket.Length < (4 + length)) || (replyPacket[1] != GRP_LINK) || (replyPacket[2] != ((byte)LinkGrpCommands.BufferRead)) || (replyPacket[3] != (byte)CommResult.crSuccessful))
 			return (false);
 
 		buff = new List<byte>(replyPacket);
@@ -1788,7 +1783,7 @@ public class Xcd2Controller: Communication
 	}
 
 	
-	public bool GetCameraType(ref int gyro_type)
+	public bool GetCameraType(ref int camera_type)
 	{
 		byte[] replyPacket = this.SendPacket(CameraGrpCommand.GetCamType);
 
@@ -1796,12 +1791,12 @@ public class Xcd2Controller: Communication
 		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_CAMERA) || (replyPacket[2] != ((byte)CameraGrpCommand.GetCamType)))
 			return (false);
 
-		gyro_type = replyPacket[3];
+		camera_type = replyPacket[3];
 
 		return (true);
 	}
 
-	public bool CheckCameraType(ref int gyro_type)
+	public bool CheckCameraType(ref int camera_type)
 	{
 		byte[] replyPacket = this.SendPacket(CameraGrpCommand.CheckCamType);
 
@@ -1809,7 +1804,7 @@ public class Xcd2Controller: Communication
 		if ((replyPacket == null) || (replyPacket.Length < 4) || (replyPacket[1] != GRP_CAMERA) || (replyPacket[2] != ((byte)CameraGrpCommand.CheckCamType)))
 			return (false);
 
-		gyro_type = replyPacket[3];
+		camera_type = replyPacket[3];
 
 		return (true);
 	}
