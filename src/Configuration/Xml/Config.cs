@@ -1,12 +1,5 @@
 using System;
 using System.IO;
-using System.Windows.Forms;
-using System.Xml;
-using System.Xml.Schema;
-using System.Xml.Serialization;
-using System.Data;
-using System.CodeDom.Compiler;
-using System.CodeDom;
 
 namespace Configuration.Xml
 {
@@ -28,7 +21,7 @@ namespace Configuration.Xml
         {
             // Config File
             configXml = new ConfigXml();
-            configXml.LoadFromFile(fileName, ConfigXml.FileType.Xml);
+            configXml.LoadFromFile(fileName, fileType);
             // Registered once, because configXml is non-null after the first call and
             // CreateInstance is not reached again.
             AppDomain.CurrentDomain.ProcessExit += new EventHandler(ConfigDestructor);            
@@ -98,9 +91,9 @@ namespace Configuration.Xml
             try
             {
                 // Save failures are swallowed, so unsaved settings are lost without notice.
-                configXml.Save(fileName, ConfigXml.FileType.Xml);
+                configXml.Save(fileName, fileType);
             }
-            catch (Exception ex) { }
+            catch (Exception) { }
         }
     }    
 }

@@ -330,7 +330,7 @@ namespace Slab.IIC.Dynamic
                 else
                     return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Free the library
                 CloseLibrary();
@@ -374,7 +374,7 @@ namespace Slab.IIC.Dynamic
 
                 }
             }
-            catch( Exception ex){ }
+            catch (Exception) { }
 
             // A file error such as a locked SLABHIDDevice.dll is swallowed and gives false. If it
             // came from the 32-bit copy, the 64-bit pair is not tried.
