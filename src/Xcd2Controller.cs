@@ -1811,24 +1811,24 @@ public class Xcd2Controller: Communication
 
 	
 
-	public CommResult CameraBypassWrite(byte adress, List<Byte> data)
+	public CommResult CameraBypassWrite(byte address, List<Byte> data)
 	{
         List<Byte> retData = new List<Byte>();
 
         // Success also needs the first returned data byte to equal the bypass device code. An
         // empty reply data list would throw here.
-        if (SendCameraCommand(CameraGrpCommand.WriteRegister, adress, ref retData, data) == CommResult.crSuccessful)
+        if (SendCameraCommand(CameraGrpCommand.WriteRegister, address, ref retData, data) == CommResult.crSuccessful)
             if (retData[0] == (UInt16)CameraBypassDevices.cbdDGC301)
                 return (CommResult.crSuccessful);
 		
         return (CommResult.crUnknownError);
 	}
 
-    public CommResult CameraBypassRead(byte adress, out List<byte> data, byte length, byte? device = null)
+    public CommResult CameraBypassRead(byte address, out List<byte> data, byte length, byte? device = null)
     {
         List<Byte> payload = new List<byte>();
 
-        payload.Add(adress);
+        payload.Add(address);
         payload.Add(length);
 
         // The optional device byte is appended only when it is given, so the payload is 2 or 3

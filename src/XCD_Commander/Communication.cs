@@ -525,7 +525,7 @@ namespace XCD_Commander
         }
 
         /// <summary> Get packet; HEADER: sync bytes, address, PACKET_START, 1 byte size, N bytes payload; TAIL: PACKET_STOP</summary>
-        public byte[] Uart_GetResponce()
+        public byte[] Uart_GetResponse()
         {
           // The fixed 4 ms pause gives the device time to start its reply before the read begins.
           System.Threading.Thread.Sleep(4);
@@ -576,7 +576,7 @@ namespace XCD_Commander
             byte[] req = CreateCommand(group, command, parms);
             Uart_SendPacket(req);
 
-            byte[] rsp = Uart_GetResponce();
+            byte[] rsp = Uart_GetResponse();
             return rsp;
         }
 
@@ -677,7 +677,7 @@ namespace XCD_Commander
           }
         }
 
-        public byte[] SilabsSpi_GetResponce()
+        public byte[] SilabsSpi_GetResponse()
         {
           if (SilabsSpiHandle == IntPtr.Zero)
             return null; 
@@ -732,7 +732,7 @@ namespace XCD_Commander
               System.Threading.Thread.Sleep(0);
             }
 
-            rsp = SilabsSpi_GetResponce();
+            rsp = SilabsSpi_GetResponse();
             if (rsp != null)
               waiting = false;
           } while (waiting && (FRetriesRemaining-- > 1));
@@ -822,7 +822,7 @@ namespace XCD_Commander
               System.Threading.Thread.Sleep(0);
             }
 
-            rsp = SilabsIIC_GetResponce();
+            rsp = SilabsIIC_GetResponse();
             if (rsp != null)
               waiting = false;
           } while (waiting && (FRetriesRemaining--) > 1);
@@ -853,7 +853,7 @@ namespace XCD_Commander
             // the same.
             byte oldAddress = I2cAddr;
             I2cAddr = address;
-            rsp = SilabsIIC_GetResponce();
+            rsp = SilabsIIC_GetResponse();
             I2cAddr = oldAddress;
             if (rsp != null)
               waiting = false;
@@ -885,13 +885,13 @@ namespace XCD_Commander
           }
         }
 
-        public byte[] SilabsIIC_GetResponce()
+        public byte[] SilabsIIC_GetResponse()
         {
           byte numBytesRead = 0;
           byte numBytesReceived = 0;
           byte status = 0;
           byte[] rdBuf = new byte[70];
-          byte[] responce = new byte[70];
+          byte[] response = new byte[70];
          
           // Always asks for 70 bytes and gathers the pieces until all 70 have arrived.
           int retStatus = SlabIICLib.ReadRequest(SilabsIICHandle, I2cAddr, 70);
@@ -901,7 +901,7 @@ namespace XCD_Commander
           while (numBytesReceived < 70 && retStatus == 0)
           {
             retStatus = SlabIICLib.GetReadResponse(SilabsIICHandle, ref status, rdBuf, 70, ref numBytesRead);
-            Buffer.BlockCopy(rdBuf, 0, responce, numBytesReceived, numBytesRead);
+            Buffer.BlockCopy(rdBuf, 0, response, numBytesReceived, numBytesRead);
             numBytesReceived += numBytesRead;
           }
 
@@ -909,11 +909,11 @@ namespace XCD_Commander
             return null; 
           // A reply is accepted only if all 70 bytes came in and the length byte is between 3 and
           // 60. The body then starts at byte 2.
-          if (!(numBytesReceived >= 70 && responce[1] >= 3) || responce[1] > 60)
+          if (!(numBytesReceived >= 70 && response[1] >= 3) || response[1] > 60)
             return null; 
 
-          byte[] received = new byte[responce[1]-3];
-          Buffer.BlockCopy(responce, 2, received, 0, responce[1] - 3);
+          byte[] received = new byte[response[1]-3];
+          Buffer.BlockCopy(response, 2, received, 0, response[1] - 3);
 
           return received;
         }
