@@ -136,7 +136,7 @@ namespace XCD_NanoCommander
 
         private void bWatch_Click(object sender, EventArgs e)
         {
-            new XCD2_NanoCommander.FormWacthWindow().Show(this);
+            new XCD2_NanoCommander.FormWatchWindow().Show(this);
         }
 
         private void bFlashData_Click(object sender, EventArgs e)

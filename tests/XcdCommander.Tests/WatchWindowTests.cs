@@ -26,9 +26,9 @@ namespace XcdCommander.Tests
             Environment.CurrentDirectory = saved;
         }
 
-        FormWacthWindow OpenWatch()
+        FormWatchWindow OpenWatch()
         {
-            return Ui.Open<FormWacthWindow>(main, "bWatch");
+            return Ui.Open<FormWatchWindow>(main, "bWatch");
         }
 
         static void Pick(ComboBox box, string item)

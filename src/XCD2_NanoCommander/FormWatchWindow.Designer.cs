@@ -1,6 +1,6 @@
 namespace XCD2_NanoCommander
 {
-    partial class FormWacthWindow
+    partial class FormWatchWindow
     {
         /// <summary>
         /// Required designer variable.
@@ -397,7 +397,7 @@ namespace XCD2_NanoCommander
             this.BgWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.BgWorker_DoWork);
             this.BgWorker.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.BgWorker_ProgressChanged);
             // 
-            // FormWacthWindow
+            // FormWatchWindow
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -407,13 +407,13 @@ namespace XCD2_NanoCommander
             this.Controls.Add(this.groupBox1);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.KeyPreview = true;
-            this.Name = "FormWacthWindow";
+            this.Name = "FormWatchWindow";
             this.Padding = new System.Windows.Forms.Padding(10);
-            this.Text = "WacthWindow";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.WacthWindow_FormClosing);
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormWacthWindow_FormClosed);
-            this.Load += new System.EventHandler(this.WacthWindow_Load);
-            this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.FormWacthWindow_KeyPress);
+            this.Text = "WatchWindow";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.WatchWindow_FormClosing);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormWatchWindow_FormClosed);
+            this.Load += new System.EventHandler(this.WatchWindow_Load);
+            this.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.FormWatchWindow_KeyPress);
             ((System.ComponentModel.ISupportInitialize)(this.RtAxis1)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.RtAxis2)).EndInit();
             this.groupBox1.ResumeLayout(false);

@@ -9,7 +9,7 @@ using XCD_NanoCommander;
 
 namespace XCD2_NanoCommander
 {
-    public partial class FormWacthWindow : Form
+    public partial class FormWatchWindow : Form
     {
         /// <summary>
         /// The three change flags are written by UI events and read and cleared by the worker, and
@@ -48,23 +48,23 @@ namespace XCD2_NanoCommander
         /// These are static, so the last scale factors carry over to the next instance of this
         /// window within the process and seed the text boxes in SetLayout.
         /// </summary>
-        static float RtVarScalling1 = 1, RtVarScalling2 = 1;
+        static float RtVarScaling1 = 1, RtVarScaling2 = 1;
         static int AxisNum;
 
         private StreamWriter logFile = null;
 
-        System.Collections.Generic.List<int[]> WacthVars = new System.Collections.Generic.List<int[]>();
-        private struct stWacthVars
+        System.Collections.Generic.List<int[]> WatchVars = new System.Collections.Generic.List<int[]>();
+        private struct stWatchVars
         {
             public ushort VarId;
             public byte Axis;
             public bool Active;
         }
-        stWacthVars[] WacthVarsSt = new stWacthVars[4];
+        stWatchVars[] WatchVarsSt = new stWatchVars[4];
 
         Stopwatch LogStopWatch = new Stopwatch();
 
-        public FormWacthWindow()
+        public FormWatchWindow()
         {
             InitializeComponent();
         }
@@ -81,7 +81,7 @@ namespace XCD2_NanoCommander
             else
                 return 0;
         }
-        private void WacthWindow_Load(object sender, EventArgs e)
+        private void WatchWindow_Load(object sender, EventArgs e)
         {
             AxisNum = Form1.Xcd2Controller.GetAxisNum();
 
@@ -98,7 +98,7 @@ namespace XCD2_NanoCommander
                 RtAxis1.Value = Configuration.Xml.Config.GetData("WatchWindow", "RTMonitor", "RtAxis1", 0);
                 RtVar1.SelectedIndex = ReadSelectedIndexFromFile("RTMonitor", "RtVar1");
                 tbScaling1.Text = Configuration.Xml.Config.GetData("WatchWindow", "RTMonitor", "tbScaling1", "");
-                // Simulates an Enter key press so the restored text is parsed into RtVarScalling1 and
+                // Simulates an Enter key press so the restored text is parsed into RtVarScaling1 and
                 // the channel is flagged for resending.
                 if (tbScaling1.Text != "")
                     tbScaling1_KeyPress(tbScaling1, new KeyPressEventArgs((Char)13));
@@ -134,7 +134,7 @@ namespace XCD2_NanoCommander
         /// Saves every selection under the same keys that Load reads, then flushes the
         /// configuration to storage.
         /// </summary>
-        private void FormWacthWindow_FormClosed(object sender, FormClosedEventArgs e)
+        private void FormWatchWindow_FormClosed(object sender, FormClosedEventArgs e)
         {
             // Save controls data
             Configuration.Xml.Config.AddData("WatchWindow", "RTMonitor", "RtAxis1", RtAxis1.Value.ToString(), true);
@@ -189,7 +189,6 @@ namespace XCD2_NanoCommander
             WatchAxis3.Maximum = axis_num - 1;
             WatchAxis3.Minimum = 0;
 
-            Xcd2Controller.sDeviceID device = Form1.Xcd2Controller.GetDeviceType();
             ushort tag = 4097;
             Compiler.GetVarList(out varMonitorNames, out varMonitorIds, tag, 0, 4);
             RtVar1.Items.AddRange(varMonitorNames);
@@ -216,8 +215,8 @@ namespace XCD2_NanoCommander
             WatchVar2.SelectedIndex = 0;
             WatchVar3.SelectedIndex = 0;
 
-            tbScaling1.Text = RtVarScalling1.ToString();
-            tbScaling2.Text = RtVarScalling2.ToString();
+            tbScaling1.Text = RtVarScaling1.ToString();
+            tbScaling2.Text = RtVarScaling2.ToString();
 
             RtMonitor1Changed = 0;
             RtMonitor2Changed = 0;
@@ -236,9 +235,9 @@ namespace XCD2_NanoCommander
             float res;
             if (Single.TryParse(tbScaling1.Text, out res))
             {
-                if ((Char)e.KeyChar == (Char)13)
+                if (e.KeyChar == (Char)13)
                 {
-                    RtVarScalling1 = res;
+                    RtVarScaling1 = res;
                     RtMonitor1Changed = 1;
                 }
             }
@@ -249,9 +248,9 @@ namespace XCD2_NanoCommander
             float res;
             if (Single.TryParse(tbScaling2.Text, out res))
             {
-                if ((Char)e.KeyChar == (Char)13)
+                if (e.KeyChar == (Char)13)
                 {
-                    RtVarScalling2 = res;
+                    RtVarScaling2 = res;
                     RtMonitor2Changed = 1;
                 }
             }
@@ -299,7 +298,7 @@ namespace XCD2_NanoCommander
                         // Index 0 means no variable is chosen, and channel 0 is stopped instead of
                         // being monitored.
                         if (mon_index != 0)
-                            Form1.Xcd2Controller.MonitorVar(0, varMonitorIds[mon_index], RtVarScalling1, mon_axis);
+                            Form1.Xcd2Controller.MonitorVar(0, varMonitorIds[mon_index], RtVarScaling1, mon_axis);
                         else
                             Form1.Xcd2Controller.MonitorStop(0);
                     }
@@ -318,7 +317,7 @@ namespace XCD2_NanoCommander
                         });
 
                         if (mon_index != 0)
-                            Form1.Xcd2Controller.MonitorVar(1, varMonitorIds[mon_index], RtVarScalling2, mon_axis);
+                            Form1.Xcd2Controller.MonitorVar(1, varMonitorIds[mon_index], RtVarScaling2, mon_axis);
                         else
                             Form1.Xcd2Controller.MonitorStop(1);
                     }
@@ -400,7 +399,7 @@ namespace XCD2_NanoCommander
                         // a valid selection.
                         for (int cw = 0; cw < 4; cw++)
                         {
-                            WacthVarsSt[cw].Active = false;
+                            WatchVarsSt[cw].Active = false;
                             if (Found900[cw] == false)
                             {
                                 // Index 0 is treated as "nothing selected" and skipped, and so
@@ -409,15 +408,15 @@ namespace XCD2_NanoCommander
                                 if (var_index[cw] < 1 || var_index[cw] >= varWatchIds.Length)
                                     continue;
 
-                                WacthVarsSt[cw].Axis = (byte)var_axis[cw];
-                                WacthVarsSt[cw].VarId = varWatchIds[var_index[cw]];
-                                WacthVarsSt[cw].Active = true;
+                                WatchVarsSt[cw].Axis = (byte)var_axis[cw];
+                                WatchVarsSt[cw].VarId = varWatchIds[var_index[cw]];
+                                WatchVarsSt[cw].Active = true;
                             }
                             else
                             {
-                                WacthVarsSt[cw].Axis = (byte)var_axis[cw];
-                                WacthVarsSt[cw].VarId = 900;
-                                WacthVarsSt[cw].Active = true;
+                                WatchVarsSt[cw].Axis = (byte)var_axis[cw];
+                                WatchVarsSt[cw].VarId = 900;
+                                WatchVarsSt[cw].Active = true;
                             }
                         }
                     }
@@ -427,11 +426,11 @@ namespace XCD2_NanoCommander
                     System.Collections.Generic.List<int> axisList = new System.Collections.Generic.List<int>();
                     for (int cw = 0; cw < 4; cw++)
                     {
-                        if (WacthVarsSt[cw].Active == true)
+                        if (WatchVarsSt[cw].Active == true)
                         {
                             cmd = true;
-                            varList.Add(WacthVarsSt[cw].VarId);
-                            axisList.Add(WacthVarsSt[cw].Axis);
+                            varList.Add(WatchVarsSt[cw].VarId);
+                            axisList.Add(WatchVarsSt[cw].Axis);
                         }
                     }
 
@@ -442,13 +441,13 @@ namespace XCD2_NanoCommander
                         // When the read returns null, only the timestamp is reported. In that case
                         // ProgressChanged updates no boxes and logs an empty value list.
                         if (watch_res == null)
-                            temp = new float[] { (float)LogStopWatch.ElapsedTicks };
+                            temp = new float[] { LogStopWatch.ElapsedTicks };
                         else
                         {
                             System.Collections.Generic.List<float> subVars = new System.Collections.Generic.List<float>();
                             // Element 0 is always the log stopwatch tick count, and the watch
                             // values follow it.
-                            subVars.Add((float)LogStopWatch.ElapsedTicks);
+                            subVars.Add(LogStopWatch.ElapsedTicks);
                             subVars.AddRange(watch_res);
                             temp = subVars.ToArray();
                         }
@@ -463,7 +462,7 @@ namespace XCD2_NanoCommander
                     // Converts the loop's elapsed ticks to whole milliseconds so the loop paces to
                     // about one pass every 40 ms. Example: a pass taking 12 ms sleeps 28 ms, and a
                     // pass taking 40 ms or more does not sleep.
-                    int took = (int)(((double)sw.ElapsedTicks / (double)Stopwatch.Frequency) * 1000);
+                    int took = (int)(((double)sw.ElapsedTicks / Stopwatch.Frequency) * 1000);
                     int extra_wait_time = refreshTime - took;
                     if (extra_wait_time > 0)
                         Thread.Sleep(extra_wait_time);
@@ -526,11 +525,11 @@ namespace XCD2_NanoCommander
 
             string rtValue = null;
             // fieldIndex advances only for active slots, because results hold one value per active
-            // slot in slot order, the same order in which DoWork built varList. WacthVarsSt can
+            // slot in slot order, the same order in which DoWork built varList. WatchVarsSt can
             // change on the worker between a read and this report, so a report stops at its last value.
             for (int cw = 0, fieldIndex = 0; (results != null) && (cw < 4) && (fieldIndex < results.Length); cw++)
             {
-                if (WacthVarsSt[cw].Active == true)
+                if (WatchVarsSt[cw].Active == true)
                 {
                     float var = results[fieldIndex++];
                     if (rtValue == null)
@@ -570,7 +569,7 @@ namespace XCD2_NanoCommander
             {
                 // Converts the tick timestamp to milliseconds since logging started. The stopwatch
                 // is restarted when the log box is checked.
-                rtValue = ((int)(((float)timeStamp / (float)Stopwatch.Frequency) * 1000f)).ToString() + ", " + rtValue;
+                rtValue = ((int)((timeStamp / (float)Stopwatch.Frequency) * 1000f)).ToString() + ", " + rtValue;
                 logFile.WriteLine(rtValue);
             }
         }
@@ -580,7 +579,7 @@ namespace XCD2_NanoCommander
         /// closes. DoEvents keeps the pending Invoke calls being pumped, so the loop does not
         /// deadlock.
         /// </summary>
-        private void WacthWindow_FormClosing(object sender, FormClosingEventArgs e)
+        private void WatchWindow_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Stop our BackgroundWorker
             BgWorker.CancelAsync();
@@ -625,7 +624,7 @@ namespace XCD2_NanoCommander
 
         private void tbValueVarXXX_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if ((Char)e.KeyChar == (Char)13)
+            if (e.KeyChar == (Char)13)
             {
                 float res = 0;
                 TextBox tb = null;
@@ -749,7 +748,7 @@ namespace XCD2_NanoCommander
             this.ActiveControl = label6;
         }
 
-        private void FormWacthWindow_KeyPress(object sender, KeyPressEventArgs e)
+        private void FormWatchWindow_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Escape (27) leaves the value box and resumes live updates.
             if (e.KeyChar == 27)
