@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Forms;
 using static XCD_Commander.Communication;
-using MathematicsMath = System.Math;
 
 namespace XCD2_NanoCommander
 {
@@ -59,7 +58,7 @@ namespace XCD2_NanoCommander
             if (val != (uint)nmBrgI2cAddr.Value)
                 nmBrgI2cAddr.Value = val;
 
-            Xcd2Controller.WriteVar(5126, (float)val); // setting bridge address
+            Xcd2Controller.WriteVar(5126, val); // setting bridge address
         }
 
         private void button7_Click(object sender, EventArgs e)
@@ -70,7 +69,7 @@ namespace XCD2_NanoCommander
             var data = new List<byte>();
             data.AddRange(BitConverter.GetBytes(pos));
 
-            byte[] recv = Xcd2Controller.SendPacket(ServoGrpCommand.PositionLoop, data.ToArray());
+            Xcd2Controller.SendPacket(ServoGrpCommand.PositionLoop, data.ToArray());
         }
 
         private void button8_Click(object sender, EventArgs ev)
@@ -97,12 +96,12 @@ namespace XCD2_NanoCommander
                     double t = sw.ElapsedMilliseconds * 0.001;
 
                     // freq is in Hz; amp 10, freq 0.5, t 0.5 gives 10.
-                    double pos = amp * MathematicsMath.Sin(2 * MathematicsMath.PI * freq * t);
+                    double pos = amp * Math.Sin(2 * Math.PI * freq * t);
 
                     var data = new List<byte>();
                     data.AddRange(BitConverter.GetBytes((float)pos));
 
-                    byte[] recv = Xcd2Controller.SendPacket(ServoGrpCommand.PositionLoop, data.ToArray());
+                    Xcd2Controller.SendPacket(ServoGrpCommand.PositionLoop, data.ToArray());
                 };
 
                 dt.Start();

@@ -32,10 +32,10 @@ namespace XCD2_NanoCommander
         /// </summary>
         private static float[] TuneValues;
 
-        private string UprgadeFileName;
+        private string UpgradeFileName;
 
         private Xcd2Controller Xcd2Controller = null;
-        private bool EnableContorlModeChange = false;
+        private bool EnableControlModeChange = false;
         private CamType ConnectedCamType = CamType.None;
 
         private System.Windows.Forms.Timer dt;
@@ -240,7 +240,7 @@ namespace XCD2_NanoCommander
         private System.Windows.Forms.NumericUpDown nmBrgI2cAddr;
         private System.Windows.Forms.TabPage tpPowerSave;
         private System.Windows.Forms.Label labelPowerSave;
-        private System.Windows.Forms.Button buttonPowerSaveEnabeDisable;
+        private System.Windows.Forms.Button buttonPowerSaveEnableDisable;
         private System.Windows.Forms.Label labelPowerSaveMode;
         private System.Windows.Forms.TabPage tabPage4;
         private System.Windows.Forms.Button button7;
@@ -251,7 +251,7 @@ namespace XCD2_NanoCommander
         #endregion Controls
 
         /// <summary>
-        /// No controller is attached, and EnableContorlModeChange stays false. AxisNum starts at 1
+        /// No controller is attached, and EnableControlModeChange stays false. AxisNum starts at 1
         /// until UpdateComponentsData reads it from the device.
         /// </summary>
         public FormXcd2Control()
@@ -268,7 +268,7 @@ namespace XCD2_NanoCommander
 
                 // Composited painting double-buffers the form together with its child controls,
                 // which reduces flicker when the owner-drawn tabs and grids repaint.
-                baseParams.ExStyle |= (int)0x02000000;  // Turn on WS_EX_COMPOSITED
+                baseParams.ExStyle |= 0x02000000;  // Turn on WS_EX_COMPOSITED
 
                 return baseParams;
             }
@@ -282,7 +282,7 @@ namespace XCD2_NanoCommander
         {
             InitializeComponent();
             this.Xcd2Controller = Xcd2Controller;
-            EnableContorlModeChange = true;
+            EnableControlModeChange = true;
             this.Width = 965;
         }
 
@@ -300,7 +300,7 @@ namespace XCD2_NanoCommander
                 devInfo.DevType == Xcd2Controller.DeviceType.DevType_S750)
             {
                 
-                // cbOperMode_SelectedIndexChanged is gated by EnableContorlModeChange, not by
+                // cbOperMode_SelectedIndexChanged is gated by EnableControlModeChange, not by
                 // DisableWrite. With the device constructor, this assignment also reaches
                 // SetOperationMode.
                 cbOperMode.SelectedIndex = this.Xcd2Controller.GetOperationMode();
@@ -429,7 +429,7 @@ namespace XCD2_NanoCommander
                         if (this.Xcd2Controller.GetHotAreaCfg(out en, out f, out t, out val) == CommResult.crSuccessful)
                         {
                             // 0 selects hot-is-white, and any other value selects hot-is-black.
-                            rbHotIsWhite.Checked = (val == 0) ? true : false;
+                            rbHotIsWhite.Checked = val == 0;
                             rbHotIsBlack.Checked = !rbHotIsWhite.Checked;                            
                             cbHotOverlay.Checked = en;
                             cbHotFont.Checked = f;
@@ -705,7 +705,7 @@ namespace XCD2_NanoCommander
                 }
             }
         }        
-        #region MainTab"
+        #region MainTab
 
         /// <summary>
         /// Owner-draws each main tab header. The selected one gets 14 px bold on OldLace, the
@@ -713,7 +713,7 @@ namespace XCD2_NanoCommander
         /// </summary>
         private void tabControl1_DrawItem(object sender, DrawItemEventArgs e)
         {
-            Graphics graological = e.Graphics;            
+            Graphics graphics = e.Graphics;            
             Brush _TextBrush;
             TabPage _TabPage = tcMain.TabPages[e.Index];
             Rectangle _TabRect = tcMain.GetTabRect(e.Index);
@@ -722,7 +722,7 @@ namespace XCD2_NanoCommander
             if (e.State == DrawItemState.Selected)
             {
                 _TextBrush = new SolidBrush(Color.Black);
-                graological.FillRectangle(Brushes.OldLace, e.Bounds);
+                graphics.FillRectangle(Brushes.OldLace, e.Bounds);
                 font = new System.Drawing.Font("Microsoft Sans Serif", 14, FontStyle.Bold, GraphicsUnit.Pixel);
             }
             else
@@ -735,7 +735,7 @@ namespace XCD2_NanoCommander
             StringFormat _StringFlags = new StringFormat();
             _StringFlags.Alignment = StringAlignment.Center;
             _StringFlags.LineAlignment = StringAlignment.Center;
-            graological.DrawString(_TabPage.Text, font, _TextBrush, _TabRect, _StringFlags);
+            graphics.DrawString(_TabPage.Text, font, _TextBrush, _TabRect, _StringFlags);
             _StringFlags.Dispose();
             font.Dispose();
             _TextBrush.Dispose();
@@ -743,7 +743,7 @@ namespace XCD2_NanoCommander
 
         private void cbOperMode_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (!EnableContorlModeChange) return;
+            if (!EnableControlModeChange) return;
             this.Xcd2Controller.SetOperationMode(cbOperMode.SelectedIndex);
         }
         #endregion

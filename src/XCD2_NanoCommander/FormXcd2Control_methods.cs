@@ -199,7 +199,7 @@ namespace XCD2_NanoCommander
         private void nudLaserPower_ValueChanged(object sender, EventArgs e)
         {
             tbLaserPower.Value = (int)nudLaserPower.Value;
-            Xcd2Controller.SetLaserPower((byte)0, (byte)tbLaserPower.Value);
+            Xcd2Controller.SetLaserPower(0, (byte)tbLaserPower.Value);
 
         }
 
@@ -310,9 +310,9 @@ namespace XCD2_NanoCommander
 
             if (openFileDialog.ShowDialog() == DialogResult.OK)
             {
-                UprgadeFileName = openFileDialog.FileName;
-                tboxFileName.Text = UprgadeFileName;
-                tboxFileName.SelectionStart = UprgadeFileName.Length -5 ;
+                UpgradeFileName = openFileDialog.FileName;
+                tboxFileName.Text = UpgradeFileName;
+                tboxFileName.SelectionStart = UpgradeFileName.Length -5 ;
             }
         }
 
@@ -372,7 +372,7 @@ namespace XCD2_NanoCommander
                 bStartUpgrade.Text = "Stop Upgrade";
                 panelUpgradeStatus.Visible = true;
                 lStatus.Visible = false;
-                bgUpgradeThread.RunWorkerAsync(UprgadeFileName);
+                bgUpgradeThread.RunWorkerAsync(UpgradeFileName);
                 return;
 
             }
@@ -394,28 +394,27 @@ namespace XCD2_NanoCommander
 
             if (filename == null)
             {
-                e.Result = UpgardeState.UPGRADE_STATE_ERROR;
+                e.Result = UpgradeState.UPGRADE_STATE_ERROR;
                 return;
             }
 
-            bgUpgradeThread.ReportProgress(0, UpgardeState.UPGRADE_STATE_WAIT_FOR_RESPONCE);
+            bgUpgradeThread.ReportProgress(0, UpgradeState.UPGRADE_STATE_WAIT_FOR_RESPONSE);
             byte[] data;
             using (BinaryReader reader = new BinaryReader(File.Open(filename, FileMode.Open, FileAccess.Read)))
             {
-                data = new byte[reader.BaseStream.Length];
                 data = reader.ReadBytes((int)reader.BaseStream.Length);
             }
-            int oreder = 0;
+            int offset = 0;
             // Each record in the upgrade file carries its own total length in its third byte,
             // header included, so records are cut back to back. If data[2] at offset 0 is 0x10,
             // the first packet is bytes 0..15 and the next record starts at offset 16.
-            while (oreder < data.Length)
+            while (offset < data.Length)
             {
-                int len = data[oreder + 2];
+                int len = data[offset + 2];
                 if (len == 0) // a record that holds no bytes never moves on: not an upgrade file
-                    throw new InvalidDataException("Empty record at " + oreder);
-                packets.Add(data.ToList<byte>().GetRange(oreder, len).ToArray());
-                oreder += len;
+                    throw new InvalidDataException("Empty record at " + offset);
+                packets.Add(data.ToList<byte>().GetRange(offset, len).ToArray());
+                offset += len;
             }
             if (packets == null)
                 return;
@@ -426,11 +425,9 @@ namespace XCD2_NanoCommander
                 Thread.Sleep(500);
             Xcd2Controller.ClosePort();
             Xcd2Controller.CommOpen(115200);
-            long ticks = DateTime.Now.Ticks;
 
-            bgUpgradeThread.ReportProgress(0, UpgardeState.UPGRADE_STATE_ERASE);
+            bgUpgradeThread.ReportProgress(0, UpgradeState.UPGRADE_STATE_ERASE);
             int i = 0;
-            int percentage = packets.Count / 100;
             int iCommErrors = 0;
             do
             {
@@ -491,22 +488,22 @@ namespace XCD2_NanoCommander
                 // is 100*100/400 = 25 %.
                 if (i % 25 == 0)
                 {
-                    bgUpgradeThread.ReportProgress((int)(i * 100 / packets.Count), UpgardeState.UPGRADE_STATE_PROGRAM);
+                    bgUpgradeThread.ReportProgress(i * 100 / packets.Count, UpgradeState.UPGRADE_STATE_PROGRAM);
                 }
 
             } while (i < packets.Count && !bgUpgradeThread.CancellationPending);
 
             // The result stays ERROR unless every packet was written, the run was not cancelled
             // and CallApplication returns true.
-            e.Result = UpgardeState.UPGRADE_STATE_ERROR;
+            e.Result = UpgradeState.UPGRADE_STATE_ERROR;
             e.Cancel = bgUpgradeThread.CancellationPending;
             if (!e.Cancel && i == packets.Count)
             {
-                bgUpgradeThread.ReportProgress(100, UpgardeState.UPGRADE_STATE_PROGRAM);
+                bgUpgradeThread.ReportProgress(100, UpgradeState.UPGRADE_STATE_PROGRAM);
                 Thread.Sleep(500);
                 if (Xcd2Controller.CallApplication())
                 {
-                    e.Result = UpgardeState.UPGRADE_STATE_SUCCED;
+                    e.Result = UpgradeState.UPGRADE_STATE_SUCCEEDED;
                 }
             }
 
@@ -522,16 +519,16 @@ namespace XCD2_NanoCommander
         }
 
         /// <summary>
-        /// Only the first three states drive the progress display. ERROR and SUCCED travel only as
+        /// Only the first three states drive the progress display. ERROR and SUCCEEDED travel only as
         /// the worker result.
         /// </summary>
-        private enum UpgardeState
+        private enum UpgradeState
         {
-            UPGRADE_STATE_WAIT_FOR_RESPONCE,
+            UPGRADE_STATE_WAIT_FOR_RESPONSE,
             UPGRADE_STATE_ERASE,
             UPGRADE_STATE_PROGRAM,
             UPGRADE_STATE_ERROR,
-            UPGRADE_STATE_SUCCED,
+            UPGRADE_STATE_SUCCEEDED,
         }
 
         private void bgUpgradeThread_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -539,20 +536,20 @@ namespace XCD2_NanoCommander
             // One is added because the bar runs from 1 to 101, so a reported 0 shows as 1 and a
             // reported 100 shows as 101.
             int progress = e.ProgressPercentage + 1;
-            UpgardeState state = (UpgardeState)e.UserState;
+            UpgradeState state = (UpgradeState)e.UserState;
             switch (state)
             {
-                case UpgardeState.UPGRADE_STATE_WAIT_FOR_RESPONCE:
+                case UpgradeState.UPGRADE_STATE_WAIT_FOR_RESPONSE:
                     UpgradeBar.Style = ProgressBarStyle.Marquee;
                     UpgradeBar.MarqueeAnimationSpeed = 10;
                     UpgradeStatus.Text = "Waiting for responce ... ";
                     break;
-                case UpgardeState.UPGRADE_STATE_ERASE:
+                case UpgradeState.UPGRADE_STATE_ERASE:
                     UpgradeBar.Style = ProgressBarStyle.Marquee;
                     UpgradeBar.MarqueeAnimationSpeed = 10;
                     UpgradeStatus.Text = "Erasing ... ";
                     break;
-                case UpgardeState.UPGRADE_STATE_PROGRAM:
+                case UpgradeState.UPGRADE_STATE_PROGRAM:
                     // The switch from marquee to block style happens once, on the first PROGRAM
                     // report. Maximum is set to 101 before any Value above 100 is assigned.
                     if (UpgradeBar.Style == ProgressBarStyle.Marquee)
@@ -581,7 +578,7 @@ namespace XCD2_NanoCommander
             lStatus.Top = panelUpgradeStatus.Top;
 
             // The result is there only when the worker neither threw nor was cancelled.
-            UpgardeState res = e.Error != null || e.Cancelled ? UpgardeState.UPGRADE_STATE_ERROR : (UpgardeState)e.Result;
+            UpgradeState res = e.Error != null || e.Cancelled ? UpgradeState.UPGRADE_STATE_ERROR : (UpgradeState)e.Result;
             if (e.Cancelled)
             {
                 lStatus.Text = "Canceled!";
@@ -589,7 +586,7 @@ namespace XCD2_NanoCommander
 
                 return;
             }
-            if (res == UpgardeState.UPGRADE_STATE_SUCCED)
+            if (res == UpgradeState.UPGRADE_STATE_SUCCEEDED)
             {
                 lStatus.Text = "Success!";
                 lStatus.BackColor = System.Drawing.Color.Green;
@@ -605,7 +602,7 @@ namespace XCD2_NanoCommander
         private void encoderFilter_bqCellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             List<ushort> vars = new List<ushort>();
-            List<int> axises = new List<int>();
+            List<int> axes = new List<int>();
             // Editing a row tagged 2 reloads the filter from the controller. Any other edit writes
             // the five coefficients plus the enable flag to the selected axis.
             if (encoderFilter.TagByRow(e.RowIndex) == 2)
@@ -616,11 +613,11 @@ namespace XCD2_NanoCommander
                     // EncoderBiQuadVars[0] is read back as the enable flag (1 means enabled), and
                     // entries 1-5 hold the five coefficients.
                     vars.Add(EncoderBiQuadVars[i]);
-                    axises.Add(cbEncoderFilterAxis.SelectedIndex);
+                    axes.Add(cbEncoderFilterAxis.SelectedIndex);
                 }
-                float[] serv_struct = Form1.Xcd2Controller.ReadVarsAxis(vars.ToArray(), axises.ToArray());
+                float[] serv_struct = Form1.Xcd2Controller.ReadVarsAxis(vars.ToArray(), axes.ToArray());
                 if (serv_struct != null)
-                    encoderFilter.SetBqFactors(serv_struct, 1, TuneValues[6], (serv_struct[0] == 1) ? true : false);
+                    encoderFilter.SetBqFactors(serv_struct, 1, TuneValues[6], serv_struct[0] == 1);
             }
             else
             {
@@ -631,16 +628,16 @@ namespace XCD2_NanoCommander
                 {
                     vars.Add(EncoderBiQuadVars[1 + i]);
                     values.Add(coefs[i]);
-                    axises.Add(cbEncoderFilterAxis.SelectedIndex);
+                    axes.Add(cbEncoderFilterAxis.SelectedIndex);
                 }
 
                 uint enable = (encoderFilter.GetEnable() == true)?1u:0u;
 		        // On write, the enable flag goes to var 0x1001 and not through EncoderBiQuadVars.
 		        vars.Add(0x1001);
 		        values.Add(enable);
-		        axises.Add(cbEncoderFilterAxis.SelectedIndex);
+		        axes.Add(cbEncoderFilterAxis.SelectedIndex);
 
-                Form1.Xcd2Controller.WriteVarsAxis(vars.ToArray(), values.ToArray(), axises.ToArray());
+                Form1.Xcd2Controller.WriteVarsAxis(vars.ToArray(), values.ToArray(), axes.ToArray());
             }
         }
         private void FormXcd2Control_Load(object sender, EventArgs e)
@@ -675,17 +672,17 @@ namespace XCD2_NanoCommander
         private void cbEncoderFilterAxis_SelectedIndexChanged(object sender, EventArgs e)
         {
             List<ushort> vars = new List<ushort>();
-            List<int> axises = new List<int>();
+            List<int> axes = new List<int>();
             for (int i = 0; i < 6; i++)
             {
                 vars.Add(EncoderBiQuadVars[i]);
-                axises.Add(cbEncoderFilterAxis.SelectedIndex);
+                axes.Add(cbEncoderFilterAxis.SelectedIndex);
             }
-            float[] serv_struct = Form1.Xcd2Controller.ReadVarsAxis(vars.ToArray(), axises.ToArray());
+            float[] serv_struct = Form1.Xcd2Controller.ReadVarsAxis(vars.ToArray(), axes.ToArray());
             if (serv_struct != null)
             {
                 encoderFilter.SetBqType();
-                encoderFilter.SetBqFactors(serv_struct, 1, TuneValues[6], (serv_struct[0] == 1) ? true : false);
+                encoderFilter.SetBqFactors(serv_struct, 1, TuneValues[6], serv_struct[0] == 1);
             }
         }
 
@@ -871,32 +868,32 @@ namespace XCD2_NanoCommander
             if (RetVal == 0)
             {
                 labelPowerSaveMode.Text = "Disable";
-                buttonPowerSaveEnabeDisable.Text = "Enable";
-                buttonPowerSaveEnabeDisable.Enabled = true;
+                buttonPowerSaveEnableDisable.Text = "Enable";
+                buttonPowerSaveEnableDisable.Enabled = true;
             }
             else if (RetVal == 1)
             {
                 labelPowerSaveMode.Text = "Enable";
-                buttonPowerSaveEnabeDisable.Text = "Disable";
-                buttonPowerSaveEnabeDisable.Enabled = true;
+                buttonPowerSaveEnableDisable.Text = "Disable";
+                buttonPowerSaveEnableDisable.Enabled = true;
             }
             else
             {
                 labelPowerSaveMode.Text = "Unknown";
-                buttonPowerSaveEnabeDisable.Text = "Enable";
-                buttonPowerSaveEnabeDisable.Enabled = false;
+                buttonPowerSaveEnableDisable.Text = "Enable";
+                buttonPowerSaveEnableDisable.Enabled = false;
             }
         }
 
-        private void buttonPowerSaveEnabeDisable_Click(object sender, EventArgs e)
+        private void buttonPowerSaveEnableDisable_Click(object sender, EventArgs e)
         {
             // The button text decides what gets written. The state is then reread so the label
             // matches the controller.
-            if (buttonPowerSaveEnabeDisable.Text == "Enable")
+            if (buttonPowerSaveEnableDisable.Text == "Enable")
             {
                 Xcd2Controller.WriteVar(0x3E2, 1.0F);
             }
-            else if (buttonPowerSaveEnabeDisable.Text == "Disable")
+            else if (buttonPowerSaveEnableDisable.Text == "Disable")
             {
                 Xcd2Controller.WriteVar(0x3E2, 0.0F);
             }

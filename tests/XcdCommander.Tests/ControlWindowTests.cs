@@ -118,9 +118,9 @@ namespace XcdCommander.Tests
         public void PowerSaveTogglesAndTheSineStreamsUntilStopped()
         {
             Show("tpPowerSave");
-            Ui.Click(window, "buttonPowerSaveEnabeDisable");
+            Ui.Click(window, "buttonPowerSaveEnableDisable");
             Assert.Equal(1f, server.Device.GetFloat(0x3E2, 0));
-            Assert.Equal("Disable", Ui.Find<Button>(window, "buttonPowerSaveEnabeDisable").Text);
+            Assert.Equal("Disable", Ui.Find<Button>(window, "buttonPowerSaveEnableDisable").Text);
 
             Show("tabPage4");
             StandIn.Sent(server, "");
