@@ -5,7 +5,7 @@
  * append stack-machine opcodes to Code, floats to Const, and label addresses to Labels and Jumps.
  * Compile then lays out code, jump table, constants and the ASCII source after a 32-byte header
  * and stamps an Adler-32 checksum in front. Names resolve through the run-time lists that
- * BuildtVarList must fill before the first Compile, and each variable's tag bits decide both its
+ * BuildVarList must fill before the first Compile, and each variable's tag bits decide both its
  * write checks and the opcode family and operand width emitted for it.
  */
 using System;
@@ -32,7 +32,7 @@ namespace XCD_NanoCommander
         /// </summary>
         public const ushort VT_NONE = 0;
         /// <summary>
-        /// BuildtVarList ORs this into every built-in entry, which is why it never appears in
+        /// BuildVarList ORs this into every built-in entry, which is why it never appears in
         /// VarsTag itself.
         /// </summary>
         public const ushort VT_SYSTEM = 1;
@@ -199,7 +199,7 @@ namespace XCD_NanoCommander
 
         /// <summary>
         /// Lists of every name a script may use, together with its id and tag. FindVar, GetVarTag
-        /// and GetVarList read all three at the same index. They stay null until BuildtVarList
+        /// and GetVarList read all three at the same index. They stay null until BuildVarList
         /// assigns them, and VarDeclare appends script-declared names to them during a compile.
         /// </summary>
         public static List<string> RunTimeVarNames = null;
@@ -209,13 +209,13 @@ namespace XCD_NanoCommander
         /* GetVarList option codes */
         public const int GVL_NONE   = 0x01;
         /// <summary>
-        /// Option bits for BuildtVarList and GetVarList. NONE adds a placeholder entry, USER adds
+        /// Option bits for BuildVarList and GetVarList. NONE adds a placeholder entry, USER adds
         /// V0..V19, SORT orders GetVarList's output by name, and NG58, GYRO and BRGE add those
         /// variable groups.
         /// </summary>
         public const int GVL_USER   = 0x02;
         /// <summary>
-        /// Only GetVarList tests this bit as an option; BuildtVarList reuses its numeric value
+        /// Only GetVarList tests this bit as an option; BuildVarList reuses its numeric value
         /// elsewhere.
         /// </summary>
         public const int GVL_SORT   = 0x1000;
@@ -268,7 +268,7 @@ namespace XCD_NanoCommander
         #region enums
         /// <summary>
         /// Ids of the built-in servo variables. POS..QLPB1 run in the same order as varNames and
-        /// VarsTag, because BuildtVarList uses the array index as the id and CheckVarTag indexes
+        /// VarsTag, because BuildVarList uses the array index as the id and CheckVarTag indexes
         /// VarsTag by id. nSystemVars therefore equals that entry count, and every such id fits the
         /// single operand byte of the system opcodes.
         /// </summary>
@@ -299,7 +299,7 @@ namespace XCD_NanoCommander
             
             /// <summary>
             /// Members from Status onward have fixed ids above nSystemVars, and none of them gets a
-            /// name in the lists BuildtVarList builds, so a script cannot refer to them by name.
+            /// name in the lists BuildVarList builds, so a script cannot refer to them by name.
             /// </summary>
             Status = 900,
             ProgStatus, SafetyDisable, SafetyInvert, SafetyStatus, IoDirection, HoldBlackout, 
@@ -342,7 +342,7 @@ namespace XCD_NanoCommander
         }
 
         /// <summary>
-        /// Gyro ids from 0x1100. BuildtVarList assigns GTMP + index to the entries of GyrorNames,
+        /// Gyro ids from 0x1100. BuildVarList assigns GTMP + index to the entries of GyroNames,
         /// so the order of that name list decides the id each name gets.
         /// </summary>
         public enum GyroVars : ushort
@@ -461,7 +461,7 @@ namespace XCD_NanoCommander
 
         /// <summary>
         /// Names for ids 0..nSystemVars-1, looked up by position: the n-th string becomes id n in
-        /// BuildtVarList, so inserting a name shifts every later id.
+        /// BuildVarList, so inserting a name shifts every later id.
         /// </summary>
         public static string[] varNames = 
         { 
@@ -491,7 +491,7 @@ namespace XCD_NanoCommander
 		};
         #endregion
         /// <summary>
-        /// One tag per system id, in the same order as Vars and varNames. BuildtVarList adds
+        /// One tag per system id, in the same order as Vars and varNames. BuildVarList adds
         /// VT_SYSTEM to each, and CheckVarTag indexes the array directly by id. An entry without
         /// VT_AXIS, such as SPRD, compiles to PushVar rather than PushAxVar.
         /// </summary>
@@ -941,7 +941,7 @@ namespace XCD_NanoCommander
         
         };
         /// <summary>
-        /// Tags aligned with ServoPresetNames and read with the same index in BuildtVarList, so the
+        /// Tags aligned with ServoPresetNames and read with the same index in BuildVarList, so the
         /// two arrays keep the same length of 372; each entry also gets VT_EXT_VAR there. PRIDX
         /// carries no flags, so it takes plain assignment but not set, while PRPFT and PRVFT are
         /// read-only.
@@ -1202,10 +1202,10 @@ namespace XCD_NanoCommander
         #region Gyro variables
 
         /// <summary>
-        /// Order decides the id: entry i gets GyroVars.GTMP + i in BuildtVarList, and GyroVarsTag
+        /// Order decides the id: entry i gets GyroVars.GTMP + i in BuildVarList, and GyroVarsTag
         /// must list that entry's flags at the same i.
         /// </summary>
-        public static string[] GyrorNames = 
+        public static string[] GyroNames = 
         { 
             "GTMP", "GRAWX", "GRAWY", "GRAWZ", "GTDFTX","GTDFTY","GTDFTZ", "GAVERX", "GAVERY", 
             "GAVERZ", "GVELX", "GVELY", "GVELZ", "GVEL", "GPOS", "GTDFTEN", "GTDFTXC0", "GTDFTXC1",
@@ -1217,7 +1217,7 @@ namespace XCD_NanoCommander
         };
 
         /// <summary>
-        /// One tag per GyrorNames entry. The two axis-tagged entries after GVELZ and the last two
+        /// One tag per GyroNames entry. The two axis-tagged entries after GVELZ and the last two
         /// entries compile to the per-axis extended opcodes.
         /// </summary>
         static ushort[] GyroVarsTag = 
@@ -1237,7 +1237,7 @@ namespace XCD_NanoCommander
         #region NG48 variables
 
         /// <summary>
-        /// Script names carry an NG_ prefix. BuildtVarList gives them ids counting up from 0x1000
+        /// Script names carry an NG_ prefix. BuildVarList gives them ids counting up from 0x1000
         /// by index.
         /// </summary>
         public static string[] nG58VarNames = 
@@ -1530,7 +1530,7 @@ namespace XCD_NanoCommander
 
         #region Compiler
         /// <summary>
-        /// Compiles aProg into a complete image or throws. BuildtVarList must have run first,
+        /// Compiles aProg into a complete image or throws. BuildVarList must have run first,
         /// because the first step reads RunTimeVarsTag. Each call resets the parse state and the
         /// code, label and constant lists, so no image carries anything over from an earlier
         /// compile.
@@ -2074,9 +2074,9 @@ namespace XCD_NanoCommander
             {
                 if (!LineEnd())
                     CompileError("Extra characters in the end of line", false);
-                int pEppend = DefineLabel(null, -1);
+                int pEnd = DefineLabel(null, -1);
                 Code.Add((byte)IMC.IfElse);
-                Code.Add((byte)pEppend);
+                Code.Add((byte)pEnd);
 
                 // Fix jump address
                 DefineLabel(Labels[pElse], (short)Code.Count);
@@ -2085,7 +2085,7 @@ namespace XCD_NanoCommander
                 Compile1();
                 // The end label, like the else label in the no-ELSE case, points at the IfEnd
                 // emitted next.
-                DefineLabel(Labels[pEppend], (short)Code.Count);
+                DefineLabel(Labels[pEnd], (short)Code.Count);
             }
             else
             {
@@ -2697,19 +2697,19 @@ namespace XCD_NanoCommander
         #region Class interface functions
         /// <summary>
         /// Filters the run-time lists. An entry is kept when its tag has every bit of FilterInclude
-        /// and none of FilterExlude, and FilterInclude = VT_NONE keeps everything. For example,
+        /// and none of FilterExclude, and FilterInclude = VT_NONE keeps everything. For example,
         /// including VT_AXIS and VT_FLASH while excluding VT_READONLY keeps KP and drops POSOFFS.
         /// Names declared with 'var' in the last compile stay in the lists until the next Compile.
         /// </summary>
         public static void GetVarList(out string[] aNames, out UInt16[] aIds,
-            UInt16 Options, UInt16 FilterInclude, UInt16 FilterExlude=VT_NONE)
+            UInt16 Options, UInt16 FilterInclude, UInt16 FilterExclude=VT_NONE)
         {
             var ret = new List<string>();
             var ret1 = new List<UInt16>();
             for (int i = 0; i < RunTimeVarNames.Count; i++)
             {
                 if ((RunTimeVarsTag[i] & FilterInclude) == FilterInclude
-                    && (RunTimeVarsTag[i] & FilterExlude) == VT_NONE)
+                    && (RunTimeVarsTag[i] & FilterExclude) == VT_NONE)
                 {
                     ret.Add(RunTimeVarNames[i]);
                     ret1.Add(RunTimeVarsIds[i]);
@@ -2742,7 +2742,7 @@ namespace XCD_NanoCommander
         /// presets, then the optional NG, gyro and bus registers. Calling it again replaces the
         /// lists, which also drops any names declared by scripts.
         /// </summary>
-        public static void BuildtVarList(out string[] outNames, out UInt16[] outIds, UInt16 Options)
+        public static void BuildVarList(out string[] outNames, out UInt16[] outIds, UInt16 Options)
         {
             // Must run before AddBridgeVars, which reads the expanded bus arrays.
             CompilerCreateInstance();
@@ -2757,7 +2757,7 @@ namespace XCD_NanoCommander
             }
             if ((Options & GVL_GYRO)!=0) 
             {
-                AllocCount += GyrorNames.Length;
+                AllocCount += GyroNames.Length;
             }
             AllocCount += ServoPresetNames.Length;
             var names = new List<string>(AllocCount);
@@ -2812,9 +2812,9 @@ namespace XCD_NanoCommander
             
             if ((Options & GVL_GYRO)!=0)
             {
-                for (UInt16 i = 0; i < (UInt16)GyrorNames.Length; i++)
+                for (UInt16 i = 0; i < (UInt16)GyroNames.Length; i++)
                 {
-                    names.Add(GyrorNames[i]);
+                    names.Add(GyroNames[i]);
                     ids.Add((UInt16)((UInt16)GyroVars.GTMP + i));
                     tags.Add((ushort)(GyroVarsTag[i] | VT_EXT_VAR));
                 }

@@ -115,7 +115,7 @@ namespace XCD_NanoCommander
             int options = Compiler.GVL_USER;
             if (IsXcd2Family())
                 options |= Compiler.GVL_NG58 | Compiler.GVL_GYRO | Compiler.GVL_BRGE;
-            Compiler.BuildtVarList(out names, out ids, (ushort)options);
+            Compiler.BuildVarList(out names, out ids, (ushort)options);
             Configuration.Xml.Config.AddData("Main", "Connection", "Rate", cbRate.Text);
             SetConnected(true);
             bgStatusReader.RunWorkerAsync();

@@ -61,14 +61,14 @@ namespace XcdCommander.Tests
         {
             string[] names;
             ushort[] ids;
-            Compiler.BuildtVarList(out names, out ids, Compiler.GVL_USER);
+            Compiler.BuildVarList(out names, out ids, Compiler.GVL_USER);
             Compiler.GetVarList(out names, out ids, 0, Compiler.VT_NONE);
             int config = Array.IndexOf(names, "BACONFIG"), press = Array.IndexOf(names, "BAPRESS");
             Assert.True(config >= 0 && press >= 0);
             Assert.Equal(1, names.Count(n => n == "BAPRESS"));
             Assert.Equal(ids[config] + 1, ids[press]);
 
-            Compiler.BuildtVarList(out names, out ids, Compiler.GVL_NONE | Compiler.GVL_USER);
+            Compiler.BuildVarList(out names, out ids, Compiler.GVL_NONE | Compiler.GVL_USER);
             Compiler.GetVarList(out names, out ids, 0, Compiler.VT_NONE);
             Assert.Equal(Compiler.VT_NONE, Compiler.GetVarTag(0xFFFF));
             Assert.NotNull(Compiler.Compile("start:  // the loop\r\nPOS = 1\r\ngoto start\r\n"));
