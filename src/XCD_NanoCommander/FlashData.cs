@@ -26,7 +26,7 @@ namespace XCD_NanoCommander
         public const ushort BridgeConfigSignature = 0xA504;
         public const ushort ServoConfigSignature = 0xAA35;
         public const ushort LookupConfigSignature = 0xAD15;
-        public const ushort GyrscopeConfigSignature = 0xAA45;
+        public const ushort GyroscopeConfigSignature = 0xAA45;
         public const ushort Hall2dLutIndex = 0xFF;
         public const ushort Hall2dLutLength = 9;
 
@@ -263,7 +263,7 @@ namespace XCD_NanoCommander
             Buffer.BlockCopy(Content, 0, Block, 8, Content.Length);
             // The checksum covers everything after itself: the signature, the length and the
             // content.
-            UInt32 Adler = Compiler.Adler32(Block, 4, (int)(Length - 4));
+            UInt32 Adler = Compiler.Adler32(Block, 4, Length - 4);
             Buffer.BlockCopy(BitConverter.GetBytes(Adler), 0, Block, 0, 4);
             return Block;
         }

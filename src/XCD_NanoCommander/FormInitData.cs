@@ -823,7 +823,7 @@ namespace XCD_NanoCommander
         }
         tblConfig.Rows[ix][Column] = ConfTblDesc[ix].Values != null ?
           ConfTblDesc[ix].Values[Val] :
-          (object)Val;
+          Val;
       }
       for(int ix = ConfTblDesc.Length; ix < tblConfig.Rows.Count; ix++)
       {
@@ -867,7 +867,7 @@ namespace XCD_NanoCommander
         }
         tblConfig.Rows[ix][Column] = ConfTblDesc[ix].Values != null ?
           ConfTblDesc[ix].Values[Val] :
-          (object)Val;
+          Val;
       }
     }
     private void dgvConfig_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
@@ -1025,7 +1025,7 @@ namespace XCD_NanoCommander
         if(Column < tblFlashVars.Columns.Count)
           tblFlashVars.Rows[Row][Column] = VarsTblDesc[Row].Values != null ?
             VarsTblDesc[Row].Values[Val] :
-            (object)Val;
+            Val;
       }
       for(int Row = VarsTblDesc.Length; Row < tblFlashVars.Rows.Count; Row++)
       {
@@ -1446,7 +1446,7 @@ namespace XCD_NanoCommander
       public ConfTblRowCheckDesc(string aHead, ushort aidVar, ushort aoBit, ushort anBit, object[] aValues, object Default) :
         base(aHead, aidVar, aoBit, anBit, aValues, Default)
       {
-        if(Values == null) Values = new object[] { (object)false, (object)true };
+        if(Values == null) Values = new object[] { false, true };
       }
     }
 
