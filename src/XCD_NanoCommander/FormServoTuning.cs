@@ -146,7 +146,7 @@ namespace XCD_NanoCommander
             tabControl2.SelectedTab = tpDamping;
             dgvDamping.Build(DampingDesc);
             tabControl2.SelectedTab = tpDamping;
-            dvgBiquadDamping.SetBqType(Configuration.Xml.Config.GetData("ServoTuner", "Params", "BiquadSelector3", "Low-Pass"));
+            dgvBiquadDamping.SetBqType(Configuration.Xml.Config.GetData("ServoTuner", "Params", "BiquadSelector3", "Low-Pass"));
 
             tabControl2.SelectedTab = tbPresets;
             ServoPreset_BuildTable();
@@ -236,12 +236,12 @@ namespace XCD_NanoCommander
             int pers_idx = tabServoPreset.SelectedIndex;
             int row_idx = e.RowIndex;
             // get the row of the data table where is the data we are editing in the grid view
-            System.Data.DataRow dataRow = (System.Data.DataRow)tblServoPresets[pers_idx].Rows[e.RowIndex];
+            System.Data.DataRow dataRow = tblServoPresets[pers_idx].Rows[e.RowIndex];
             try
             {
                 // get the value
-                float _value = Convert.ToSingle(dataRow[(int)1]);
-                // constructt the index
+                float _value = Convert.ToSingle(dataRow[1]);
+                // construct the index
                 ushort Var = (ushort)(pers_idx * iNEXT_PRESET + PresetVars[row_idx]);
                 // write the value to the xcd2
                 Form1.Xcd2Controller.WriteVar(Var, _value);
@@ -257,18 +257,18 @@ namespace XCD_NanoCommander
             // This restores the slow period that Load lowered to 200 while the form is open.
             StatusUpdatePeriod = 100000;
             bgPositionReader.CancelAsync();
-            bgBackAndForce.CancelAsync();
-            bgBackAndForce1.CancelAsync();
+            bgBackAndForth.CancelAsync();
+            bgBackAndForth1.CancelAsync();
 
             Configuration.Xml.Config.AddData("ServoTuner", "Params", "Pos1", txtPos1.Text, true);
             Configuration.Xml.Config.AddData("ServoTuner", "Params", "Pos2", txtPos2.Text, true);
             Configuration.Xml.Config.AddData("ServoTuner", "Params", "Delay", txtDelay.Text, true);
             Configuration.Xml.Config.AddData("ServoTuner", "Params", "BiquadSelector", dgvBiquad1.GetBqType(), true);
             Configuration.Xml.Config.AddData("ServoTuner", "Params", "BiquadSelector2", dgvBiquad2.GetBqType(), true);
-            Configuration.Xml.Config.AddData("ServoTuner", "Params", "BiquadSelector3", dvgBiquadDamping.GetBqType(), true);
+            Configuration.Xml.Config.AddData("ServoTuner", "Params", "BiquadSelector3", dgvBiquadDamping.GetBqType(), true);
             
 
-            while (bgPositionReader.IsBusy || bgBackAndForce.IsBusy) Application.DoEvents();
+            while (bgPositionReader.IsBusy || bgBackAndForth.IsBusy) Application.DoEvents();
 
             if (Owner != null && !Owner.IsDisposed)
                 Owner.Focus();
@@ -379,15 +379,15 @@ namespace XCD_NanoCommander
             Form1.Xcd2Controller.Move(pos, 1);
         }
 
-        private void buttonBackAndForce_Click(object sender, EventArgs e)
+        private void buttonBackAndForth_Click(object sender, EventArgs e)
         {
             // Do Back & Forth with delay.
             if (txtPos1.Text == "" || txtPos2.Text == "" || txtDelay.Text == "") return;
-            if (!bgBackAndForce.IsBusy)
+            if (!bgBackAndForth.IsBusy)
             {
                 float[] pos = new float[3] { Convert.ToSingle(txtPos1.Text), Convert.ToSingle(txtPos2.Text), Convert.ToSingle(txtDelay.Text) };
-                buttonBackAndForce.Text = "Stop";
-                buttonBackAndForce.ForeColor = Color.Red;
+                buttonBackAndForth.Text = "Stop";
+                buttonBackAndForth.ForeColor = Color.Red;
                 lock ("bgStatusReader") // Avoid conflicts with bgStatusReader
                 {
                     Form1.Xcd2Controller.Move(pos[0], 0);
@@ -398,22 +398,22 @@ namespace XCD_NanoCommander
                     if (Status != null)
                         Status[0] |= 0x08;     // STATUS_IS_MOVING
                 }
-                bgBackAndForce.RunWorkerAsync(pos);
+                bgBackAndForth.RunWorkerAsync(pos);
             }
             else
             {
-                bgBackAndForce.CancelAsync();
+                bgBackAndForth.CancelAsync();
             }
         }
-        private void buttonBackAndForce_1_Click(object sender, EventArgs e)
+        private void buttonBackAndForth_1_Click(object sender, EventArgs e)
         {
             // Do Back & Forth with delay.
             if (txtPos1_1.Text == "" || txtPos2_1.Text == "" || txtDelay_1.Text == "") return;
-            if (!bgBackAndForce1.IsBusy)
+            if (!bgBackAndForth1.IsBusy)
             {
                 float[] pos = new float[3] { Convert.ToSingle(txtPos1_1.Text), Convert.ToSingle(txtPos2_1.Text), Convert.ToSingle(txtDelay_1.Text) };
-                buttonBackAndForce_1.Text = "Stop";
-                buttonBackAndForce_1.ForeColor = Color.Red;
+                buttonBackAndForth_1.Text = "Stop";
+                buttonBackAndForth_1.ForeColor = Color.Red;
                 lock ("bgStatusReader") // Avoid conflicts with bgStatusReader
                 {
                     Form1.Xcd2Controller.Move(pos[0], 1);
@@ -421,11 +421,11 @@ namespace XCD_NanoCommander
                     if (Status != null)
                         Status[0] |= 0x08;     // STATUS_IS_MOVING
                 }
-                bgBackAndForce1.RunWorkerAsync(pos);
+                bgBackAndForth1.RunWorkerAsync(pos);
             }
             else
             {
-                bgBackAndForce1.CancelAsync();
+                bgBackAndForth1.CancelAsync();
             }
         }
         /// <summary>
@@ -434,10 +434,10 @@ namespace XCD_NanoCommander
         /// </summary>
         public void ResetBackForce()
         {
-            bgBackAndForce.CancelAsync();
-            bgBackAndForce1.CancelAsync();
+            bgBackAndForth.CancelAsync();
+            bgBackAndForth1.CancelAsync();
         }
-        private void bgBackAndForce_DoWork(object sender, DoWorkEventArgs e)
+        private void bgBackAndForth_DoWork(object sender, DoWorkEventArgs e)
         {
             // pos holds position 1, position 2 and the pause in milliseconds. The click handler
             // already started the move to pos[0], so index starts at 1 and the moves alternate
@@ -447,9 +447,9 @@ namespace XCD_NanoCommander
             uint[] istatus = new uint[2];
             int index = 1;
             bool Error = false;
-            while (!bgBackAndForce.CancellationPending)
+            while (!bgBackAndForth.CancellationPending)
             {
-                while (!bgBackAndForce.CancellationPending)
+                while (!bgBackAndForth.CancellationPending)
                 {
                     // Vars 900 and 901 of axis 0 are read and their float bits copied into two
                     // uints. Bit 0x10 ends the run as an error, and a clear bit 0x08 means the
@@ -466,27 +466,27 @@ namespace XCD_NanoCommander
                     if ((istatus[0] & 0x08) == 0) break;	// position reached.
                     System.Threading.Thread.Sleep(50);
                 }
-                if (Error || bgBackAndForce.CancellationPending) return;
+                if (Error || bgBackAndForth.CancellationPending) return;
 
                 // The pause is truncated to whole milliseconds, so 200.7 becomes 200.
                 System.Threading.Thread.Sleep((int)pos[2]);
-                if (Error || bgBackAndForce.CancellationPending) return;
+                if (Error || bgBackAndForth.CancellationPending) return;
                 Form1.Xcd2Controller.Move(pos[index], 0);
                 index = (index == 0 ? 1 : 0);
             }
         }
-        private void bgBackAndForce1_DoWork(object sender, DoWorkEventArgs e)
+        private void bgBackAndForth1_DoWork(object sender, DoWorkEventArgs e)
         {
             float[] pos = (float[])e.Argument;
             float[] status = null;
             uint[] istatus = new uint[2];
             int index = 1;
             bool Error = false;
-            while (!bgBackAndForce1.CancellationPending)
+            while (!bgBackAndForth1.CancellationPending)
             {
-                while (!bgBackAndForce1.CancellationPending)
+                while (!bgBackAndForth1.CancellationPending)
                 {
-                    // This is the same loop as bgBackAndForce_DoWork, run on axis 1.
+                    // This is the same loop as bgBackAndForth_DoWork, run on axis 1.
                     status = Form1.Xcd2Controller.ReadVarsAxis(new ushort[] { 900, 901 }, new int[] { 1,1 });
                     if (status == null) continue;
 
@@ -499,10 +499,10 @@ namespace XCD_NanoCommander
                     if ((istatus[0] & 0x08) == 0) break;	// position reached.
                     System.Threading.Thread.Sleep(50);
                 }
-                if (Error || bgBackAndForce1.CancellationPending) return;
+                if (Error || bgBackAndForth1.CancellationPending) return;
 
                 System.Threading.Thread.Sleep((int)pos[2]);
-                if (Error || bgBackAndForce1.CancellationPending) return;
+                if (Error || bgBackAndForth1.CancellationPending) return;
                 Form1.Xcd2Controller.Move(pos[index], 1);
                 index = (index == 0 ? 1 : 0);
             }
@@ -511,15 +511,15 @@ namespace XCD_NanoCommander
         /// <summary>
         /// This restores the button however the loop ends, whether by cancel or by error.
         /// </summary>
-        private void bgBackAndForce_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void bgBackAndForth_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            buttonBackAndForce.Text = "Ba-Fo with Delay";
-            buttonBackAndForce.ForeColor = Color.Black;
+            buttonBackAndForth.Text = "Ba-Fo with Delay";
+            buttonBackAndForth.ForeColor = Color.Black;
         }
-        private void bgBackAndForce1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void bgBackAndForth1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            buttonBackAndForce_1.Text = "Ba-Fo with Delay";
-            buttonBackAndForce_1.ForeColor = Color.Black;
+            buttonBackAndForth_1.Text = "Ba-Fo with Delay";
+            buttonBackAndForth_1.ForeColor = Color.Black;
         }
         #region dgv events
 
@@ -617,8 +617,8 @@ namespace XCD_NanoCommander
                 dgvBiquad1.SetBqFactors(TuneVals, iBqVars, TuneVals[iPeriod], (uflags[0] & 0x1000) != 0);
             if (dgvBiquad2.EditingControl == null)
                 dgvBiquad2.SetBqFactors(TuneVals, iBq2Vars, TuneVals[iPeriod], (uflags[0] & 0x2000) != 0);
-            if (dvgBiquadDamping.EditingControl == null)
-                dvgBiquadDamping.SetBqFactors(TuneVals, iDcFiltVars, TuneVals[iPeriod], true);
+            if (dgvBiquadDamping.EditingControl == null)
+                dgvBiquadDamping.SetBqFactors(TuneVals, iDcFiltVars, TuneVals[iPeriod], true);
 
             // Read Configuration Parameters
             dgvConfig.CellValueChanged -= dgvConfig_CellValueChanged;
@@ -776,19 +776,19 @@ namespace XCD_NanoCommander
             }
             cellEditActive.DeselectCell(false);
         }
-        private void dvgBiquadDamping_bqCellValueChanged(object sender, DataGridViewCellEventArgs e)
+        private void dgvBiquadDamping_bqCellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
             // The damping filter has no enable row, so only tag 2 (type) is handled separately.
-            if (dvgBiquadDamping.TagByRow(e.RowIndex) == 2)
+            if (dgvBiquadDamping.TagByRow(e.RowIndex) == 2)
             {
-                dvgBiquadDamping.SetBqType();
+                dgvBiquadDamping.SetBqType();
                 if (TuneVals != null)
-                    dvgBiquadDamping.SetBqFactors(TuneVals, iDcFiltVars, TuneVals[iPeriod], true);
+                    dgvBiquadDamping.SetBqFactors(TuneVals, iDcFiltVars, TuneVals[iPeriod], true);
             }
             else
             {
                 if (TuneVals == null) return;
-                dvgBiquadDamping.GetBqFactors(ref TuneVals, iDcFiltVars, TuneVals[iPeriod]);
+                dgvBiquadDamping.GetBqFactors(ref TuneVals, iDcFiltVars, TuneVals[iPeriod]);
                 List<ushort> var_list = new List<ushort>();
                 List<float> val_list = new List<float>();
                 for (int i = 0; i < 5; i++)
@@ -843,10 +843,10 @@ namespace XCD_NanoCommander
             this.txtPos2 = new System.Windows.Forms.TextBox();
             this.txtFPos = new System.Windows.Forms.TextBox();
             this.buttonMoveTo1 = new System.Windows.Forms.Button();
-            this.buttonBackAndForce = new System.Windows.Forms.Button();
+            this.buttonBackAndForth = new System.Windows.Forms.Button();
             this.label1 = new System.Windows.Forms.Label();
             this.bgPositionReader = new System.ComponentModel.BackgroundWorker();
-            this.bgBackAndForce = new System.ComponentModel.BackgroundWorker();
+            this.bgBackAndForth = new System.ComponentModel.BackgroundWorker();
             this.txtDelay = new System.Windows.Forms.TextBox();
             this.buttonMoveTo2 = new System.Windows.Forms.Button();
             this.tabControl1 = new System.Windows.Forms.TabControl();
@@ -864,7 +864,7 @@ namespace XCD_NanoCommander
             this.tpBiquad2 = new System.Windows.Forms.TabPage();
             this.dgvBiquad2 = new Biquad();
             this.tpDamping = new System.Windows.Forms.TabPage();
-            this.dvgBiquadDamping = new Biquad();
+            this.dgvBiquadDamping = new Biquad();
             this.dgvDamping = new dgv();
             this.tbPresets = new System.Windows.Forms.TabPage();
             this.tabServoPreset = new System.Windows.Forms.TabControl();
@@ -880,9 +880,9 @@ namespace XCD_NanoCommander
             this.txtPos1_1 = new System.Windows.Forms.TextBox();
             this.buttonMoveTo1_1 = new System.Windows.Forms.Button();
             this.buttonMoveTo2_1 = new System.Windows.Forms.Button();
-            this.buttonBackAndForce_1 = new System.Windows.Forms.Button();
+            this.buttonBackAndForth_1 = new System.Windows.Forms.Button();
             this.label4 = new System.Windows.Forms.Label();
-            this.bgBackAndForce1 = new System.ComponentModel.BackgroundWorker();
+            this.bgBackAndForth1 = new System.ComponentModel.BackgroundWorker();
             this.tabControl1.SuspendLayout();
             this.tabPage2.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgvMotionPars)).BeginInit();
@@ -896,7 +896,7 @@ namespace XCD_NanoCommander
             this.tpBiquad2.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgvBiquad2)).BeginInit();
             this.tpDamping.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.dvgBiquadDamping)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dgvBiquadDamping)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.dgvDamping)).BeginInit();
             this.tbPresets.SuspendLayout();
             this.tableLayoutPanel1.SuspendLayout();
@@ -938,16 +938,16 @@ namespace XCD_NanoCommander
             this.buttonMoveTo1.UseVisualStyleBackColor = true;
             this.buttonMoveTo1.Click += new System.EventHandler(this.buttonMoveTo1_Click);
             // 
-            // buttonBackAndForce
+            // buttonBackAndForth
             // 
-            this.buttonBackAndForce.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.buttonBackAndForce.Location = new System.Drawing.Point(14, 465);
-            this.buttonBackAndForce.Name = "buttonBackAndForce";
-            this.buttonBackAndForce.Size = new System.Drawing.Size(104, 23);
-            this.buttonBackAndForce.TabIndex = 6;
-            this.buttonBackAndForce.Text = "&Ba-Fo with Delay";
-            this.buttonBackAndForce.UseVisualStyleBackColor = true;
-            this.buttonBackAndForce.Click += new System.EventHandler(this.buttonBackAndForce_Click);
+            this.buttonBackAndForth.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.buttonBackAndForth.Location = new System.Drawing.Point(14, 465);
+            this.buttonBackAndForth.Name = "buttonBackAndForth";
+            this.buttonBackAndForth.Size = new System.Drawing.Size(104, 23);
+            this.buttonBackAndForth.TabIndex = 6;
+            this.buttonBackAndForth.Text = "&Ba-Fo with Delay";
+            this.buttonBackAndForth.UseVisualStyleBackColor = true;
+            this.buttonBackAndForth.Click += new System.EventHandler(this.buttonBackAndForth_Click);
             // 
             // label1
             // 
@@ -966,11 +966,11 @@ namespace XCD_NanoCommander
             this.bgPositionReader.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgPositionReader_DoWork);
             this.bgPositionReader.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.bgPositionReader_ProgressChanged);
             // 
-            // bgBackAndForce
+            // bgBackAndForth
             // 
-            this.bgBackAndForce.WorkerSupportsCancellation = true;
-            this.bgBackAndForce.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgBackAndForce_DoWork);
-            this.bgBackAndForce.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgBackAndForce_RunWorkerCompleted);
+            this.bgBackAndForth.WorkerSupportsCancellation = true;
+            this.bgBackAndForth.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgBackAndForth_DoWork);
+            this.bgBackAndForth.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgBackAndForth_RunWorkerCompleted);
             // 
             // txtDelay
             // 
@@ -1177,7 +1177,7 @@ namespace XCD_NanoCommander
             // 
             // tpDamping
             // 
-            this.tpDamping.Controls.Add(this.dvgBiquadDamping);
+            this.tpDamping.Controls.Add(this.dgvBiquadDamping);
             this.tpDamping.Controls.Add(this.dgvDamping);
             this.tpDamping.Location = new System.Drawing.Point(4, 22);
             this.tpDamping.Name = "tpDamping";
@@ -1186,24 +1186,24 @@ namespace XCD_NanoCommander
             this.tpDamping.Text = "Damping Cancellation";
             this.tpDamping.UseVisualStyleBackColor = true;
             // 
-            // dvgBiquadDamping
+            // dgvBiquadDamping
             // 
-            this.dvgBiquadDamping.AllowUserToAddRows = false;
-            this.dvgBiquadDamping.AllowUserToDeleteRows = false;
-            this.dvgBiquadDamping.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.dgvBiquadDamping.AllowUserToAddRows = false;
+            this.dgvBiquadDamping.AllowUserToDeleteRows = false;
+            this.dgvBiquadDamping.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.dvgBiquadDamping.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.dvgBiquadDamping.ColumnHeadersVisible = false;
-            this.dvgBiquadDamping.EditMode = System.Windows.Forms.DataGridViewEditMode.EditOnEnter;
-            this.dvgBiquadDamping.Location = new System.Drawing.Point(0, 23);
-            this.dvgBiquadDamping.Name = "dvgBiquadDamping";
-            this.dvgBiquadDamping.RowHeadersVisible = false;
-            this.dvgBiquadDamping.Size = new System.Drawing.Size(507, 229);
-            this.dvgBiquadDamping.TabIndex = 0;
-            this.dvgBiquadDamping.bqCellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dvgBiquadDamping_bqCellValueChanged);
-            this.dvgBiquadDamping.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.dgv_CellBeginEdit);
-            this.dvgBiquadDamping.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv_CellEndEdit);
+            this.dgvBiquadDamping.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.dgvBiquadDamping.ColumnHeadersVisible = false;
+            this.dgvBiquadDamping.EditMode = System.Windows.Forms.DataGridViewEditMode.EditOnEnter;
+            this.dgvBiquadDamping.Location = new System.Drawing.Point(0, 23);
+            this.dgvBiquadDamping.Name = "dgvBiquadDamping";
+            this.dgvBiquadDamping.RowHeadersVisible = false;
+            this.dgvBiquadDamping.Size = new System.Drawing.Size(507, 229);
+            this.dgvBiquadDamping.TabIndex = 0;
+            this.dgvBiquadDamping.bqCellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvBiquadDamping_bqCellValueChanged);
+            this.dgvBiquadDamping.CellBeginEdit += new System.Windows.Forms.DataGridViewCellCancelEventHandler(this.dgv_CellBeginEdit);
+            this.dgvBiquadDamping.CellEndEdit += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv_CellEndEdit);
             // 
             // dgvDamping
             // 
@@ -1366,16 +1366,16 @@ namespace XCD_NanoCommander
             this.buttonMoveTo2_1.UseVisualStyleBackColor = true;
             this.buttonMoveTo2_1.Click += new System.EventHandler(this.buttonMoveTo2_1_Click);
             // 
-            // buttonBackAndForce_1
+            // buttonBackAndForth_1
             // 
-            this.buttonBackAndForce_1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.buttonBackAndForce_1.Location = new System.Drawing.Point(221, 465);
-            this.buttonBackAndForce_1.Name = "buttonBackAndForce_1";
-            this.buttonBackAndForce_1.Size = new System.Drawing.Size(104, 23);
-            this.buttonBackAndForce_1.TabIndex = 39;
-            this.buttonBackAndForce_1.Text = "&Ba-Fo with Delay";
-            this.buttonBackAndForce_1.UseVisualStyleBackColor = true;
-            this.buttonBackAndForce_1.Click += new System.EventHandler(this.buttonBackAndForce_1_Click);
+            this.buttonBackAndForth_1.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.buttonBackAndForth_1.Location = new System.Drawing.Point(221, 465);
+            this.buttonBackAndForth_1.Name = "buttonBackAndForth_1";
+            this.buttonBackAndForth_1.Size = new System.Drawing.Size(104, 23);
+            this.buttonBackAndForth_1.TabIndex = 39;
+            this.buttonBackAndForth_1.Text = "&Ba-Fo with Delay";
+            this.buttonBackAndForth_1.UseVisualStyleBackColor = true;
+            this.buttonBackAndForth_1.Click += new System.EventHandler(this.buttonBackAndForth_1_Click);
             // 
             // label4
             // 
@@ -1387,11 +1387,11 @@ namespace XCD_NanoCommander
             this.label4.TabIndex = 40;
             this.label4.Text = "Current Position";
             // 
-            // bgBackAndForce1
+            // bgBackAndForth1
             // 
-            this.bgBackAndForce1.WorkerSupportsCancellation = true;
-            this.bgBackAndForce1.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgBackAndForce1_DoWork);
-            this.bgBackAndForce1.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgBackAndForce1_RunWorkerCompleted);
+            this.bgBackAndForth1.WorkerSupportsCancellation = true;
+            this.bgBackAndForth1.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bgBackAndForth1_DoWork);
+            this.bgBackAndForth1.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bgBackAndForth1_RunWorkerCompleted);
             // 
             // FormServoTuning
             // 
@@ -1399,7 +1399,7 @@ namespace XCD_NanoCommander
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(432, 516);
             this.Controls.Add(this.label4);
-            this.Controls.Add(this.buttonBackAndForce_1);
+            this.Controls.Add(this.buttonBackAndForth_1);
             this.Controls.Add(this.buttonMoveTo2_1);
             this.Controls.Add(this.buttonMoveTo1_1);
             this.Controls.Add(this.label3);
@@ -1411,7 +1411,7 @@ namespace XCD_NanoCommander
             this.Controls.Add(this.tabControl2);
             this.Controls.Add(this.tabControl1);
             this.Controls.Add(this.label1);
-            this.Controls.Add(this.buttonBackAndForce);
+            this.Controls.Add(this.buttonBackAndForth);
             this.Controls.Add(this.buttonMoveTo2);
             this.Controls.Add(this.buttonMoveTo1);
             this.Controls.Add(this.txtFPos);
@@ -1441,7 +1441,7 @@ namespace XCD_NanoCommander
             this.tpBiquad2.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.dgvBiquad2)).EndInit();
             this.tpDamping.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.dvgBiquadDamping)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.dgvBiquadDamping)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dgvDamping)).EndInit();
             this.tbPresets.ResumeLayout(false);
             this.tableLayoutPanel1.ResumeLayout(false);
@@ -1455,10 +1455,10 @@ namespace XCD_NanoCommander
         private System.Windows.Forms.TextBox txtPos2;
         private System.Windows.Forms.TextBox txtFPos;
         private System.Windows.Forms.Button buttonMoveTo1;
-        private System.Windows.Forms.Button buttonBackAndForce;
+        private System.Windows.Forms.Button buttonBackAndForth;
         private System.Windows.Forms.Label label1;
         private System.ComponentModel.BackgroundWorker bgPositionReader;
-        private System.ComponentModel.BackgroundWorker bgBackAndForce;
+        private System.ComponentModel.BackgroundWorker bgBackAndForth;
         private System.Windows.Forms.TextBox txtDelay;
         private dgv dgvMotionPars;
         private System.Windows.Forms.Button buttonMoveTo2;
@@ -1478,7 +1478,7 @@ namespace XCD_NanoCommander
         private Biquad dgvBiquad2;
         private System.Windows.Forms.TabPage tpDamping;
         private dgv dgvDamping;
-        private Biquad dvgBiquadDamping;
+        private Biquad dgvBiquadDamping;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
         private System.Windows.Forms.Panel panel3;
         private System.Windows.Forms.ComboBox cbAxis;
@@ -1492,9 +1492,9 @@ namespace XCD_NanoCommander
         private System.Windows.Forms.TextBox txtPos1_1;
         private System.Windows.Forms.Button buttonMoveTo1_1;
         private System.Windows.Forms.Button buttonMoveTo2_1;
-        private System.Windows.Forms.Button buttonBackAndForce_1;
+        private System.Windows.Forms.Button buttonBackAndForth_1;
         private System.Windows.Forms.Label label4;
-        private System.ComponentModel.BackgroundWorker bgBackAndForce1;
+        private System.ComponentModel.BackgroundWorker bgBackAndForth1;
 
         #endregion
     }

@@ -138,16 +138,16 @@ namespace XcdCommander.Tests
             Ui.Find<TextBox>(window, "txtPos1").Text = "1";
             Ui.Find<TextBox>(window, "txtPos2").Text = "2";
             Ui.Find<TextBox>(window, "txtDelay").Text = "20";
-            var button = Ui.Find<Button>(window, "buttonBackAndForce");
+            var button = Ui.Find<Button>(window, "buttonBackAndForth");
             Assert.True(Ui.Pump(3000, () => button.Enabled && Ui.Find<TextBox>(window, "txtFPos").Text != ""));
-            Ui.Click(window, "buttonBackAndForce");
+            Ui.Click(window, "buttonBackAndForth");
             Assert.Equal("Stop", button.Text);
             Assert.True(Ui.Pump(3000, () => server.Device.GetFloat(9, 0) == 2f));
             Assert.True(Ui.Pump(3000, () => server.Device.GetFloat(9, 0) == 1f));
-            Ui.Click(window, "buttonBackAndForce");
+            Ui.Click(window, "buttonBackAndForth");
             Assert.True(Ui.Pump(3000, () => button.Text != "Stop"));
 
-            Ui.Click(window, "buttonBackAndForce");
+            Ui.Click(window, "buttonBackAndForth");
             server.Device.SetRaw(900, 0, 0x10);
             Assert.True(Ui.Pump(3000, () => button.Text != "Stop"));
         }
