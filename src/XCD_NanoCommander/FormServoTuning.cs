@@ -432,7 +432,7 @@ namespace XCD_NanoCommander
         /// Both workers check cancellation only between 50 ms polls and after the pause, so a stop
         /// takes effect at the next of those points.
         /// </summary>
-        public void ResetBackForce()
+        public void ResetBackForth()
         {
             bgBackAndForth.CancelAsync();
             bgBackAndForth1.CancelAsync();
@@ -541,7 +541,6 @@ namespace XCD_NanoCommander
         /// </summary>
         private void dgvTuning_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
-            DataGridViewDataErrorEventArgs de = e;
         }
         private void dgvConfig_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
