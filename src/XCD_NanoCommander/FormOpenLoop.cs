@@ -281,7 +281,6 @@ namespace XCD_NanoCommander
                 for (int i = 0; i < 4; i++)
                     if (cellEditActive.Updatable(dgvConfig, 1, 8 + i))
                         dgvConfig[1, 8 + i].Value = ConfVals[3 + i].ToString();
-                float limit = ConfVals [3];
                 pictureBoxMNC.Visible = labelMNC.Visible = (cu [iStatus] & 0x20000) != 0;
                 dgvConfig.CellValueChanged += dgvConfig_CellValueChanged;
             }
