@@ -409,7 +409,7 @@ namespace XCD2_NanoCommander
             this.KeyPreview = true;
             this.Name = "FormWatchWindow";
             this.Padding = new System.Windows.Forms.Padding(10);
-            this.Text = "WatchWindow";
+            this.Text = "WacthWindow";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.WatchWindow_FormClosing);
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormWatchWindow_FormClosed);
             this.Load += new System.EventHandler(this.WatchWindow_Load);
