@@ -84,7 +84,7 @@ namespace XCD2_NanoCommander
             else
             {
                 // Send sine position commands via bridge
-                dt = new Timer();
+                dt = new Timer(components);
                 dt.Interval = 5;
                 dt.Tick += (s, e) =>
                 {

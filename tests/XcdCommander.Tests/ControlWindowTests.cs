@@ -115,7 +115,7 @@ namespace XcdCommander.Tests
         }
 
         [Fact]
-        public void PowerSaveTogglesAndTheSineStreamsUntilStopped()
+        public void PowerSaveTogglesAndTheSineStreamsUntilStoppedOrClosed()
         {
             Show("tpPowerSave");
             Ui.Click(window, "buttonPowerSaveEnableDisable");
@@ -135,6 +135,16 @@ namespace XcdCommander.Tests
             double last = server.Device.PositionCommand;
             Ui.Pump(200);
             Assert.Equal(last, server.Device.PositionCommand);
+
+            // The stream also ends when its window closes.
+            Ui.Find<TextBox>(window, "textBox2").Text = "10";
+            StandIn.Sent(server, "");
+            Ui.Click(window, "button8");
+            Ui.Pump(200);
+            window.Close();
+            Assert.NotEqual(0, StandIn.Sent(server, "grp 5 cmd 20"));
+            Ui.Pump(200);
+            Assert.Equal(0, StandIn.Sent(server, "grp 5 cmd 20"));
         }
 
         [Fact]
